@@ -1,0 +1,12 @@
+using System.Data.SqlClient;
+
+namespace ForcaDeVendas.Dominio.Helpers
+{
+    public class SqlConect
+    {
+        public SqlConect()
+        { }
+
+      
+    }
+}
