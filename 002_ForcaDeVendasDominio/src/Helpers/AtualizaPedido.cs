@@ -1,6 +1,8 @@
 using ForcaDeVendas.Dominio.GenericDao;
 using ForcaDeVendas.Dominio.PDVMobile.Dao;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
+using PedidoDao = ForcaDeVendas.Dominio.PDVMobile.Dao.PedidoDao;
+using ProdutosDao = ForcaDeVendas.Dominio.GenericDao.ProdutosDao;
 using System;
 using System.Collections.Generic;
 using System.Linq;

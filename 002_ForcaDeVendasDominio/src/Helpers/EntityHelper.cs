@@ -93,37 +93,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                             if (value == null)
                                 continue;
 
-                            object vlrConvert = null;
-                            if (prop.PropertyType == typeof(DateTime?) || prop.PropertyType == typeof(DateTime))
-                            {
-                                vlrConvert = Converters.ToDateTime(value);
-                                prop.SetValue(newObject, vlrConvert);
-                            }
-                            else if (prop.PropertyType == typeof(double?) || prop.PropertyType == typeof(double))
-                            {
-                                vlrConvert = Converters.TODouble(value);
-                                prop.SetValue(newObject, vlrConvert);
-                            }
-                            else if (prop.PropertyType == typeof(int?) || prop.PropertyType == typeof(int))
-                            {
-                                vlrConvert = Converters.ToInt32(value);
-                                prop.SetValue(newObject, vlrConvert);
-                            }
-                            else if (prop.PropertyType == typeof(float?) || prop.PropertyType == typeof(float))
-                            {
-                                vlrConvert = Converters.ToFloat(value);
-                                prop.SetValue(newObject, vlrConvert);
-                            }
-                            else if (prop.PropertyType == typeof(string) || prop.PropertyType == typeof(string))
-                            {
-                                vlrConvert = value.ToString();
-                                prop.SetValue(newObject, vlrConvert);
-                            }
-                            else if (prop.PropertyType == typeof(bool?) || prop.PropertyType == typeof(bool) || prop.PropertyType == typeof(bool?))
-                            {
-                                vlrConvert = Converters.TOBoolean(value);
-                                prop.SetValue(newObject, vlrConvert);
-                            }
+                            prop.SetValue(newObject, ConvertTypes.Values(prop, value));
                         }
                         retorno.Add(newObject);
                     }

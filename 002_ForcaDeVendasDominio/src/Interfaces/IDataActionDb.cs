@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
@@ -6,7 +7,7 @@ namespace ForcaDeVendas.Dominio.Interfaces
     /// <summary>
     /// Extends the generic CRUD set with GetListMaxAsync for capped reads and a separate save step.
     /// </summary>
-    public interface IDataActionDb<T>
+    public interface IDataActionDb<T> : IDisposable
     {
 
         Task<T> InsertAsync(T r);
@@ -21,6 +22,6 @@ namespace ForcaDeVendas.Dominio.Interfaces
         /// </summary>
         Task<List<T>> GetListMaxAsync(int id, int max);
 
-        Task save();
+        Task save() => Task.CompletedTask;
     }
 }

@@ -15,6 +15,8 @@ using Cidade = ForcaDeVendas.Dominio.PDVMobile.Models.Cidade;
 using CidadeIbge = ForcaDeVendas.Dominio.PDVMobile.Models.CidadeIbge;
 using CidadeDao = ForcaDeVendas.Dominio.PDVErp.Dao.CidadeDao;
 using CidadeIbgeDao = ForcaDeVendas.Dominio.PDVErp.Dao.CidadeIbgeDao;
+using ClientesDao = ForcaDeVendas.Dominio.PDVMobile.Dao.ClientesDao;
+using ClienteFormaPagamentoDao = ForcaDeVendas.Dominio.PDVMobile.Dao.ClienteFormaPagamentoDao;
 
 namespace ForcaDeVendas.Dominio.SincronizaErp
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVErp.Dao;
-using ForcaDeVendas.Dominio.PDVErp.Helper;
 using ForcaDeVendas.Dominio.PDVErp.Models;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using Newtonsoft.Json;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Dapper;
 using ForcaDeVendas.Dominio.Helpers;
 using Newtonsoft.Json;
-using ForcaDeVendas.Dominio.PDVErp.Repository;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 
 namespace ForcaDeVendas.Dominio.PDVErp.Dao

@@ -101,7 +101,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
         {
             try
             {
-                using (var db = new DbRecord(DatabasePath))
+                using (var db = new DbRecord(DatabasePath, null))
                 {
                     ProspectEstagio exit = db.find<ProspectEstagio>(string.Format(sql + "FROM FORCA_VENDA_PROSPECT_ESTAGIO WITH (NOLOCK) WHERE idGuid='{0}' AND codLoja={1}", r.idGuid?.Replace("'", "''"), r.codigoLoja)).SingleOrDefault();
                     if (exit == null)

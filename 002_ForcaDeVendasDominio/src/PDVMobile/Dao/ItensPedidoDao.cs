@@ -1,6 +1,4 @@
 using ForcaDeVendas.Dominio.Interfaces;
-using ForcaDeVendas.Dominio.ItemNegocio;
-using ForcaDeVendas.Dominio.PDVMobile.Enum;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using SQLite;
 using System;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using ForcaDeVendas.Dominio.Util;
 using s = System;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 namespace ForcaDeVendas.Dominio.PDVMobile.Dao

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using ForcaDeVendas.Dominio.Deletegates;
 using System.Threading.Tasks;
 namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 {

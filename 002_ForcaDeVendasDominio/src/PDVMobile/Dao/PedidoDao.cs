@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using SQLite;
-using ForcaDeVendas.Dominio.Uteis;
-using ForcaDeVendas.Dominio.Uteis.Config;
 using System.Linq;
 
 namespace ForcaDeVendas.Dominio.PDVMobile.Dao

@@ -4,10 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using SQLite;
-using ForcaDeVendas.Dominio.Uteis;
-using Repository.Uteis.TratamentoErros.Excessoes;
-using ForcaDeVendas.Dominio.Uteis.Config;
-using ForcaDeVendas.Dominio.Uteis.Mensagens;
 using System.Linq;
 
 namespace ForcaDeVendas.Dominio.PDVMobile.Dao

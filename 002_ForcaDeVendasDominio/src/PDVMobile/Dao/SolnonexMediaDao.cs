@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using ForcaDeVendas.Dominio.SOLNONEX.Media;
 using System.Threading.Tasks;
-using ForcaDeVendas.Dominio.Flurl.Download.Middleware;
-using ForcaDeVendas.Dominio.Flurl.Download;
-using ForcaDeVendas.Dominio.ZipFluxo;
 
 namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ForcaDeVendas.Dominio.Interfaces;
-using ForcaDeVendas.Dominio.Util;
 using s = System;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 namespace ForcaDeVendas.Dominio.PDVMobile.Dao

@@ -1,12 +1,14 @@
+using ForcaDeVendas.Dominio.PDVErp.Dao;
+using ForcaDeVendas.Dominio.PDVErp.Models;
 using ForcaDeVendas.Dominio.PDVMobile.Dao;
 using System;
 using System.Text.RegularExpressions;
 
 namespace ForcaDeVendas.Dominio.Helpers
 {
-    public class ErpCompany : ContextPdvErp
+    public class GerarSequenciaErp : ContextPdvErp
     {
-        public double IncrementaSequenciaSce(string tabela, string campo, int codigoLoja)
+        public double IncrementaSequenciaErp(string tabela, string campo, int codigoLoja)
         {
             try
             {
@@ -167,6 +169,30 @@ namespace ForcaDeVendas.Dominio.Helpers
                                  + "\n\nMotivo:" + "\n" + ex.Message + "\n\n SEQUENCIA SCE:\n "
                                  + String.Format("tabela: {0}, campo: {1}, codigoLoja: {2}"
                                          , tabela, campo, codigoLoja));
+            }
+        }
+
+        /// <summary>
+        /// An ERP code is the store code followed by the sequence: store 5, sequence 12 gives 512.
+        /// </summary>
+        public double GeraCodigo(double sequencia, int codigoLoja)
+        {
+            return Convert.ToDouble(string.Format("{0}{1}", codigoLoja, sequencia));
+        }
+
+        /// <summary>
+        /// Takes the store's next sale sequence and records it in SEQ_NVENDA2.
+        /// </summary>
+        public SEQ_NVENDA2 InsertSequenciaNvenda(int codigoLoja)
+        {
+            var sequencia = new SEQ_NVENDA2
+            {
+                SEQUENCIA = IncrementaSequenciaErp("SEQ_NVENDA2", "SEQUENCIA", codigoLoja),
+                CODLOJA = codigoLoja
+            };
+            using (var dao = new SEQ_NVENDA2Dao())
+            {
+                return dao.InsertAsync(sequencia).Result;
             }
         }
 
