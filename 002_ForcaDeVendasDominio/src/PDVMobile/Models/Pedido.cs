@@ -117,5 +117,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Models
         [Ignore]
         public bool pedidoVerificado { get; set; }
         public string colorHex { get; set; }
+        public int codigoEmpresa { get; set; }
+        public int codigoTabelaPreco { get; set; }
+        public double? totalPedido { get; set; }
+        public double? descontoAplicado { get; set; }
     }
 }
