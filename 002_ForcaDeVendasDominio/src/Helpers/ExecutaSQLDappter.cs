@@ -309,7 +309,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                     sql = string.Format("SELECT TOP {0} {1}", top, sql);
                 }
                 LogConsole(sql);
-                lista = _conexao.Query<T>(sql).ToList();
+                lista = _conexao.Query<T>(sql, transaction: _transacao).ToList();
             }
             catch (SqlException ex)
             {
@@ -330,7 +330,7 @@ namespace ForcaDeVendas.Dominio.Helpers
             {
                 query = returnColluns<T>(query);
                 LogConsole(query);
-                lista = _conexao.Query<T>(query).ToList();
+                lista = _conexao.Query<T>(query, transaction: _transacao).ToList();
             }
             catch (SqlException ex)
             {
@@ -451,7 +451,7 @@ namespace ForcaDeVendas.Dominio.Helpers
             {
                 var sql = returnColluns<T>($"SELECT * FROM {tableName<T>()} WITH(NOLOCK) ");
                 LogConsole(sql);
-                lista = _conexao.Query<T>(sql).ToList();
+                lista = _conexao.Query<T>(sql, transaction: _transacao).ToList();
             }
             catch (SqlException ex)
             {

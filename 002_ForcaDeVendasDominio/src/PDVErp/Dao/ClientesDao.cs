@@ -291,7 +291,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
             {
                 List<Cliente> list = new List<Cliente>();
                 var sqlQuery = string.Format("{0} WHERE DIA_PARA_VISITA>={1} AND DIA_PARA_VISITA<={2} ", sqlTable, diaVisita, (diaVisita + 7));
-                if (!string.IsNullOrEmpty(nome)) { sqlQuery = String.Format("{0} OR NOME LIKE '%{1}%' OR CODIGO LIKE '{1}%' OR CGC_CPF LIKE '{1}%' OR RAZAO LIKE '{1}%' OR CIDADE LIKE '{1}%'", sqlQuery, nome.Replace("'", "''")); }
+                if (!string.IsNullOrEmpty(nome)) { sqlQuery = String.Format("{0} OR C.NOME LIKE '%{1}%' OR C.CODIGO LIKE '{1}%' OR C.CGC_CPF LIKE '{1}%' OR C.RAZAO LIKE '{1}%' OR C.CIDADE LIKE '{1}%'", sqlQuery, nome.Replace("'", "''")); }
                 sqlQuery = String.Format("{0} ORDER BY DIA_PARA_VISITA ", sqlQuery);
                 list = Query<Cliente>(sqlQuery).ToList();
 
