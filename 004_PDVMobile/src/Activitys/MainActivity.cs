@@ -14,7 +14,6 @@ using Com.OneSignal;
 using Com.OneSignal.Abstractions;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Dao;
-using ForcaDeVendas.Dominio.PDVMobile.Interface;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using Newtonsoft.Json;
 using PDVMobile.AlertDialogs;

@@ -13,8 +13,6 @@ using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 
-using PDVMobile.DAO;
-using PDVMobile.Statics;
 
 
 namespace PDVMobile.Adapters

@@ -9,10 +9,8 @@ using Android.Views;
 using Android.Widget;
 using Android.Support.V4.App;
 
-using PDVMobile.Statics;
 
 using ForcaDeVendas.Dominio.Helpers;
-using PDVMobile.DAO;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 
 

@@ -73,7 +73,7 @@ namespace PDVMobile.Adapters
 
             //Preenchendo dados
             holder.txtNome.Text = _detalhe.nome;
-            holder.txtValor.Text = _detalhe.valor;
+            holder.txtValor.Text = Convert.ToString(_detalhe.valor);
 
             // Gravity is only set to Right, never reset, so a recycled row keeps right alignment
             // from an earlier item whose Right was true.

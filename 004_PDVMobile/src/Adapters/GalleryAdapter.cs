@@ -8,7 +8,6 @@ using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using System;
 using System.Collections.Generic;
-using System.Json;
 using Android.Widget;
 using Newtonsoft.Json;
 using PDVMobile.Utils;
@@ -18,7 +17,6 @@ using Bumptech.Glide.Load.Engine;
 using Bumptech.Glide.Load;
 using Bumptech.Glide;
 using Android.Support.Design.Widget;
-using ImageViews.Photo;
 
 namespace PDVMobile.Adapters
 {

@@ -8,9 +8,7 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Support.V4.App;
-using PDVMobile.Statics;
 using ForcaDeVendas.Dominio.Helpers;
-using PDVMobile.DAO;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 
 namespace PDVMobile.Adapters

@@ -12,14 +12,9 @@ using static Android.Icu.Text.ListFormatter;
 using Android.Support.V7.Widget;
 using Android.Gestures;
 using ForcaDeVendas.Dominio.Entidades;
-using ForcaDeVendas.Dominio.Entidades.Enumeradores;
-using ForcaDeVendas.Dominio.Entidades.Extensoes;
-using ForcaDeVendas.Dominio.Entidades.Sistema;
 using Android.Locations;
 using Com.Bumptech.Glide;
 using static Android.Widget.AbsListView;
-using PDVMobile.CustomControles;
-using PDVMobile.Views.Produtos;
 
 namespace PDVMobile.Adapters
 {
@@ -41,6 +36,6 @@ namespace PDVMobile.Adapters
         /// Each row keeps its own pop-up menu, opened from imageViewMenu, for actions on that row's
         /// product.
         /// </summary>
-        public PopupMenu popup { get; set; }
+        public Android.Widget.PopupMenu popup { get; set; }
     }
 }

@@ -13,7 +13,6 @@ using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 
-using PDVMobile.DAO;
 
 namespace PDVMobile.Adapters
 {

@@ -11,7 +11,6 @@ using Android.Widget;
 using Android.Support.V4.App;
 
 using ForcaDeVendas.Dominio.Helpers;
-using PDVMobile.DAO;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 
 namespace PDVMobile.Adapters

@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using ForcaDeVendas.Dominio.GenericDao;
 using ForcaDeVendas.Dominio.Helpers;
-using ForcaDeVendas.Dominio.PDVMobile.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using Newtonsoft.Json;
 using PDVMobile.Adapters;

@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using ForcaDeVendas.Dominio.PDVMobile.Models.Parametros;
 using PDVMobile.Adapters;
 using PDVMobile.Fragments;
 using static Android.Widget.ImageButton;

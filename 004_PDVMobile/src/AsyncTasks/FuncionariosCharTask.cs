@@ -15,6 +15,7 @@ namespace PDVMobile.AsyncTasks
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using FuncionarioDao = ForcaDeVendas.Dominio.GenericDao.FuncionarioDao;
 
     /// <summary>
     /// Loads chat data in the background and broadcasts it as JSON on intentFilter. Depending on

@@ -16,6 +16,7 @@ using ForcaDeVendas.Dominio.Helpers;
 using Newtonsoft.Json;
 using ForcaDeVendas.Dominio.PDVMobile.Dao;
 using RestSharp;
+using TitulosDao = ForcaDeVendas.Dominio.GenericDao.TitulosDao;
 
 namespace PDVMobile.AsyncTasks
 {
@@ -101,7 +102,7 @@ namespace PDVMobile.AsyncTasks
 
                 foreach (var i in invalido)
                 {
-                    sb.Append(htmlAddLi(i.nome, i.valor));
+                    sb.Append(htmlAddLi(i.nome, Convert.ToString(i.valor)));
                 }
                 // The total is rounded to two places, so for example debts of 10.5 and 4.255 give
                 // "14.76" or similar as shown by CasasDecimais.

@@ -9,6 +9,7 @@ using System;
 using ForcaDeVendas.Dominio.PDVErp.Dao;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
+using TitulosDao = ForcaDeVendas.Dominio.GenericDao.TitulosDao;
 
 namespace PDVMobile.AsyncTasks
 {

@@ -67,7 +67,7 @@ namespace PDVMobile.AsyncTasks
 
                     if (Configuracoes.pedido != null)
                     {
-                        cliente.codigoLoja = Configuracoes.pedido.codigoLoja;
+                        cliente.codigoloja = Configuracoes.pedido.codigoLoja;
                     }
                     var parametro = Configuracoes.listParametro.FirstOrDefault(r => r.flags == "INC_CLI_VEND_DIN_CARTAO" && r.tipoTabela == 2);
                     var status = parametro != null && parametro.status;

@@ -26,6 +26,10 @@ using ForcaDeVendas.Dominio.GenericDao;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using Android.Support.V7.View.Menu;
 using PDVMobile.Adapters;
+using ClientesVendedorDao = ForcaDeVendas.Dominio.GenericDao.ClientesVendedorDao;
+using PedidoDao = ForcaDeVendas.Dominio.PDVMobile.Dao.PedidoDao;
+using ProdutoPromocaoItemDao = ForcaDeVendas.Dominio.GenericDao.ProdutoPromocaoItemDao;
+using ClientesDao = ForcaDeVendas.Dominio.GenericDao.ClientesDao;
 
 namespace PDVMobile.Fragments
 {
@@ -544,7 +548,7 @@ namespace PDVMobile.Fragments
             m.SetOptionalIconsVisible(true);
             // Creating a customer is offered only to users with the ERP permission to insert or
             // alter customers.
-            menu.FindItem(Resource.Id.action_new).SetVisible(Erp.Permissoes(Configuracoes.usuario, PermissaoERP.InsercaoAlteracaoClientes));
+            menu.FindItem(Resource.Id.action_new).SetVisible(Erp.Permissoes(Configuracoes.usuario, PermissaoERP.ClienteCadastar));
             base.OnCreateOptionsMenu(menu, inflater);
         }
 

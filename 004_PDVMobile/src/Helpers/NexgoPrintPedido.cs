@@ -1,7 +1,6 @@
 using Android.Content;
 using ForcaDeVendas.Dominio.GenericDao;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using ForcaDeVendas.Dominio.PDVMobile.Repository;
 
 namespace PDVMobile.Helpers
 {

@@ -5,7 +5,6 @@ using Android.Widget;
 using ForcaDeVendas.Dominio.GenericDao;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using ForcaDeVendas.Dominio.PDVMobile.Repository;
 using System;
 using System.Collections.Generic;
 using System.Linq;

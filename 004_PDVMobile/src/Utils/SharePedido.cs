@@ -17,7 +17,6 @@ using Android.Support.V4.Content;
 
 using Java.IO;
 
-using PDVMobile.Activities;
 
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;

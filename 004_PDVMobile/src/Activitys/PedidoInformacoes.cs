@@ -1,0 +1,14 @@
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Support.V7.App;
+
+namespace PDVMobile.Activitys
+{
+    // SCAFFOLD: to be written from its callers.
+    [Activity(Label = "PedidoInformacoes")]
+    public class PedidoInformacoes : AppCompatActivity
+    {
+        public static ForcaDeVendas.Dominio.PDVMobile.Models.Pedido _dataSet;
+    }
+}
