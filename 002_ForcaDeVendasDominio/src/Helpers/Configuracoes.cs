@@ -43,8 +43,8 @@ namespace ForcaDeVendas.Dominio.Helpers
         public static DateTime dataDeHojeBanco = DateTime.Now;
         public static string idDevice;
         public static string oneSignaltTokenApp;
-        /// <summary>Folder of the downloaded database, relative to the app's files; ends with a separator.</summary>
-        public static string DiretoryPath = "PdvErpMobile/";
+        /// <summary>Folder of the downloaded database below the app's external files, where ContextPdvMobile(string) opens it; ends with a separator.</summary>
+        public static string DiretoryPath = "Sellevo/PdvErpMobile/";
         /// <summary>Folder of the phone's SQLite file; null uses the user's documents folder.</summary>
         public static string EnderecoAplicacao;
 

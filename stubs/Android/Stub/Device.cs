@@ -17,6 +17,17 @@ namespace AndroidStub
             }
         }
 
+        /// <summary>
+        /// The app's own files folder: .NET's personal (documents) folder is $HOME/Documents, so HOME
+        /// is pointed below the data folder, as Android's Personal folder is the app's files folder.
+        /// </summary>
+        public static void UsePersonalFolder()
+        {
+            var home = Folder("home");
+            Directory.CreateDirectory(Path.Combine(home, "Documents"));
+            Environment.SetEnvironmentVariable("HOME", home);
+        }
+
         /// <summary>A folder below the data folder (created).</summary>
         public static string Folder(string relative)
         {

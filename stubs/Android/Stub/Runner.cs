@@ -128,6 +128,7 @@ namespace AndroidStub.Host
         {
             UiLoop.Stop();
             ActivityManager.Reset();
+            Device.UsePersonalFolder();
             Popups.Reset();
             Android.Support.V4.Content.LocalBroadcastManager.Reset();
             SharedPreferences.Reset();
