@@ -1,0 +1,65 @@
+using ForcaDeVendas.Dominio;
+using ForcaDeVendas.Dominio.Helpers;
+using ForcaDeVendas.Dominio.PDVMobile.Models;
+using ForcaDeVendas.Tests.Cloud;
+using PDVMobile.Activitys;
+using PDVMobile.Utils;
+using System;
+using Xunit;
+
+namespace ForcaDeVendas.Tests.App
+{
+    /// <summary>Issue 8, job 1: the main menu opens each screen; leaving backs the database up to S3.</summary>
+    public class MenuPrincipalTests : AppTeste
+    {
+        const string Cnpj = "11.222.333/0001-81";
+
+        public MenuPrincipalTests(CloudApiFixture cloud) : base(cloud)
+        {
+            Licenciado(Cnpj);
+            Configuracoes.empresa = new Empresa { codigo = 1, nome = "LOJA UM", token = "T1", cnpjCpf = Cnpj };
+            Configuracoes.usuario = new UsuarioErp { codigo = 9, nome = "ANA", codigoFuncionario = 4, acesso = new string('1', 400) };
+            Configuracoes.grupoEmpresa = Cloud.NovoGrupo(Cnpj, "LOJA");
+            Runner.Start(typeof(LoginActivity));
+            var db = new ContextPdvMobile().db;
+            db.Insert(new Conexao { source = "erp", catalog = "LOJA" });
+            db.Close();
+            Runner.OnUi(() => { PreferenceUtils.PutCnpjCpf(Runner.TopActivity, Cnpj); return 0; });
+            Runner.Start(typeof(MainActivity));
+        }
+
+        [Fact]
+        public void Cada_botao_e_item_do_menu_abre_a_sua_tela()
+        {
+            var telas = new[] { typeof(ClientesListAcitivity), typeof(ClientesDiaVisitaAcitivity), typeof(OrcamentoActivity),
+                typeof(PromocaoListAcitivity), typeof(ProdutosActivity), typeof(TitulosListAcitivity), typeof(PedidoActivity),
+                typeof(ProspectListAcitivity), typeof(ConfiguracoesActivity) };
+            for (int i = 0; i < telas.Length; i++)
+            {
+                Faz("item gridView " + i);
+                Assert.IsType(telas[i], Runner.TopActivity);
+                Runner.OnUi(() => { Runner.TopActivity.Finish(); return 0; });
+                Faz("screen");
+                Assert.IsType<MainActivity>(Runner.TopActivity);
+            }
+
+            Faz("menu home", "click InnerMenu_SobreNos");
+            Assert.IsType<SobreNosActivity>(Runner.TopActivity);
+        }
+
+        [Fact]
+        public void Sair_pergunta_faz_o_backup_no_s3_e_encerra()
+        {
+            Assert.Contains("Deseja realmente sair do aplicativo?", Faz("back"));
+            Assert.Contains("Deseja realizar backup?", Faz("dialog Sim"));
+            Faz("dialog Sim");
+
+            Assert.True(Runner.Ended);
+            using (var s3 = new TelvarenAmazonS3("sellevo.pdvmobile"))
+            {
+                var arquivos = s3.ListFilesAsync("backup/release/11222333000181").Result;
+                Assert.Contains("LOJA_" + Configuracoes.idDevice + ".zip", arquivos);
+            }
+        }
+    }
+}
