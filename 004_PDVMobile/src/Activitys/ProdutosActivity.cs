@@ -1,13 +1,87 @@
+using System;
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Support.V4.Content;
 using Android.Support.V7.App;
+using Android.Support.V7.Widget;
+using Android.Widget;
+using SearchView = Android.Support.V7.Widget.SearchView;
+using ForcaDeVendas.Dominio.PDVMobile.Models;
+using Newtonsoft.Json;
+using PDVMobile.Adapters;
+using PDVMobile.AsyncTasks;
+using PDVMobile.Utils;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "ProdutosActivity")]
+    /// <summary>
+    /// The store's products (ProdutosTask, "PRODUTOS_PESQUISA"): all of them at start, then those
+    /// the search finds (none found: an empty list). A row's menu shows the product's details.
+    /// </summary>
+    [Activity(Label = "Produtos")]
     public class ProdutosActivity : AppCompatActivity
     {
+        /// <summary>The adapter's list: refilled in place, never replaced.</summary>
+        readonly List<Produto> dataSet = new List<Produto>();
+        ProdutosAdapter adapter;
+        ProdutosReceiver receiver;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            try
+            {
+                adapter = new ProdutosAdapter(this, dataSet);
+            }
+            catch (Exception ex)
+            {
+                // The adapter first reads the promotion items: without the database there is no list.
+                ToastAlert.error(this, (ex.InnerException ?? ex).Message);
+                Finish();
+                return;
+            }
+            SetContentView(Resource.Layout.activity_produtos);
+            SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+
+            FindViewById<ListView>(Resource.Id.listViewProdutos).Adapter = adapter;
+            FindViewById<SearchView>(Resource.Id.searchProdutos).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
+
+            receiver = new ProdutosReceiver(this);
+            LocalBroadcastManager.GetInstance(this).RegisterReceiver(receiver, new IntentFilter("PRODUTOS_PESQUISA"));
+            Pesquisa(string.Empty);
+        }
+
+        void Pesquisa(string texto)
+        {
+            new ProdutosTask(this, ProdutosTask.CONTEM, texto).Execute();
+        }
+
+        protected override void OnDestroy()
+        {
+            if (receiver != null) LocalBroadcastManager.GetInstance(this).UnregisterReceiver(receiver);
+            base.OnDestroy();
+        }
+
+        public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
+        {
+            if (item.ItemId == Android.Resource.Id.Home) Finish();
+            return base.OnOptionsItemSelected(item);
+        }
+
+        class ProdutosReceiver : BroadcastReceiver
+        {
+            readonly ProdutosActivity activity;
+            public ProdutosReceiver(ProdutosActivity activity) { this.activity = activity; }
+
+            public override void OnReceive(Context context, Intent intent)
+            {
+                activity.dataSet.Clear();
+                activity.dataSet.AddRange(JsonConvert.DeserializeObject<List<Produto>>(intent.GetStringExtra("result") ?? "null") ?? new List<Produto>());
+                activity.adapter.NotifyDataSetChanged();
+            }
+        }
     }
 }

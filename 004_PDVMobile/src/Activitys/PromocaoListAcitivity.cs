@@ -1,13 +1,92 @@
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Support.V4.Content;
 using Android.Support.V7.App;
+using AlertDialog = Android.Support.V7.App.AlertDialog;
+using Android.Support.V7.Widget;
+using Android.Widget;
+using SearchView = Android.Support.V7.Widget.SearchView;
+using ForcaDeVendas.Dominio.PDVMobile.Models;
+using Newtonsoft.Json;
+using PDVMobile.Adapters;
+using PDVMobile.AsyncTasks;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "PromocaoListAcitivity")]
+    /// <summary>
+    /// The store's promotions (ProdutoPromocaoTask), searched by name; a click on one shows its
+    /// items (ProdutoPromocaoItemTask) in a dialog.
+    /// </summary>
+    [Activity(Label = "Promoções")]
     public class PromocaoListAcitivity : AppCompatActivity
     {
+        const string PROMOCOES = "PROMOCOES", PROMOCAO_ITENS = "PROMOCAO_ITENS";
+        readonly List<ProdutoPromocao> dataSet = new List<ProdutoPromocao>();
+        PromocaoAdapterList adapter;
+        Receiver receiver;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_promocao_list);
+            SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+
+            adapter = new PromocaoAdapterList(this, dataSet);
+            var listView = FindViewById<ListView>(Resource.Id.listViewPromocoes);
+            listView.Adapter = adapter;
+            listView.ItemClick += (s, e) => new ProdutoPromocaoItemTask(PROMOCAO_ITENS, this, adapter.find(e.Position).codigo, null).Execute();
+            FindViewById<SearchView>(Resource.Id.searchPromocoes).QueryTextSubmit += (s, e) => new ProdutoPromocaoTask(PROMOCOES, this, e.NewText.Trim()).Execute();
+
+            receiver = new Receiver(this);
+            var filtro = new IntentFilter(PROMOCOES);
+            filtro.AddAction(PROMOCAO_ITENS);
+            LocalBroadcastManager.GetInstance(this).RegisterReceiver(receiver, filtro);
+            new ProdutoPromocaoTask(PROMOCOES, this, null).Execute();
+        }
+
+        void MostraItens(List<ProdutoPromocaoItem> itens)
+        {
+            var view = LayoutInflater.Inflate(Resource.Layout.listview_dialog, null);
+            view.FindViewById<ListView>(Resource.Id.simpleListView).Adapter = new PromocaoAdapter(this, itens);
+            new AlertDialog.Builder(this)
+                .SetTitle(itens.Count > 0 && itens[0].promocao != null ? itens[0].promocao.nome : "Itens da promoção")
+                .SetView(view)
+                .SetPositiveButton("Fechar", (s, e) => { })
+                .Show();
+        }
+
+        protected override void OnDestroy()
+        {
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(receiver);
+            base.OnDestroy();
+        }
+
+        public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
+        {
+            if (item.ItemId == Android.Resource.Id.Home) Finish();
+            return base.OnOptionsItemSelected(item);
+        }
+
+        class Receiver : BroadcastReceiver
+        {
+            readonly PromocaoListAcitivity activity;
+            public Receiver(PromocaoListAcitivity activity) { this.activity = activity; }
+
+            public override void OnReceive(Context context, Intent intent)
+            {
+                var json = intent.GetStringExtra("result") ?? "null";
+                if (intent.Action == PROMOCAO_ITENS)
+                {
+                    activity.MostraItens(JsonConvert.DeserializeObject<List<ProdutoPromocaoItem>>(json) ?? new List<ProdutoPromocaoItem>());
+                    return;
+                }
+                activity.dataSet.Clear();
+                activity.dataSet.AddRange(JsonConvert.DeserializeObject<List<ProdutoPromocao>>(json) ?? new List<ProdutoPromocao>());
+                activity.adapter.NotifyDataSetChanged();
+            }
+        }
     }
 }

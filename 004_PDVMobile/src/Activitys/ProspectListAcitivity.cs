@@ -1,13 +1,75 @@
+using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Android.Support.V4.Content;
 using Android.Support.V7.App;
+using Android.Support.V7.Widget;
+using Android.Widget;
+using SearchView = Android.Support.V7.Widget.SearchView;
+using ForcaDeVendas.Dominio.PDVMobile.Models;
+using Newtonsoft.Json;
+using PDVMobile.Adapters;
+using PDVMobile.AsyncTasks;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "ProspectListAcitivity")]
+    /// <summary>
+    /// The prospects (ProspectTask), searched by name, code, CNPJ/CPF, razão or city. A row's menu
+    /// opens the address in maps or deletes the prospect with its media (ProspectsAdapter).
+    /// </summary>
+    [Activity(Label = "Prospects")]
     public class ProspectListAcitivity : AppCompatActivity
     {
+        const string PROSPECTS = "PROSPECTS";
+        readonly List<Prospect> dataSet = new List<Prospect>();
+        ProspectsAdapter adapter;
+        ProspectReceiver receiver;
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            SetContentView(Resource.Layout.activity_prospect_list);
+            SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
+            SupportActionBar.SetDisplayHomeAsUpEnabled(true);
+
+            adapter = new ProspectsAdapter(this, dataSet);
+            FindViewById<ListView>(Resource.Id.listViewProspects).Adapter = adapter;
+            FindViewById<SearchView>(Resource.Id.searchProspects).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
+
+            receiver = new ProspectReceiver(this);
+            LocalBroadcastManager.GetInstance(this).RegisterReceiver(receiver, new IntentFilter(PROSPECTS));
+            Pesquisa(string.Empty);
+        }
+
+        void Pesquisa(string texto)
+        {
+            new ProspectTask(PROSPECTS, this, texto).Execute();
+        }
+
+        protected override void OnDestroy()
+        {
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(receiver);
+            base.OnDestroy();
+        }
+
+        public override bool OnOptionsItemSelected(Android.Views.IMenuItem item)
+        {
+            if (item.ItemId == Android.Resource.Id.Home) Finish();
+            return base.OnOptionsItemSelected(item);
+        }
+
+        class ProspectReceiver : BroadcastReceiver
+        {
+            readonly ProspectListAcitivity activity;
+            public ProspectReceiver(ProspectListAcitivity activity) { this.activity = activity; }
+
+            public override void OnReceive(Context context, Intent intent)
+            {
+                activity.dataSet.Clear();
+                activity.dataSet.AddRange(JsonConvert.DeserializeObject<List<Prospect>>(intent.GetStringExtra("result") ?? "null") ?? new List<Prospect>());
+                activity.adapter.NotifyDataSetChanged();
+            }
+        }
     }
 }

@@ -34,15 +34,17 @@ namespace ForcaDeVendas.Tests.App
         [Fact]
         public void Baixa_o_banco_do_s3_lista_as_lojas_e_abre_o_login()
         {
-            Licenciado(Cnpj);
-            var grupo = Cloud.NovoGrupo(Cnpj, "LOJA_TESTE");
-            PublicaBanco(grupo.catalog, new Empresa { codigo = 3, nome = "LOJA TRES", token = "T3", cnpjCpf = Cnpj, sincronizar = true });
+            // A group of its own, so its one database is downloaded without asking.
+            const string cnpj = "33.444.555/0001-66";
+            Licenciado(cnpj);
+            var grupo = Cloud.NovoGrupo(cnpj, "LOJA_TESTE");
+            PublicaBanco(grupo.catalog, new Empresa { codigo = 3, nome = "LOJA TRES", token = "T3", cnpjCpf = cnpj, sincronizar = true });
 
             Runner.Start(typeof(CadastroConexaoActivity));
-            Runner.OnUi(() => { PreferenceUtils.PutCnpjCpf(Runner.TopActivity, Cnpj); PreferenceUtils.PutModoOffLine(Runner.TopActivity, true); return 0; });
+            Runner.OnUi(() => { PreferenceUtils.PutCnpjCpf(Runner.TopActivity, cnpj); PreferenceUtils.PutModoOffLine(Runner.TopActivity, true); return 0; });
 
             var tela = Faz("click btnBaixarBanco");
-            Assert.Contains("LOJA TRES", tela);
+            Assert.True(tela.Contains("LOJA TRES"), tela);
             Assert.True(File.Exists(Path.Combine(Device, "home", "Documents", "DBERP.db3")));
             Assert.Equal("LOJA_TESTE", Configuracoes.ReturnConexao().catalog);
 
@@ -106,7 +108,7 @@ namespace ForcaDeVendas.Tests.App
             using (var zip = new Compactador())
                 zip.Compactar(arquivo, pasta, catalog + ".zip", "<ZIP_PASSWORD>", 9);
             using (var s3 = new TelvarenAmazonS3("empresa-exemplo.pdvmobile"))
-                s3.Upload(Path.Combine(pasta, catalog + ".zip"), "banco/release/11222333000181");
+                s3.Upload(Path.Combine(pasta, catalog + ".zip"), "banco/release/33444555000166");
         }
     }
 }

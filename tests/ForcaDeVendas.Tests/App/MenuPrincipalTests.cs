@@ -52,9 +52,9 @@ namespace ForcaDeVendas.Tests.App
         {
             Assert.Contains("Deseja realmente sair do aplicativo?", Faz("back"));
             Assert.Contains("Deseja realizar backup?", Faz("dialog Sim"));
-            Faz("dialog Sim");
+            var tela = Faz("dialog Sim");
 
-            Assert.True(Runner.Ended);
+            Assert.True(Runner.Ended, tela);
             using (var s3 = new TelvarenAmazonS3("sellevo.pdvmobile"))
             {
                 var arquivos = s3.ListFilesAsync("backup/release/11222333000181").Result;
