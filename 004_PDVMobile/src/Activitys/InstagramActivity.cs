@@ -1,13 +1,11 @@
 using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Support.V7.App;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "InstagramActivity")]
-    public class InstagramActivity : AppCompatActivity
+    /// <summary>The site's page "instagram".</summary>
+    [Activity(Label = "Instagram")]
+    public class InstagramActivity : PaginaWebActivity
     {
+        public InstagramActivity() : base("instagram") { }
     }
 }

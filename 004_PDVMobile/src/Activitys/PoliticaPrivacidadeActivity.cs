@@ -1,13 +1,11 @@
 using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Support.V7.App;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "PoliticaPrivacidadeActivity")]
-    public class PoliticaPrivacidadeActivity : AppCompatActivity
+    /// <summary>The site's page "politica-privacidade".</summary>
+    [Activity(Label = "Política de privacidade")]
+    public class PoliticaPrivacidadeActivity : PaginaWebActivity
     {
+        public PoliticaPrivacidadeActivity() : base("politica-privacidade") { }
     }
 }

@@ -1,13 +1,11 @@
 using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Support.V7.App;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "SobreNosActivity")]
-    public class SobreNosActivity : AppCompatActivity
+    /// <summary>The site's page "sobre-nos".</summary>
+    [Activity(Label = "Sobre nós")]
+    public class SobreNosActivity : PaginaWebActivity
     {
+        public SobreNosActivity() : base("sobre-nos") { }
     }
 }

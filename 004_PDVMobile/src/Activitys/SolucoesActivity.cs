@@ -1,13 +1,11 @@
 using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Support.V7.App;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "SolucoesActivity")]
-    public class SolucoesActivity : AppCompatActivity
+    /// <summary>The site's page "solucoes".</summary>
+    [Activity(Label = "Soluções")]
+    public class SolucoesActivity : PaginaWebActivity
     {
+        public SolucoesActivity() : base("solucoes") { }
     }
 }

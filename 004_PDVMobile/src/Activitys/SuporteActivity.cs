@@ -1,13 +1,11 @@
 using Android.App;
-using Android.Content;
-using Android.OS;
-using Android.Support.V7.App;
 
 namespace PDVMobile.Activitys
 {
-    // SCAFFOLD: to be written from its callers.
-    [Activity(Label = "SuporteActivity")]
-    public class SuporteActivity : AppCompatActivity
+    /// <summary>The site's page "suporte".</summary>
+    [Activity(Label = "Suporte")]
+    public class SuporteActivity : PaginaWebActivity
     {
+        public SuporteActivity() : base("suporte") { }
     }
 }

@@ -111,7 +111,7 @@ namespace PDVMobile.AsyncTasks
                 {
                     using (var clientesDao = new ClientesDao())
                     {
-                        cliente = clientesDao.GetForCnpjCpfAsync(cliente.cnpjCpf).Result;
+                        cliente = clientesDao.GetForCnpjCpfAsync(pedido.cnpjCpf).Result;
                     }
                 } else
                 {

@@ -11,6 +11,7 @@ using Android.Widget;
 using Android.Support.V4.Content;
 using ForcaDeVendas.Dominio.Helpers;
 using Java.IO;
+using Net.Dortatec.MediaPicker;
 using Java.Text;
 using Java.Util;
 using System;

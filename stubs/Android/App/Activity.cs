@@ -63,7 +63,7 @@ namespace Android.App
         internal void PerformCreate(Bundle b) => OnCreate(b);
         internal void PerformStart() => OnStart();
         internal void PerformRestart() => OnRestart();
-        internal void PerformResume() { OnResume(); OnPostResume(); }
+        internal void PerformResume() { OnResume(); OnPostResume(); View.LayoutPass(ContentView, 720); }
         internal void PerformPause() => OnPause();
         internal void PerformStop() => OnStop();
         internal void PerformDestroy() => OnDestroy();

@@ -34,7 +34,7 @@ namespace AndroidStub
             get
             {
                 if (menu != null) return menu;
-                var m = new Menu(activity);
+                var m = activity is Android.Support.V7.App.AppCompatActivity ? new Android.Support.V7.View.Menu.MenuBuilder(activity) : new Menu(activity);
                 if (activity.OnCreateOptionsMenu(m))
                 {
                     foreach (var o in activity.menuOwners.ToArray()) o.CreateOptionsMenu(m, activity.MenuInflater);
@@ -92,7 +92,7 @@ namespace AndroidStub
             {
                 Output.Enqueue("intent leaving the app: " + (intent.Action == Intent.ActionChooser && intent.Extras?.Get(Intent.ExtraIntent) is Intent inner
                     ? "chooser \"" + intent.GetStringExtra(Intent.ExtraTitle) + "\" for " + inner : intent.ToString()));
-                if (caller != null && requestCode >= 0) caller.PerformActivityResult(requestCode, Result.Canceled, null);
+                if (caller != null && requestCode >= 0) { var data = OutsideApps.Answer(intent); caller.PerformActivityResult(requestCode, data != null ? Result.Ok : Result.Canceled, data); }
                 return;
             }
             var type = intent.Component;

@@ -106,6 +106,15 @@ namespace Android.Views
 
         internal virtual int CountLeaves() => 1;
 
+        /// <summary>The window's layout pass after resume: each shown view takes the screen's width (720) and its measured height.</summary>
+        internal static void LayoutPass(View v, int width)
+        {
+            if (v == null || v.Visibility == ViewStates.Gone) return;
+            v.Measure(MeasureSpec.MakeMeasureSpec(width, MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(0, MeasureSpecMode.Unspecified));
+            v.Layout(0, 0, v.MeasuredWidth, v.MeasuredHeight);
+            foreach (var c in v.DescribeChildren()) LayoutPass(c, width);
+        }
+
         public void Layout(int l, int t, int r, int b) { Left = l; Top = t; Width = r - l; Height = b - t; }
 
         /// <summary>The text or state the host prints after the type and id (null: nothing).</summary>

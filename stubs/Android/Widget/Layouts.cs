@@ -128,12 +128,17 @@ namespace Android.Widget
         public void SetMediaController(MediaController controller) { }
         public void SetOnPreparedListener(Android.Media.MediaPlayer.IOnPreparedListener l) => prepared = l;
         public void SetOnErrorListener(Android.Media.MediaPlayer.IOnErrorListener l) => error = l;
-        /// <summary>Plays when the video's file exists (prepared is reported); otherwise reports an error.</summary>
+        /// <summary>Plays when the video's file exists, or its http(s) address answers (prepared is reported); otherwise reports an error.</summary>
         public void Start()
         {
             var path = VideoUri == null ? null : Android.Content.ContentResolver.PathOf(VideoUri);
-            if (path != null && System.IO.File.Exists(path)) { IsPlaying = true; prepared?.OnPrepared(null); }
+            if (VideoUri?.Scheme is "http" or "https" ? Answers(VideoUri.ToString()) : path != null && System.IO.File.Exists(path)) { IsPlaying = true; prepared?.OnPrepared(null); }
             else error?.OnError(null, Android.Media.MediaError.Unknown, 0);
+        }
+        static bool Answers(string url)
+        {
+            try { using var http = new System.Net.Http.HttpClient { Timeout = System.TimeSpan.FromSeconds(15) }; return http.GetAsync(url, System.Net.Http.HttpCompletionOption.ResponseHeadersRead).GetAwaiter().GetResult().IsSuccessStatusCode; }
+            catch (System.Exception) { return false; }
         }
         public void Pause() => IsPlaying = false;
         public void StopPlayback() => IsPlaying = false;

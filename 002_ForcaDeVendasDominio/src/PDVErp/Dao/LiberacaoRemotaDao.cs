@@ -69,10 +69,11 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
         {
             try
             {
-                // The date and the separate HORASOLI text both have to match exactly. No save
-                // follows, so whether the delete is applied depends on executSql.
+                // The date and the separate HORASOLI text both have to match exactly. executSql
+                // runs in a transaction, which save() commits (ending this DAO's connection).
                 string sqlQuery = $"DELETE FROM REMOTO WHERE USUARIOPDV = '{EscapeSql(r.USUARIOPDV)}' AND PDV = '{EscapeSql(r.PDV)}' AND DATASOLI = '{r.DATASOLI.ToString("yyyy-MM-dd HH:mm:ss")}' AND CODIGOCLI = {r.CODIGOCLI} AND CODIGO = {r.CODIGO} AND CODLOJA = {r.CODLOJA} AND HORASOLI = '{EscapeSql(r.HORASOLI)}'";
                 executSql(sqlQuery);
+                save();
             }
             catch (Exception ex)
             {
@@ -89,8 +90,9 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                 // values the caller set are overwritten.
                 r.SEQUENCIA = geraSequencia.IncrementaSequenciaErp("REMOTO", "SEQUENCIA", Convert.ToInt32(r.CODLOJA));
                 r.CODIGO = geraSequencia.GeraCodigo(r.SEQUENCIA, Convert.ToInt32(r.CODLOJA));
-                insert(r);
-                save();
+                // A context of its own: save() ends the connection, and this DAO is still used
+                // afterwards to read and delete the request.
+                using (var db = new ContextPdvErp()) { db.insert(r); db.save(); }
                 return await Task.FromResult(r);
             }
             catch (Exception ex)

@@ -48,6 +48,8 @@ namespace Android.Webkit
             foreach (var line in TextLines()) { canvas.DrawText(line, 4, y, paint); y += 20; }
         }
 
+        internal override int CountLeaves() => Html == null ? 1 : Math.Max(1, (TextLines().Count + 1) / 2);
+
         protected internal override string DescribeState() => Html != null ? string.Join(" | ", TextLines()) : Url;
     }
 }
