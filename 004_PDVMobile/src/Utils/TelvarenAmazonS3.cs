@@ -52,7 +52,7 @@ namespace PDVMobile.Utils
         /// <summary>Sends the file to folder/name, creating the bucket if it is missing. Blocks until done; errors are thrown.</summary>
         public void Upload(string path, string folder)
         {
-            progress = 0;
+            lock (this) { enviado = false; progress = 0; }
             string name = Path.GetFileName(path);
             mensagem = "Enviando " + name;
             try
@@ -65,13 +65,16 @@ namespace PDVMobile.Utils
                 Put(path, Key(folder, name));
             }
             mensagem = "Enviado " + name;
-            progress = 100;
+            lock (this) { enviado = true; progress = 100; }
         }
+
+        // Progress events may still arrive after the upload has returned; they must not lower 100.
+        private bool enviado;
 
         private void Put(string path, string key)
         {
             var request = new PutObjectRequest { BucketName = bucket, Key = key, FilePath = path };
-            request.StreamTransferProgress += (s, e) => progress = Math.Min(e.PercentDone, 99);
+            request.StreamTransferProgress += (s, e) => { lock (this) { if (!enviado) progress = Math.Min(e.PercentDone, 99); } };
             client.PutObjectAsync(request).GetAwaiter().GetResult();
         }
 
