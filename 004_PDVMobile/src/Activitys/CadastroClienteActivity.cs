@@ -3,7 +3,6 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
@@ -74,20 +73,8 @@ namespace PDVMobile.Activitys
                 pessoa_fj = cnpjCpf.Length == 14 ? "J" : "F", ativo = 1, observacao = string.Empty,
                 codigoVendedor = Configuracoes.usuario?.codigoFuncionario ?? 0
             };
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(new ClienteReceiver(this), new IntentFilter("CLIENTE_ADD"));
+            TarefaReceiver.Registra(this, true, intent => { if (intent.GetBooleanExtra("CLIENTE_SINC", false)) Finish(); }, "CLIENTE_ADD");
             new SincClienteTask(this, cliente).Execute();
-        }
-
-        class ClienteReceiver : BroadcastReceiver
-        {
-            readonly CadastroClienteActivity activity;
-            public ClienteReceiver(CadastroClienteActivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                if (intent.GetBooleanExtra("CLIENTE_SINC", false)) activity.Finish();
-            }
         }
     }
 }

@@ -2,14 +2,13 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Dao;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AlertDialogs;
 using PDVMobile.AsyncTasks;
 
@@ -26,8 +25,6 @@ namespace PDVMobile.Activitys
         EditText txtServidor, txtBanco, txtUsuario, txtSenha;
         ListView listEmpresas;
         EmpresaAdapter adapter;
-        BackupReceiver backupReceiver;
-        EmpresaReceiver empresaReceiver;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -83,15 +80,17 @@ namespace PDVMobile.Activitys
 
         void BaixaBanco(int usarBackup)
         {
-            backupReceiver = new BackupReceiver(this);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(backupReceiver, new IntentFilter("BACKUP"));
+            TarefaReceiver.Registra(this, true, BancoInstalado, "BACKUP");
             new DialogSelecionaBancoBackUp("BACKUP", this, usarBackup).Execute();
         }
 
         void CarregaEmpresas()
         {
-            empresaReceiver = new EmpresaReceiver(this);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(empresaReceiver, new IntentFilter("EMPRESA"));
+            TarefaReceiver.Registra(this, true, intent =>
+            {
+                adapter = new EmpresaAdapter(this, TarefaReceiver.Lista<Empresa>(intent));
+                listEmpresas.Adapter = adapter;
+            }, "EMPRESA");
             new EmpresaTask(this).Execute();
         }
 
@@ -99,35 +98,13 @@ namespace PDVMobile.Activitys
         /// The downloaded database is installed: its catalog becomes the stored connection's and
         /// its stores are listed.
         /// </summary>
-        class BackupReceiver : BroadcastReceiver
+        void BancoInstalado(Intent intent)
         {
-            readonly CadastroConexaoActivity activity;
-            public BackupReceiver(CadastroConexaoActivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
+            if (intent.GetBooleanExtra("result", false) && Configuracoes.grupoEmpresa != null)
             {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                if (intent.GetBooleanExtra("result", false) && Configuracoes.grupoEmpresa != null)
-                {
-                    activity.txtBanco.Text = Configuracoes.grupoEmpresa.catalog;
-                    activity.SalvaConexao(Configuracoes.grupoEmpresa.catalog);
-                    activity.CarregaEmpresas();
-                }
-            }
-        }
-
-        class EmpresaReceiver : BroadcastReceiver
-        {
-            readonly CadastroConexaoActivity activity;
-            public EmpresaReceiver(CadastroConexaoActivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                var empresas = JsonConvert.DeserializeObject<List<Empresa>>(intent.GetStringExtra("result") ?? "null")
-                    ?? new List<Empresa>();
-                activity.adapter = new EmpresaAdapter(activity, empresas);
-                activity.listEmpresas.Adapter = activity.adapter;
+                txtBanco.Text = Configuracoes.grupoEmpresa.catalog;
+                SalvaConexao(Configuracoes.grupoEmpresa.catalog);
+                CarregaEmpresas();
             }
         }
     }

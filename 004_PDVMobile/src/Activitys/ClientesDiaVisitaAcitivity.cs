@@ -3,12 +3,11 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Widget;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AsyncTasks;
 using SearchView = Android.Support.V7.Widget.SearchView;
 
@@ -40,22 +39,8 @@ namespace PDVMobile.Activitys
 
         void Carrega(string pesquisa)
         {
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(new ClientesReceiver(this), new IntentFilter(FILTRO));
+            TarefaReceiver.Registra(this, true, intent => listView.Adapter = new ClientesDiaVisitaAdapter(this, ClientesListAcitivity.ComTitulos(intent)), FILTRO);
             new ClientesTask(FILTRO, this, pesquisa, diaVisita).Execute();
-        }
-
-        class ClientesReceiver : BroadcastReceiver
-        {
-            readonly ClientesDiaVisitaAcitivity activity;
-            public ClientesReceiver(ClientesDiaVisitaAcitivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                var clientes = JsonConvert.DeserializeObject<List<Cliente>>(intent.GetStringExtra("result") ?? "null") ?? new List<Cliente>();
-                clientes.ForEach(c => c.listTitulos = c.listTitulos ?? new List<Titulo>());
-                activity.listView.Adapter = new ClientesDiaVisitaAdapter(activity, clientes);
-            }
         }
     }
 }

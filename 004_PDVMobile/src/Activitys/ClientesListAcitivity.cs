@@ -2,12 +2,11 @@ using System.Collections.Generic;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Widget;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AsyncTasks;
 using SearchView = Android.Support.V7.Widget.SearchView;
 
@@ -38,24 +37,20 @@ namespace PDVMobile.Activitys
 
         void Carrega(ClientesTask task)
         {
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(new ClientesReceiver(this), new IntentFilter(FILTRO));
+            TarefaReceiver.Registra(this, true, intent =>
+            {
+                adapter = new ClientesAdapter(this, ComTitulos(intent));
+                listView.Adapter = adapter;
+            }, FILTRO);
             task.Execute();
         }
 
-        /// <summary>Shows the task's clients; a list read without its títulos gets an empty one (the adapter counts them).</summary>
-        class ClientesReceiver : BroadcastReceiver
+        /// <summary>The task's clients; a list read without its títulos gets an empty one (the adapters count them).</summary>
+        internal static List<Cliente> ComTitulos(Intent intent)
         {
-            readonly ClientesListAcitivity activity;
-            public ClientesReceiver(ClientesListAcitivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                var clientes = JsonConvert.DeserializeObject<List<Cliente>>(intent.GetStringExtra("result") ?? "null") ?? new List<Cliente>();
-                clientes.ForEach(c => c.listTitulos = c.listTitulos ?? new List<Titulo>());
-                activity.adapter = new ClientesAdapter(activity, clientes);
-                activity.listView.Adapter = activity.adapter;
-            }
+            var clientes = TarefaReceiver.Lista<Cliente>(intent);
+            clientes.ForEach(c => c.listTitulos = c.listTitulos ?? new List<Titulo>());
+            return clientes;
         }
     }
 }

@@ -51,7 +51,11 @@ namespace PDVMobile.Activitys
         /// <summary>Reads the orders again (PedidoTask, "PEDIDOS").</summary>
         public void Carrega()
         {
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(new PedidosReceiver(this), new IntentFilter("PEDIDOS"));
+            TarefaReceiver.Registra(this, true, intent =>
+            {
+                adapter = new PedidoAdapter(this, TarefaReceiver.Lista<Pedido>(intent));
+                listView.Adapter = adapter;
+            }, "PEDIDOS");
             new PedidoTask(this, 0).Execute();
         }
 
@@ -65,20 +69,6 @@ namespace PDVMobile.Activitys
         {
             receiver = new PedidoReceiver();
             LocalBroadcastManager.GetInstance(context).RegisterReceiver(receiver, new IntentFilter("SINC_PEDIDO"));
-        }
-
-        class PedidosReceiver : BroadcastReceiver
-        {
-            readonly PedidoActivity activity;
-            public PedidosReceiver(PedidoActivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                var pedidos = JsonConvert.DeserializeObject<List<Pedido>>(intent.GetStringExtra("result") ?? "null") ?? new List<Pedido>();
-                activity.adapter = new PedidoAdapter(activity, pedidos);
-                activity.listView.Adapter = activity.adapter;
-            }
         }
 
         /// <summary>

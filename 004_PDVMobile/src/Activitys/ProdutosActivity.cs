@@ -9,7 +9,6 @@ using Android.Support.V7.Widget;
 using Android.Widget;
 using SearchView = Android.Support.V7.Widget.SearchView;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
 using PDVMobile.AsyncTasks;
 using PDVMobile.Utils;
@@ -26,7 +25,7 @@ namespace PDVMobile.Activitys
         /// <summary>The adapter's list: refilled in place, never replaced.</summary>
         readonly List<Produto> dataSet = new List<Produto>();
         ProdutosAdapter adapter;
-        ProdutosReceiver receiver;
+        TarefaReceiver receiver;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -49,8 +48,12 @@ namespace PDVMobile.Activitys
             FindViewById<ListView>(Resource.Id.listViewProdutos).Adapter = adapter;
             FindViewById<SearchView>(Resource.Id.searchProdutos).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
 
-            receiver = new ProdutosReceiver(this);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(receiver, new IntentFilter("PRODUTOS_PESQUISA"));
+            receiver = TarefaReceiver.Registra(this, false, intent =>
+            {
+                dataSet.Clear();
+                dataSet.AddRange(TarefaReceiver.Lista<Produto>(intent));
+                adapter.NotifyDataSetChanged();
+            }, "PRODUTOS_PESQUISA");
             Pesquisa(string.Empty);
         }
 
@@ -69,19 +72,6 @@ namespace PDVMobile.Activitys
         {
             if (item.ItemId == Android.Resource.Id.Home) Finish();
             return base.OnOptionsItemSelected(item);
-        }
-
-        class ProdutosReceiver : BroadcastReceiver
-        {
-            readonly ProdutosActivity activity;
-            public ProdutosReceiver(ProdutosActivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                activity.dataSet.Clear();
-                activity.dataSet.AddRange(JsonConvert.DeserializeObject<List<Produto>>(intent.GetStringExtra("result") ?? "null") ?? new List<Produto>());
-                activity.adapter.NotifyDataSetChanged();
-            }
         }
     }
 }

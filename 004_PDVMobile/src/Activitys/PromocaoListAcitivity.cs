@@ -9,8 +9,8 @@ using Android.Support.V7.Widget;
 using Android.Widget;
 using SearchView = Android.Support.V7.Widget.SearchView;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AsyncTasks;
 
 namespace PDVMobile.Activitys
@@ -25,7 +25,7 @@ namespace PDVMobile.Activitys
         const string PROMOCOES = "PROMOCOES", PROMOCAO_ITENS = "PROMOCAO_ITENS";
         readonly List<ProdutoPromocao> dataSet = new List<ProdutoPromocao>();
         PromocaoAdapterList adapter;
-        Receiver receiver;
+        TarefaReceiver receiver;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -40,10 +40,7 @@ namespace PDVMobile.Activitys
             listView.ItemClick += (s, e) => new ProdutoPromocaoItemTask(PROMOCAO_ITENS, this, adapter.find(e.Position).codigo, null).Execute();
             FindViewById<SearchView>(Resource.Id.searchPromocoes).QueryTextSubmit += (s, e) => new ProdutoPromocaoTask(PROMOCOES, this, e.NewText.Trim()).Execute();
 
-            receiver = new Receiver(this);
-            var filtro = new IntentFilter(PROMOCOES);
-            filtro.AddAction(PROMOCAO_ITENS);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(receiver, filtro);
+            receiver = TarefaReceiver.Registra(this, false, Recebe, PROMOCOES, PROMOCAO_ITENS);
             new ProdutoPromocaoTask(PROMOCOES, this, null).Execute();
         }
 
@@ -70,23 +67,16 @@ namespace PDVMobile.Activitys
             return base.OnOptionsItemSelected(item);
         }
 
-        class Receiver : BroadcastReceiver
+        void Recebe(Intent intent)
         {
-            readonly PromocaoListAcitivity activity;
-            public Receiver(PromocaoListAcitivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
+            if (intent.Action == PROMOCAO_ITENS)
             {
-                var json = intent.GetStringExtra("result") ?? "null";
-                if (intent.Action == PROMOCAO_ITENS)
-                {
-                    activity.MostraItens(JsonConvert.DeserializeObject<List<ProdutoPromocaoItem>>(json) ?? new List<ProdutoPromocaoItem>());
-                    return;
-                }
-                activity.dataSet.Clear();
-                activity.dataSet.AddRange(JsonConvert.DeserializeObject<List<ProdutoPromocao>>(json) ?? new List<ProdutoPromocao>());
-                activity.adapter.NotifyDataSetChanged();
+                MostraItens(TarefaReceiver.Lista<ProdutoPromocaoItem>(intent));
+                return;
             }
+            dataSet.Clear();
+            dataSet.AddRange(TarefaReceiver.Lista<ProdutoPromocao>(intent));
+            adapter.NotifyDataSetChanged();
         }
     }
 }

@@ -8,8 +8,8 @@ using Android.Support.V7.Widget;
 using Android.Widget;
 using SearchView = Android.Support.V7.Widget.SearchView;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AsyncTasks;
 
 namespace PDVMobile.Activitys
@@ -24,7 +24,7 @@ namespace PDVMobile.Activitys
         const string PROSPECTS = "PROSPECTS";
         readonly List<Prospect> dataSet = new List<Prospect>();
         ProspectsAdapter adapter;
-        ProspectReceiver receiver;
+        TarefaReceiver receiver;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -37,8 +37,12 @@ namespace PDVMobile.Activitys
             FindViewById<ListView>(Resource.Id.listViewProspects).Adapter = adapter;
             FindViewById<SearchView>(Resource.Id.searchProspects).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
 
-            receiver = new ProspectReceiver(this);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(receiver, new IntentFilter(PROSPECTS));
+            receiver = TarefaReceiver.Registra(this, false, intent =>
+            {
+                dataSet.Clear();
+                dataSet.AddRange(TarefaReceiver.Lista<Prospect>(intent));
+                adapter.NotifyDataSetChanged();
+            }, PROSPECTS);
             Pesquisa(string.Empty);
         }
 
@@ -57,19 +61,6 @@ namespace PDVMobile.Activitys
         {
             if (item.ItemId == Android.Resource.Id.Home) Finish();
             return base.OnOptionsItemSelected(item);
-        }
-
-        class ProspectReceiver : BroadcastReceiver
-        {
-            readonly ProspectListAcitivity activity;
-            public ProspectReceiver(ProspectListAcitivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                activity.dataSet.Clear();
-                activity.dataSet.AddRange(JsonConvert.DeserializeObject<List<Prospect>>(intent.GetStringExtra("result") ?? "null") ?? new List<Prospect>());
-                activity.adapter.NotifyDataSetChanged();
-            }
         }
     }
 }

@@ -3,13 +3,12 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AsyncTasks;
 
 namespace PDVMobile.Activitys
@@ -31,22 +30,18 @@ namespace PDVMobile.Activitys
             Title = Intent.GetStringExtra("NOME_CLIENTE") ?? Title;
             listView = FindViewById<ListView>(Resource.Id.listView);
             txtTotalGeral = FindViewById<TextView>(Resource.Id.txtTotalGeral);
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(new TitulosReceiver(this), new IntentFilter(FILTRO));
+            TarefaReceiver.Registra(this, true, intent =>
+            {
+                var titulos = TarefaReceiver.Lista<Titulo>(intent);
+                listView.Adapter = new TitulosDetalhesAdapter(this, titulos);
+                txtTotalGeral.Text = Total(titulos);
+            }, FILTRO);
             new TitulosTask(FILTRO, this, Intent.GetIntExtra("CODIGO_CLIENTE", 0)).Execute();
         }
 
-        class TitulosReceiver : BroadcastReceiver
+        internal static string Total(List<Titulo> titulos)
         {
-            readonly TitulosDetalhesListAcitivity activity;
-            public TitulosReceiver(TitulosDetalhesListAcitivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
-            {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                var titulos = JsonConvert.DeserializeObject<List<Titulo>>(intent.GetStringExtra("result") ?? "null") ?? new List<Titulo>();
-                activity.listView.Adapter = new TitulosDetalhesAdapter(activity, titulos);
-                activity.txtTotalGeral.Text = "Total: " + FormataString.CasasDecimais(titulos.Sum(t => t.totalDebito), 2);
-            }
+            return "Total: " + FormataString.CasasDecimais(titulos.Sum(t => t.totalDebito), 2);
         }
     }
 }

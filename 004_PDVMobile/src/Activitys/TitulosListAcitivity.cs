@@ -3,13 +3,12 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Support.V4.Content;
 using Android.Support.V7.App;
 using Android.Widget;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
-using Newtonsoft.Json;
 using PDVMobile.Adapters;
+using PDVMobile.Utils;
 using PDVMobile.AsyncTasks;
 using SearchView = Android.Support.V7.Widget.SearchView;
 
@@ -49,23 +48,14 @@ namespace PDVMobile.Activitys
 
         void Carrega(string pesquisa)
         {
-            LocalBroadcastManager.GetInstance(this).RegisterReceiver(new TitulosReceiver(this), new IntentFilter(FILTRO));
-            new TitulosTask(FILTRO, this, pesquisa).Execute();
-        }
-
-        class TitulosReceiver : BroadcastReceiver
-        {
-            readonly TitulosListAcitivity activity;
-            public TitulosReceiver(TitulosListAcitivity activity) { this.activity = activity; }
-
-            public override void OnReceive(Context context, Intent intent)
+            TarefaReceiver.Registra(this, true, intent =>
             {
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
-                var titulos = JsonConvert.DeserializeObject<List<Titulo>>(intent.GetStringExtra("result") ?? "null") ?? new List<Titulo>();
-                activity.adapter = new TitulosAdapter(activity, titulos);
-                activity.listView.Adapter = activity.adapter;
-                activity.txtTotalGeral.Text = "Total: " + FormataString.CasasDecimais(titulos.Sum(t => t.totalDebito), 2);
-            }
+                var titulos = TarefaReceiver.Lista<Titulo>(intent);
+                adapter = new TitulosAdapter(this, titulos);
+                listView.Adapter = adapter;
+                txtTotalGeral.Text = TitulosDetalhesListAcitivity.Total(titulos);
+            }, FILTRO);
+            new TitulosTask(FILTRO, this, pesquisa).Execute();
         }
     }
 }
