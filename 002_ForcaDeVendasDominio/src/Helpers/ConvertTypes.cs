@@ -5,7 +5,8 @@ namespace ForcaDeVendas.Dominio.Helpers
 {
     /// <summary>
     /// Converts a value read from the database, or given as a where-parameter, to the type of
-    /// the property it belongs to. Types outside the list are returned as they came.
+    /// the property it belongs to. Values always returns a value: types outside the list come back
+    /// as they came.
     /// </summary>
     public static class ConvertTypes
     {
@@ -13,6 +14,15 @@ namespace ForcaDeVendas.Dominio.Helpers
         {
             if (value == null || value is DBNull)
                 return value;
+            return Converte(prop, value) ?? value;
+        }
+
+        /// <summary>
+        /// The value in the property's type, or null when the type is not one of those listed, so
+        /// a reader can leave such a property as it is.
+        /// </summary>
+        internal static object Converte(PropertyInfo prop, object value)
+        {
             object vlrConvert = null;
             if (prop.PropertyType == typeof(DateTime?) || prop.PropertyType == typeof(DateTime))
             {
@@ -37,10 +47,6 @@ namespace ForcaDeVendas.Dominio.Helpers
             else if (prop.PropertyType == typeof(bool?) || prop.PropertyType == typeof(bool) || prop.PropertyType == typeof(bool?))
             {
                 vlrConvert = Converters.TOBoolean(value);
-            }
-            else
-            {
-                vlrConvert = value;
             }
             return vlrConvert;
         }

@@ -93,7 +93,9 @@ namespace ForcaDeVendas.Dominio.Helpers
                             if (value == null)
                                 continue;
 
-                            prop.SetValue(newObject, ConvertTypes.Values(prop, value));
+                            object vlrConvert = ConvertTypes.Converte(prop, value);
+                            if (vlrConvert != null)
+                                prop.SetValue(newObject, vlrConvert);
                         }
                         retorno.Add(newObject);
                     }
