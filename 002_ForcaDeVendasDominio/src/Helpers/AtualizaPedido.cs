@@ -339,9 +339,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                             item.valorAcrescimo = Math.Round(Convert.ToDouble(item.valorTotalOriginal) * valorPercentual / 100, 2);
                             var umPorcDesconto = (Convert.ToDouble(item.valorUnitario) * Convert.ToDouble(item.acrescimo)) / 100;
                             item.valorUnitarioLiquido = item.valorUnitario + (Math.Round(umPorcDesconto, 2));
-                            // On the surcharge side the total is the net unit price alone, not
-                            // multiplied by quantity.
-                            item.valorTotal = Math.Round(Convert.ToDouble(item.valorUnitarioLiquido), 2);
+                            item.valorTotal = Math.Round(Convert.ToDouble(item.valorUnitarioLiquido) * Convert.ToDouble(item.quantidade), 2);
                         }
 
                         var result = itensPedidosDao.UpdateAsync(item).Result;

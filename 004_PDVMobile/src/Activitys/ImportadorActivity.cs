@@ -64,7 +64,8 @@ namespace PDVMobile.Activitys
         {
             try
             {
-                var pedido = CreateDocumentExcel.OpenReader(this, uri);
+                // The workbook holds no prices: the store's prices are taken here.
+                var pedido = AtualizaPedido.InsetPedidoImportado(Configuracoes.modoOffLine, CreateDocumentExcel.OpenReader(this, uri), Configuracoes.empresa, Configuracoes.usuario);
                 // The workbook names the client by code only: the rest comes from the phone's clients.
                 using (var dao = new ClientesDao())
                 {
@@ -105,6 +106,7 @@ namespace PDVMobile.Activitys
             novo.cancelado = "N";
             novo.status = 0;
             novo.dataCadastro = DateTime.Now;
+            novo.emissao = DateTime.Now.Date;
             novo.codigoLoja = Configuracoes.empresa.codigo;
             novo.itensPedido.ForEach(i => i.valorTotal = i.quantidade * i.valorUnitario);
             novo.valorTotalProduto = novo.itensPedido.Sum(i => i.valorTotal);

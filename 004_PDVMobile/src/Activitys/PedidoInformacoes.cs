@@ -7,7 +7,6 @@ using Android.Support.V4.View;
 using Android.Support.V7.App;
 using Android.Views;
 using Android.Webkit;
-using ForcaDeVendas.Dominio.PDVMobile.Dao;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using PDVMobile.Adapters;
 using PDVMobile.Fragments;
@@ -33,15 +32,15 @@ namespace PDVMobile.Activitys
             SetContentView(Resource.Layout.activity_pedido_informacoes);
             SetSupportActionBar(FindViewById<Toolbar>(Resource.Id.toolbar));
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
-            using (var dao = new ItensPedidoDao()) _dataSet.itensPedido = dao.GetIdPedidoAsync(_dataSet.codigo).Result;
-            using (var dao = new PedidoEnderecoDao()) _dataSet.pedidoEndereco = dao.GetForPedidoAsync(_dataSet.codigo).Result ?? new PedidoEndereco();
+            webView = FindViewById<WebView>(Resource.Id.webView);
+            // gerarHtml loads the order's items and address; an order without an address row gets an empty one.
+            webView.LoadDataWithBaseURL(null, SharePedido.gerarHtml(_dataSet), "text/html", "UTF-8", null);
+            _dataSet.pedidoEndereco = _dataSet.pedidoEndereco ?? new PedidoEndereco();
 
             var fragments = new List<FragmentBase> { FragmentItensPedidoInfor.NewInstance(), FragmentInforFechamentoVenda.NewInstance() };
             var viewPager = FindViewById<ViewPager>(Resource.Id.viewpager);
             viewPager.Adapter = new ListFragmentPagerAdapter(SupportFragmentManager, fragments, new List<string> { "Itens", "Fechamento" });
             FindViewById<TabLayout>(Resource.Id.tabs).SetupWithViewPager(viewPager);
-            webView = FindViewById<WebView>(Resource.Id.webView);
-            webView.LoadDataWithBaseURL(null, SharePedido.gerarHtml(_dataSet), "text/html", "UTF-8", null);
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

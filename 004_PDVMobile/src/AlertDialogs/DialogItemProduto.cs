@@ -78,6 +78,7 @@ namespace PDVMobile.AlertDialogs
         {
             this.context = context;
             this.sairTela = sairTela;
+            pedidoInforPisos = null;
         }
 
         public void Show()

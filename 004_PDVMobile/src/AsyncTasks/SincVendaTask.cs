@@ -13,6 +13,7 @@ using ForcaDeVendas.Dominio.PDVMobile.Models;
 using ForcaDeVendas.Dominio.SincronizaErp;
 using PDVMobile.AlertDialogs;
 using PDVMobile.Utils;
+using ClientesDao = ForcaDeVendas.Dominio.GenericDao.ClientesDao;
 
 namespace PDVMobile.AsyncTasks
 {
@@ -109,7 +110,7 @@ namespace PDVMobile.AsyncTasks
                 var cliente = Configuracoes.cliente;
                 if (pedido.codigoCliente > 0)
                 {
-                    using (var clientesDao = new ClientesDao())
+                    using (var clientesDao = new ClientesDao(Configuracoes.modoOffLine))
                     {
                         cliente = clientesDao.GetForCnpjCpfAsync(pedido.cnpjCpf).Result;
                     }

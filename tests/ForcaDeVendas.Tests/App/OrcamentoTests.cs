@@ -196,6 +196,20 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("#txtAditionarProduto_Total \"150.00\"", tela);
         }
 
+        /// <summary>Job 3: an item added after a floor item, without the calculator, stores no floor record.</summary>
+        [Fact]
+        public void So_o_item_da_calculadora_guarda_o_registro_de_piso()
+        {
+            var db = Banco(fatorCaixaMetros: 2.5);
+            db.Insert(new Produto { codigo = 11, codigoLoja = 1, codigoRamo = 1, nome = "AREIA", unidade = "M3", ativo = "S" });
+            db.Insert(new PrecoProduto { codigoLoja = 1, codigoRamo = 1, produtoCodigo = 11, produtoNome = "AREIA", precoVenda = 20, precoAvenda = 20, precoAremar = 20, precoRemarcacao = 20, diferido = "N", estoque_atual = 100, estoque_loja = 100 });
+            Configuracoes.listParametro = new List<Parametro> { Param("CALCULO_QTD_CAIXAPISO", 2) };
+            AdicionaProduto();
+            Faz("type comprimento 4", "type largura 3", "dialog Adicionar", "dialog Adicionar", "type searchViewProduto AREIA", "dialog Adicionar");
+            Assert.Equal(2, Itens().Count);
+            using (var dao = new PedidoInforPisosDao()) Assert.Equal(10, Assert.Single(dao.GetListAsync(Configuracoes.pedido.codigo).Result).codigoProduto);
+        }
+
         /// <summary>Job 3: an item's row menu edits its quantity and removes it.</summary>
         [Fact]
         public void Edita_e_remove_o_item()
@@ -290,6 +304,20 @@ namespace ForcaDeVendas.Tests.App
             tela = Faz("dialog Aplicar");
             Assert.Contains("Pedido atualizada com sucesso.", tela);
             Assert.Equal(85.50, (double)Gravado().valorTotalVenda, 2);
+        }
+
+        /// <summary>Job 5: a surcharge on the whole order raises each line by its quantity, as the dialog previews.</summary>
+        [Fact]
+        public void Acrescimo_no_total_do_pedido()
+        {
+            Banco();
+            Configuracoes.listParametro = new List<Parametro> { Param("PARAM16", 2, "0"), Param("DESCMAXIMO", 1, "10") };
+            Configuracoes.listConfiguracoes = new List<ConfiguracaoErp>();
+            AdicionaProduto();
+            Faz("type txtAditionarProduto_Qtd 3", "dialog Adicionar", "item tabs 2");
+            Assert.Contains("#lbl_valor_liquido \"94.50\"", Faz("menu action_desconto", "click r_button_acrescimo", "type txtPercentual 5"));
+            Faz("dialog Aplicar");
+            Assert.Equal(94.50, (double)Gravado().valorTotalVenda, 2);
         }
 
         /// <summary>Job 6: an entry and a due date changed in the parcel's dialog are stored with the closed order.</summary>

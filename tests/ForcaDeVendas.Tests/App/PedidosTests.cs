@@ -113,6 +113,17 @@ namespace ForcaDeVendas.Tests.App
         }
 
         [Fact]
+        public void Detalhes_do_pedido_sem_endereco_abrem_e_fecham()
+        {
+            Grava(1);
+            new ContextPdvMobile().db.DeleteAll<PedidoEndereco>();
+            Runner.Start(typeof(PedidoActivity));
+            Assert.Contains("CIMENTO CP2", Faz("item listView 0"));
+            Faz("back");
+            Assert.IsType<PedidoActivity>(Runner.TopActivity);
+        }
+
+        [Fact]
         public void Pressionar_o_pedido_pergunta_e_apaga_o_que_so_o_telefone_tem()
         {
             Grava(1); Grava(2, "JOSE LIMA");
@@ -137,8 +148,10 @@ namespace ForcaDeVendas.Tests.App
         {
             using (var erp = new Erp.ErpBanco())
             {
-                erp.Exec("INSERT INTO PAGTO (CODIGO, CODLOJA, NOME) VALUES (4, 1, 'CARTAO'); INSERT INTO SEQ_NVENDA2 VALUES (1, 1)");
-                Grava(1); GravaCliente();
+                // Connected to the ERP only: the client stands in the ERP, not on the phone.
+                Configuracoes.modoOffLine = false;
+                erp.Exec("INSERT INTO PAGTO (CODIGO, CODLOJA, NOME) VALUES (4, 1, 'CARTAO'); INSERT INTO SEQ_NVENDA2 VALUES (1, 1); INSERT INTO CLIENTES (CODIGO, CODLOJA, NOME, CGC_CPF) VALUES (101, 1, 'MARIA SOUZA', '12345678909')");
+                Grava(1);
                 Runner.Start(typeof(PedidoActivity));
                 Assert.Contains("Pedido sincronizado com sucesso", Faz("click imageViewMenu:0", "menu Sincronizar"));
                 var pedido = Le(1);
@@ -181,12 +194,18 @@ namespace ForcaDeVendas.Tests.App
         public void Importa_o_pedido_de_uma_planilha()
         {
             GravaCliente();
+            var db = new ContextPdvMobile().db;
+            foreach (var (codigo, nome, preco) in new[] { (500, "CIMENTO CP2", 32.5), (501, "CAL HIDRATADA", 6.6) })
+            {
+                db.Insert(new Produto { codigo = codigo, codigoLoja = 1, nome = nome, ativo = "S" });
+                db.Insert(new PrecoProduto { codigoLoja = 1, produtoCodigo = codigo, precoRemarcacao = preco });
+            }
             Planilha(Path.Combine(Directory.CreateDirectory(Path.Combine(Device, "sdcard", "Download")).FullName, "pedido.xlsx"), "V1&0&0&101&1",
                 new object[] { "Código", "Descrição do produto", "Valor R$", "Quantidade" }, new object[] { 500, "CIMENTO CP2", 32.5, 3 }, new object[] { 501, "CAL HIDRATADA", 6.6, 10 });
             Runner.Start(typeof(ImportadorActivity));
             Assert.Matches("MARIA SOUZA[\\s\\S]*CIMENTO CP2[\\s\\S]*CAL HIDRATADA", Faz("click btnArquivo"));
             Faz("click btnImportar");
-            Assert.Equal("MARIA SOUZA", Le(1).nomeCliente);
+            Assert.Equal(("MARIA SOUZA", 163.5, DateTime.Today), (Le(1).nomeCliente, Le(1).valorTotalVenda ?? 0, Le(1).emissao));
             using (var dao = new ItensPedidoDao()) Assert.Equal(new[] { 3.0, 10.0 }, dao.GetIdPedidoAsync(1).Result.Select(i => (double)i.quantidade));
         }
 
