@@ -70,7 +70,7 @@ namespace PDVMobile.Activitys
                 nome = txtNome.Text.Trim().ToUpper(), razao = txtNome.Text.Trim().ToUpper(),
                 endereco = txtEndereco.Text, bairro = txtBairro.Text, cidade = txtCidade.Text, estado = txtEstado.Text,
                 cnpjCpf = cnpjCpf, inscricaoRg = txtInscricaoRg.Text, fone = txtFone.Text, cep = txtCep.Text, email = txtEmail.Text,
-                pessoa_fj = cnpjCpf.Length == 14 ? "J" : "F", ativo = 1, observacao = string.Empty,
+                pessoa_fj = cnpjCpf.Length == 14 ? "J" : "F", ativo = 1, observacao = string.Empty, sexo = string.Empty,
                 codigoVendedor = Configuracoes.usuario?.codigoFuncionario ?? 0
             };
             TarefaReceiver.Registra(this, true, intent => { if (intent.GetBooleanExtra("CLIENTE_SINC", false)) Finish(); }, "CLIENTE_ADD");

@@ -13,9 +13,9 @@ using SearchView = Android.Support.V7.Widget.SearchView;
 namespace PDVMobile.Activitys
 {
     /// <summary>
-    /// The store's clients: the first 100 on opening; typing narrows the shown list, a submitted
-    /// search reads the database again. Each row's menu is the adapter's (details, títulos, maps,
-    /// gallery).
+    /// The store's clients: the first 100 on opening and when the search box is emptied; typing
+    /// narrows the shown list, a submitted search reads the database again. Each row's menu is the
+    /// adapter's (details, títulos, maps, gallery).
     /// </summary>
     [Activity(Label = "Clientes", Icon = "@drawable/Icon")]
     public class ClientesListAcitivity : AppCompatActivity
@@ -30,7 +30,7 @@ namespace PDVMobile.Activitys
             SetContentView(Resource.Layout.activity_clientes_list);
             listView = FindViewById<ListView>(Resource.Id.listView);
             var searchView = FindViewById<SearchView>(Resource.Id.searchView);
-            searchView.QueryTextChange += (s, e) => adapter?.filterShearc(e.NewText ?? string.Empty);
+            searchView.QueryTextChange += (s, e) => { if (string.IsNullOrEmpty(e.NewText)) Carrega(new ClientesTask(FILTRO, this, 0)); else adapter?.filterShearc(e.NewText); };
             searchView.QueryTextSubmit += (s, e) => Carrega(new ClientesTask(FILTRO, this, e.Query, null));
             Carrega(new ClientesTask(FILTRO, this, 0));
         }

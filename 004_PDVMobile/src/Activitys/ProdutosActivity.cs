@@ -16,8 +16,9 @@ using PDVMobile.Utils;
 namespace PDVMobile.Activitys
 {
     /// <summary>
-    /// The store's products (ProdutosTask, "PRODUTOS_PESQUISA"): all of them at start, then those
-    /// the search finds (none found: an empty list). A row's menu shows the product's details.
+    /// The store's products (ProdutosTask, "PRODUTOS_PESQUISA"): all of them at start and when the
+    /// search box is emptied, else those the search finds (none found: an empty list). A row's menu
+    /// shows the product's details.
     /// </summary>
     [Activity(Label = "Produtos")]
     public class ProdutosActivity : AppCompatActivity
@@ -47,6 +48,7 @@ namespace PDVMobile.Activitys
 
             FindViewById<ListView>(Resource.Id.listViewProdutos).Adapter = adapter;
             FindViewById<SearchView>(Resource.Id.searchProdutos).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
+            FindViewById<SearchView>(Resource.Id.searchProdutos).QueryTextChange += (s, e) => { if (e.NewText.Length == 0) Pesquisa(string.Empty); };
 
             receiver = TarefaReceiver.Registra(this, false, intent =>
             {

@@ -139,7 +139,7 @@ namespace PDVMobile.AsyncTasks
                     file.Delete();
                 }
 
-                using (TelvarenAmazonS3 amazonS3 = new TelvarenAmazonS3("empresa-exemplo.pdvmobile"))
+                using (TelvarenAmazonS3 amazonS3 = new TelvarenAmazonS3("sellevo.pdvmobile"))
                 {
                     // The download is not awaited; the loop below polls its progress once a second
                     // until it reports 100 or the task is cancelled.

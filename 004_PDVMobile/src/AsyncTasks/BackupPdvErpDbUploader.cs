@@ -108,7 +108,7 @@ namespace PDVMobile.AsyncTasks
                 using (Compactador compactador = new Compactador())
                 {
                     //compacta caminho temp zip caminho do banco
-                    compactador.Compactar(targetPatchPath, pathSellevo, zipPathTemp, "ZIP_PASSWORD_PLACEHOLDER", 9);
+                    compactador.Compactar(targetPatchPath, pathSellevo, zipPathTemp, "<ZIP_PASSWORD>", 9);
                 }
 
                 downloadFile = new FileInfo(zipPath);

@@ -77,7 +77,6 @@ namespace PDVMobile.AsyncTasks
                         error = "Erro na inserir cliente";
                         return false;
                     }
-                    var result = clientesDao.InsertAsync(cliente).Result;
                     return true;
                 }
             }

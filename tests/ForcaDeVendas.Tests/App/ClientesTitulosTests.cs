@@ -1,5 +1,6 @@
 using ForcaDeVendas.Dominio;
 using ForcaDeVendas.Dominio.Helpers;
+using ForcaDeVendas.Dominio.PDVMobile.Dao;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
 using ForcaDeVendas.Tests.Cloud;
 using ForcaDeVendas.Tests.Erp;
@@ -66,6 +67,40 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("TitulosDetalhesListAcitivity \"MARIA SOUZA\"", tela);
             Assert.Contains("Total: 200.00", tela);
             Assert.Contains("2 rows", tela);
+        }
+
+        /// <summary>Emptying the search box after a submitted search shows the whole list again.</summary>
+        [Fact]
+        public void Pesquisa_esvaziada_mostra_a_lista_toda()
+        {
+            BancoDoCelular();
+            Runner.Start(typeof(ClientesListAcitivity));
+            Assert.Contains("1 rows", Faz("type searchView maria"));
+            Assert.Contains("3 rows", Faz("type searchView "));
+        }
+
+        /// <summary>Online, a new client goes to the ERP's CLIENTES and to the phone.</summary>
+        [Fact]
+        public void Cliente_novo_online_fica_no_erp_e_no_celular()
+        {
+            erp = new ErpBanco();
+            erp.Exec("INSERT INTO CLIENTES (CODIGO, CODLOJA, SEQUENCIA, NOME) VALUES (14, 1, 4, 'ANTIGO')");
+            Runner.Start(typeof(CadastroClienteActivity));
+            Assert.Contains("Cliente sincronizado com sucesso", Faz("type txtNome Joao Neto", "type txtCnpjCpf 11.444.777/0001-61", "click btnSalvar"));
+            Assert.Equal("JOAO NETO", erp.Scalar("SELECT NOME FROM CLIENTES WHERE CGC_CPF = '11444777000161'"));
+            using (var dao = new ClientesDao()) Assert.NotNull(dao.GetForCnpjCpfAsync("11444777000161").Result);
+        }
+
+        /// <summary>Offline, a new client is sent to the cloud and stored on the phone once.</summary>
+        [Fact]
+        public void Cliente_novo_offline_e_listado_uma_vez()
+        {
+            BancoDoCelular();
+            Configuracoes.grupoEmpresa = Cloud.NovoGrupo("11222333000181");
+            using (var dao = new ConexaoDao()) dao.InsertAsync(new Conexao { source = "erp", catalog = "LOJA" }).Wait(); // as the store choice left it
+            Runner.Start(typeof(CadastroClienteActivity));
+            Faz("type txtNome Joao Neto", "type txtCnpjCpf 111.444.777-35", "click btnSalvar");
+            Assert.Contains("4 rows", Runner.Start(typeof(ClientesListAcitivity)));
         }
 
         /// <summary>Job 1: clients to visit from today to a week later; the menu opens their títulos.</summary>

@@ -107,7 +107,7 @@ namespace ForcaDeVendas.Tests.App
             banco.Close();
             using (var zip = new Compactador())
                 zip.Compactar(arquivo, pasta, catalog + ".zip", "<ZIP_PASSWORD>", 9);
-            using (var s3 = new TelvarenAmazonS3("empresa-exemplo.pdvmobile"))
+            using (var s3 = new TelvarenAmazonS3("sellevo.pdvmobile"))
                 s3.Upload(Path.Combine(pasta, catalog + ".zip"), "banco/release/33444555000166");
         }
     }

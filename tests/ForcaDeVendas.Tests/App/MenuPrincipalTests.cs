@@ -1,3 +1,4 @@
+using AndroidStub.Host;
 using ForcaDeVendas.Dominio;
 using ForcaDeVendas.Dominio.Helpers;
 using ForcaDeVendas.Dominio.PDVMobile.Models;
@@ -60,6 +61,23 @@ namespace ForcaDeVendas.Tests.App
                 var arquivos = s3.ListFilesAsync("backup/release/11222333000181").Result;
                 Assert.Contains("LOJA_" + Configuracoes.idDevice + ".zip", arquivos);
             }
+        }
+
+        [Fact]
+        public void Restaurar_backup_traz_de_volta_o_banco_enviado_ao_sair()
+        {
+            // A CNPJ of its own, so its backup is the only one listed; the stores are then read from the phone.
+            Runner.OnUi(() => { PreferenceUtils.PutCnpjCpf(Runner.TopActivity, "44.555.666/0001-77"); PreferenceUtils.PutModoOffLine(Runner.TopActivity, true); return 0; });
+            using (var db = new ContextPdvMobile().db) db.Insert(new Empresa { codigo = 1, nome = "LOJA UM", token = "T1", sincronizar = true });
+            Faz("back", "dialog Sim", "dialog Sim");
+            using (var db = new ContextPdvMobile().db) db.Execute("UPDATE Empresa SET nome = ?", "LOJA RENOMEADA");
+
+            Runner.Dispose();
+            using var proximo = new AppRunner(typeof(SplashActivity).Assembly);
+            proximo.Start(typeof(CadastroConexaoActivity));
+            proximo.Send("click btnRestaurarBackup");
+            var tela = proximo.Send("item simpleListView 0");
+            Assert.Contains("Nome: LOJA UM", tela);
         }
     }
 }

@@ -87,6 +87,17 @@ namespace ForcaDeVendas.Tests.App
             using (Online()) ListaPesquisaEDetalhes();
         }
 
+        /// <summary>Emptying the search box after a search that found nothing shows every product again.</summary>
+        [Fact]
+        public void Pesquisa_esvaziada_mostra_todos_os_produtos()
+        {
+            Offline();
+            ProdutosNoCelular();
+            Runner.Start(typeof(ProdutosActivity));
+            Assert.Contains("0 rows", Faz("type searchProdutos NADA"));
+            Assert.Contains("2 rows", Faz("type searchProdutos "));
+        }
+
         /// <summary>Job 4: the store's active promotions, and a promotion's items with both prices.</summary>
         void PromocaoEItens()
         {
