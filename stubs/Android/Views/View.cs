@@ -123,6 +123,14 @@ namespace Android.Views
         /// <summary>Children the host prints below this view (a ViewGroup's children, a list's rows).</summary>
         protected internal virtual IEnumerable<View> DescribeChildren() { yield break; }
 
+        /// <summary>The state Android saves of a view with an id (null: none), put back when the view is made again.</summary>
+        protected internal virtual object SaveState() => null;
+        protected internal virtual void RestoreState(object state) { }
+
+        /// <summary>Android's saveHierarchyState / restoreHierarchyState: the saved states of this view and the views in it, by id.</summary>
+        internal virtual void SaveHierarchyState(Dictionary<int, object> states) { if (Id != -1 && SaveState() is object s) states[Id] = s; }
+        internal virtual void RestoreHierarchyState(Dictionary<int, object> states) { if (Id != -1 && states.TryGetValue(Id, out var s)) RestoreState(s); }
+
         /// <summary>Called after inflation has set the view's own attributes, before its children are added.</summary>
         protected internal virtual void OnInflate(IAttributeSet attrs) { }
 

@@ -41,6 +41,11 @@ namespace Android.Views
 
         protected internal override IEnumerable<View> DescribeChildren() => children.ToArray();
 
+        /// <summary>False for a list, whose rows Android does not save (dispatchFreezeSelfOnly).</summary>
+        internal virtual bool SavesChildren => true;
+        internal override void SaveHierarchyState(Dictionary<int, object> states) { base.SaveHierarchyState(states); if (SavesChildren) foreach (var c in children) c.SaveHierarchyState(states); }
+        internal override void RestoreHierarchyState(Dictionary<int, object> states) { base.RestoreHierarchyState(states); if (SavesChildren) foreach (var c in children.ToArray()) c.RestoreHierarchyState(states); }
+
         internal override int CountLeaves()
         {
             int n = 0;

@@ -133,6 +133,7 @@ namespace Android.Widget
         }
 
         public override void AddView(View child) => throw new NotSupportedException("addView(View) is not supported in AdapterView");
+        internal override bool SavesChildren => false;
 
         sealed class Observer : DataSetObserver
         {
@@ -230,6 +231,8 @@ namespace Android.Widget
             AndroidStub.UiLoop.Post(() => { if (SelectedItemPosition == position) RaiseItemSelected(position); });
         }
         public void SetSelection(int position, bool animate) => SetSelection(position);
+        protected internal override object SaveState() => SelectedItemPosition;
+        protected internal override void RestoreState(object state) => SetSelection((int)state);
 
         internal override void DataChanged()
         {

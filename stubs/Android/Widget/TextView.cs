@@ -89,6 +89,8 @@ namespace Android.Widget
         public void SetSelection(int index) { if (index < 0 || index > Text.Length) throw new IndexOutOfRangeException("setSpan (" + index + " ... " + index + ") ends beyond length " + Text.Length); SelectionStart = SelectionEnd = index; }
         public void SetSelection(int start, int stop) { SetSelection(start); SelectionEnd = stop; }
         public void SelectAll() { SelectionStart = 0; SelectionEnd = Text.Length; }
+        protected internal override object SaveState() => Text;
+        protected internal override void RestoreState(object state) => Text = (string)state;
     }
 
     public class AutoCompleteTextView : EditText
@@ -132,6 +134,8 @@ namespace Android.Widget
         }
         public virtual void Toggle() => Checked = !Checked;
         protected internal override void OnClicked() => Toggle();
+        protected internal override object SaveState() => Checked;
+        protected internal override void RestoreState(object state) => Checked = (bool)state;
         protected internal override string DescribeState() => (Checked ? "[x] " : "[ ] ") + base.DescribeState();
     }
 

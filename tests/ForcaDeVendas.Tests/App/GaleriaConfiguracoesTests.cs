@@ -47,6 +47,18 @@ namespace ForcaDeVendas.Tests.App
             Assert.DoesNotContain("ProgressBar", tela);
         }
 
+        [Fact]
+        public void Video_abre_uma_vez_e_toca_ao_voltar_a_galeria()
+        {
+            using var erp = Modo(true);
+            Runner.Start(typeof(CadastroLicencaActivity));
+            Grava(7, "visita.mp4");
+            Runner.Start(typeof(GalleryActivity), Galeria(7));
+
+            Faz("click linearLayoutContainerViewGallery", "back", "dialog Sim");
+            Assert.Contains(" playing", Faz("click linearLayoutContainerViewGallery"));
+        }
+
         [Theory, InlineData(true), InlineData(false)]
         public void Adicionar_foto_envia_ao_s3_e_grava_o_registro(bool offline)
         {

@@ -68,6 +68,18 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal("ANA", Gravado().nomeUsuario);
         }
 
+        /// <summary>Job 2: the client tab keeps its fields after a round trip through the closing tab.</summary>
+        [Fact]
+        public void Aba_do_cliente_guarda_os_campos_ao_voltar()
+        {
+            Banco();
+            Abre();
+            Faz("type searchView MARIA", "click btnPesquisar", "item lv_clientes 0", "item tabs 2");
+            var tela = Faz("item tabs 0");
+            Assert.Contains("#edtNome \"MARIA SILVA\"", tela);
+            Assert.Contains("#edtEndereco \"RUA A\"", tela);
+        }
+
         /// <summary>Job 2: an inactive client is not taken: it asks for a release, which opens the supervisor's login.</summary>
         [Fact]
         public void Cliente_inativo_pede_liberacao_pelo_login_do_supervisor()

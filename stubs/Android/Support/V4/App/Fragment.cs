@@ -2,6 +2,7 @@
 // driven by its FragmentManager in step with the activity; its view goes into the container it was added to, and
 // with HasOptionsMenu it adds items to the activity's options menu while it is added and its menu visible.
 using System;
+using System.Collections.Generic;
 using Android.Content;
 using Android.Content.Res;
 using Android.OS;
@@ -17,6 +18,7 @@ namespace Android.Support.V4.App
         internal int state;               // FragmentManager.Initializing .. Resumed
         internal int containerId;
         internal bool menuVisible = true;
+        internal Bundle savedState;       // the state it is made again with (Android's setInitialSavedState)
         bool hasOptionsMenu;
 
         public Fragment() { }
@@ -77,9 +79,21 @@ namespace Android.Support.V4.App
         internal void PerformCreate(Bundle b) { OnAttach(Context); OnCreate(b); }
         internal void PerformCreateView(ViewGroup container)
         {
-            View = OnCreateView(LayoutInflater.From(Context), container, null);
-            if (View != null) { container?.AddView(View); if (IsHidden) View.Visibility = ViewStates.Gone; OnViewCreated(View, null); }
-            OnActivityCreated(null);
+            View = OnCreateView(LayoutInflater.From(Context), container, savedState);
+            if (View != null) { container?.AddView(View); if (IsHidden) View.Visibility = ViewStates.Gone; OnViewCreated(View, savedState); }
+            OnActivityCreated(savedState);
+            if (savedState?.Get("android:view_state") is Dictionary<int, object> views) View?.RestoreHierarchyState(views);
+            savedState = null;
+        }
+
+        /// <summary>Android's FragmentManager.SaveFragmentInstanceState: the saved states of its view's views that have ids.</summary>
+        internal Bundle SaveState()
+        {
+            var views = new Dictionary<int, object>();
+            View?.SaveHierarchyState(views);
+            var b = new Bundle();
+            b.Put("android:view_state", views);
+            return b;
         }
         internal void PerformDestroyView()
         {

@@ -97,7 +97,7 @@ namespace Android.Support.V4.App
             {
                 switch (f.state)
                 {
-                    case Initializing: f.PerformCreate(null); break;
+                    case Initializing: f.PerformCreate(f.savedState); break;
                     case Created: f.PerformCreateView(Container(f.containerId)); break;
                     case ActivityCreated: f.OnStart(); break;
                     case Started: f.OnResume(); break;

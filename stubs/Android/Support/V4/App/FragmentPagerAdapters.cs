@@ -1,6 +1,7 @@
 // Stand-in for Android.Support.V4.App.FragmentStatePagerAdapter and FragmentPagerAdapter (Android Support v4): pager
 // pages that are fragments, added to the pager's container through the FragmentManager. The state adapter removes the
-// fragment of a page that leaves the pager's range; the plain one only detaches (hides) it and reuses it by position.
+// fragment of a page that leaves the pager's range, keeping the state of its views, which the page's fragment gets back
+// when the page is made again; the plain one only detaches (hides) it and reuses it by position.
 using System.Collections.Generic;
 using Android.Views;
 using Android.Support.V4.View;
@@ -12,6 +13,7 @@ namespace Android.Support.V4.App
         protected readonly FragmentManager fm;
         FragmentTransaction tx;
         Fragment primary;
+        readonly Dictionary<int, Android.OS.Bundle> saved = new Dictionary<int, Android.OS.Bundle>();
 
         protected FragmentStatePagerAdapter(FragmentManager fm) { this.fm = fm; }
 
@@ -27,13 +29,18 @@ namespace Android.Support.V4.App
         public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
         {
             var f = GetItem(position);
+            if (saved.TryGetValue(position, out var s)) f.savedState = s;
             f.SetMenuVisibility(false);
             f.UserVisibleHint = false;
             Tx.Add(container.Id, f);
             return f;
         }
 
-        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) => Tx.Remove((Fragment)@object);
+        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
+        {
+            saved[position] = ((Fragment)@object).SaveState();
+            Tx.Remove((Fragment)@object);
+        }
 
         public override void SetPrimaryItem(ViewGroup container, int position, Java.Lang.Object @object)
         {

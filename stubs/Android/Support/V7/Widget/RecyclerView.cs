@@ -33,6 +33,7 @@ namespace Android.Support.V7.Widget
             if (adapter != null) adapter.observers.Remove(this);
             adapter = a;
             if (adapter != null) adapter.observers.Add(this);
+            holders.Clear();    // a new adapter gets fresh holders, as Android does
             Rebuild();
         }
 
@@ -77,6 +78,7 @@ namespace Android.Support.V7.Widget
         }
 
         protected internal override string DescribeState() => holders.Count + " rows";
+        internal override bool SavesChildren => false;
 
         public abstract class Adapter : Java.Lang.Object
         {
