@@ -47,8 +47,9 @@ namespace PDVMobile.Activitys
             SupportActionBar.SetDisplayHomeAsUpEnabled(true);
 
             FindViewById<ListView>(Resource.Id.listViewProdutos).Adapter = adapter;
-            FindViewById<SearchView>(Resource.Id.searchProdutos).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
-            FindViewById<SearchView>(Resource.Id.searchProdutos).QueryTextChange += (s, e) => { if (e.NewText.Length == 0) Pesquisa(string.Empty); };
+            var searchView = FindViewById<SearchView>(Resource.Id.searchProdutos);
+            searchView.QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
+            searchView.QueryTextChange += (s, e) => { if (string.IsNullOrEmpty(e.NewText)) Pesquisa(string.Empty); };
 
             receiver = TarefaReceiver.Registra(this, false, intent =>
             {

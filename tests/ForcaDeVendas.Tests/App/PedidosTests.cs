@@ -205,7 +205,8 @@ namespace ForcaDeVendas.Tests.App
             Runner.Start(typeof(ImportadorActivity));
             Assert.Matches("MARIA SOUZA[\\s\\S]*CIMENTO CP2[\\s\\S]*CAL HIDRATADA", Faz("click btnArquivo"));
             Faz("click btnImportar");
-            Assert.Equal(("MARIA SOUZA", 163.5, DateTime.Today), (Le(1).nomeCliente, Le(1).valorTotalVenda ?? 0, Le(1).emissao));
+            var pedido = Le(1);
+            Assert.Equal(("MARIA SOUZA", 163.5, DateTime.Today), (pedido.nomeCliente, pedido.valorTotalVenda ?? 0, pedido.emissao));
             using (var dao = new ItensPedidoDao()) Assert.Equal(new[] { 3.0, 10.0 }, dao.GetIdPedidoAsync(1).Result.Select(i => (double)i.quantidade));
         }
 
