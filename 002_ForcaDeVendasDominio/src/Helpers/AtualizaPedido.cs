@@ -295,8 +295,8 @@ namespace ForcaDeVendas.Dominio.Helpers
 
         /// <summary>
         /// Applies one percentage to every item, as a discount when descontoAcrescimo is true and
-        /// as a surcharge otherwise, clearing the opposite side; promotion products are skipped
-        /// unless permitirDescProdutoPromocao is set.
+        /// as a surcharge otherwise, clearing the opposite side; a discount leaves promotion products
+        /// at their price, with neither discount nor surcharge, unless permitirDescProdutoPromocao is set.
         /// </summary>
         public static Pedido AtualizaPedidoAllItensDescAcrescimo(Pedido pedido, List<ProdutoPromocaoItem> promocaoItems, UsuarioErp usuario, bool permitirDescProdutoPromocao, bool descontoAcrescimo, double valorPercentual)
         {
@@ -309,8 +309,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                         // SingleOrDefault throws if a product appears twice in promocaoItems.
                         ProdutoPromocaoItem tpValor = promocaoItems.SingleOrDefault(p => p.codigoProduto == item.codigoProduto);
 
-                        if (tpValor != null && !permitirDescProdutoPromocao)
-                            continue;
+                        var percentual = descontoAcrescimo && tpValor != null && !permitirDescProdutoPromocao ? 0 : valorPercentual;
 
                         item.pedidoCodigo = pedido.codigo;
                         item.codigoVendedor = usuario.codigo;
@@ -322,10 +321,10 @@ namespace ForcaDeVendas.Dominio.Helpers
                             item.valorTotalOriginal = Convert.ToDouble(item.valorUnitario) * Convert.ToDouble(item.quantidade);
                             item.acrescimo = 0;
                             item.valorAcrescimo = 0;
-                            item.desconto = valorPercentual;
+                            item.desconto = percentual;
                             // Example at 10% on 3 units of 20.00: original 60.00, valorDesconto
                             // 6.00, net unit 18.00, total 54.00.
-                            item.valorDesconto = Math.Round(Convert.ToDouble(item.valorTotalOriginal) * valorPercentual / 100, 2);
+                            item.valorDesconto = Math.Round(Convert.ToDouble(item.valorTotalOriginal) * percentual / 100, 2);
                             var umPorcDesconto = (Convert.ToDouble(item.valorUnitario) * Convert.ToDouble(item.desconto)) / 100;
                             item.valorUnitarioLiquido = item.valorUnitario - (Math.Round(umPorcDesconto, 2));
                             item.valorTotal = Math.Round(Convert.ToDouble(item.valorUnitarioLiquido) * Convert.ToDouble(item.quantidade), 2);
@@ -345,8 +344,6 @@ namespace ForcaDeVendas.Dominio.Helpers
                         var result = itensPedidosDao.UpdateAsync(item).Result;
                     }
 
-                    // Skipped promotion items still count toward the header totals with their
-                    // existing values.
                     pedido = pedidoAtualizaValores(pedido, pedido.itensPedido);
 
                     using (PedidoDao dao = new PedidoDao())

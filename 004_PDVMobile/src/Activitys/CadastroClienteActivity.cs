@@ -69,8 +69,8 @@ namespace PDVMobile.Activitys
                 codigoloja = Configuracoes.empresa.codigo,
                 nome = txtNome.Text.Trim().ToUpper(), razao = txtNome.Text.Trim().ToUpper(),
                 endereco = txtEndereco.Text, bairro = txtBairro.Text, cidade = txtCidade.Text, estado = txtEstado.Text,
-                cnpjCpf = cnpjCpf, inscricaoRg = txtInscricaoRg.Text, fone = txtFone.Text, cep = txtCep.Text, email = txtEmail.Text,
-                pessoa_fj = cnpjCpf.Length == 14 ? "J" : "F", ativo = 1, observacao = string.Empty, sexo = string.Empty,
+                cnpjCpf = FormataString.formataCnpjCpf(cnpjCpf), inscricaoRg = txtInscricaoRg.Text, fone = txtFone.Text, cep = txtCep.Text, email = txtEmail.Text,
+                pessoa_fj = cnpjCpf.Length == 14 ? "J" : "F", ativo = 0, observacao = string.Empty, sexo = string.Empty,
                 codigoVendedor = Configuracoes.usuario?.codigoFuncionario ?? 0
             };
             TarefaReceiver.Registra(this, true, intent => { if (intent.GetBooleanExtra("CLIENTE_SINC", false)) Finish(); }, "CLIENTE_ADD");

@@ -87,8 +87,8 @@ namespace ForcaDeVendas.Tests.App
             erp.Exec("INSERT INTO CLIENTES (CODIGO, CODLOJA, SEQUENCIA, NOME) VALUES (14, 1, 4, 'ANTIGO')");
             Runner.Start(typeof(CadastroClienteActivity));
             Assert.Contains("Cliente sincronizado com sucesso", Faz("type txtNome Joao Neto", "type txtCnpjCpf 11.444.777/0001-61", "click btnSalvar"));
-            Assert.Equal("JOAO NETO", erp.Scalar("SELECT NOME FROM CLIENTES WHERE CGC_CPF = '11444777000161'"));
-            using (var dao = new ClientesDao()) Assert.NotNull(dao.GetForCnpjCpfAsync("11444777000161").Result);
+            Assert.Equal("JOAO NETO", erp.Scalar("SELECT NOME FROM CLIENTES WHERE CGC_CPF = '11.444.777/0001-61'"));
+            using (var dao = new ClientesDao()) Assert.NotNull(dao.GetForCnpjCpfAsync("11.444.777/0001-61").Result);
         }
 
         /// <summary>Offline, a new client is sent to the cloud and stored on the phone once.</summary>

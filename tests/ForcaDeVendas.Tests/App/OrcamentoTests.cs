@@ -94,6 +94,23 @@ namespace ForcaDeVendas.Tests.App
             Assert.NotEqual(6, Gravado().codigoCliente);
         }
 
+        /// <summary>Job 2 and 6: a client added from the editor is taken without a release, and its order is sent now.</summary>
+        [Fact]
+        public void Cliente_novo_e_vendido_sem_liberacao_e_o_pedido_enviado()
+        {
+            Banco();
+            Configuracoes.grupoEmpresa = Cloud.NovoGrupo("11222333000181");
+            using (var dao = new ConexaoDao()) dao.InsertAsync(new Conexao { source = "erp", catalog = "LOJA" }).Wait(); // as the store choice left it
+            Abre();
+            Faz("menu action_new", "type txtNome Pedro Novo", "type txtCnpjCpf 168.995.350-09", "click btnSalvar");
+            var tela = Faz("type searchView PEDRO", "click btnPesquisar", "item lv_clientes 0");
+            Assert.DoesNotContain("Cliente inativo", tela);
+            Assert.Contains("#edtInserirCnpjCpf \"168.995.350-09\"", tela);
+            Faz("item tabs 1", "type searchViewProduto CIM", "type txtAditionarProduto_Qtd 3", "dialog Adicionar", "item tabs 2");
+            Assert.Contains("Pedido sincronizado com sucesso", Faz("menu action_fecharVenda", "dialog Salvar"));
+            Assert.Equal("PEDRO NOVO", (string)JArray.Parse(Cloud.Le(Configuracoes.grupoEmpresa.token, "pedido"))[0]["nomeCliente"]);
+        }
+
         /// <summary>Job 3 and 6: a product found by name goes in with its quantity; the sale closes in two parcels.</summary>
         [Fact]
         public void Item_com_quantidade_e_fechamento_em_duas_parcelas()
@@ -318,18 +335,25 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(85.50, (double)Gravado().valorTotalVenda, 2);
         }
 
-        /// <summary>Job 5: a surcharge on the whole order raises each line by its quantity, as the dialog previews.</summary>
+        /// <summary>Job 5: a surcharge on the whole order raises each line by its quantity, a promotion item's too, as the dialog previews; a discount leaves that item out.</summary>
         [Fact]
         public void Acrescimo_no_total_do_pedido()
         {
-            Banco();
+            var db = Banco();
+            db.Insert(new Produto { codigo = 12, codigoLoja = 1, codigoRamo = 1, nome = "ARGAMASSA", unidade = "SC", ativo = "S" });
+            db.Insert(new PrecoProduto { codigoLoja = 1, codigoRamo = 1, produtoCodigo = 12, produtoNome = "ARGAMASSA", precoVenda = 20, precoAvenda = 20, precoAremar = 20, precoRemarcacao = 20, diferido = "N", estoque_atual = 100, estoque_loja = 100 });
+            Configuracoes.promocaoItems = new List<ProdutoPromocaoItem> { new ProdutoPromocaoItem { codigoProduto = 12, ativo = "S", precoRemar = 20, precoPromocional = 17,
+                promocao = new ProdutoPromocao { codigoTipo = 11, tipoNome = "PERIODO", dataFim = DateTime.Today.AddDays(30), horaFim = "23:59" } } };
             Configuracoes.listParametro = new List<Parametro> { Param("PARAM16", 2, "0"), Param("DESCMAXIMO", 1, "10") };
             Configuracoes.listConfiguracoes = new List<ConfiguracaoErp>();
             AdicionaProduto();
-            Faz("type txtAditionarProduto_Qtd 3", "dialog Adicionar", "item tabs 2");
-            Assert.Contains("#lbl_valor_liquido \"94.50\"", Faz("menu action_desconto", "click r_button_acrescimo", "type txtPercentual 5"));
+            Faz("type txtAditionarProduto_Qtd 3", "dialog Adicionar", "type searchViewProduto ARG", "type txtAditionarProduto_Qtd 6", "dialog Adicionar", "item tabs 2");
+            Assert.Contains("#lbl_valor_liquido \"201.60\"", Faz("menu action_desconto", "click r_button_acrescimo", "type txtPercentual 5"));
             Faz("dialog Aplicar");
-            Assert.Equal(94.50, (double)Gravado().valorTotalVenda, 2);
+            Assert.Equal(201.60, (double)Gravado().valorTotalVenda, 2);
+            // A discount in its place leaves the promotion item at its price.
+            Faz("menu action_desconto", "type txtPercentual 8", "dialog Aplicar");
+            Assert.Equal(184.80, (double)Gravado().valorTotalVenda, 2);
         }
 
         /// <summary>Job 6: an entry and a due date changed in the parcel's dialog are stored with the closed order.</summary>

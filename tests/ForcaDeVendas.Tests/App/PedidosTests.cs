@@ -228,7 +228,7 @@ namespace ForcaDeVendas.Tests.App
             Runner.Start(typeof(CadastroClienteActivity));
             Assert.Contains("CPF/CNPJ inválido.", Faz("type txtNome Joao Neto", "type txtCnpjCpf 111.444.777-00", "click btnSalvar"));
             Faz("type txtCnpjCpf 111.444.777-35", "click btnSalvar");
-            using (var dao = new ClientesDao()) Assert.True(dao.GetForCnpjCpfAsync("11144477735").Result.codigoClienteApi > 0);
+            using (var dao = new ClientesDao()) Assert.True(dao.GetForCnpjCpfAsync("111.444.777-35").Result.codigoClienteApi > 0);
             Assert.Equal("JOAO NETO", (string)JArray.Parse(Cloud.Le(Configuracoes.grupoEmpresa.token, "cliente"))[0]["nome"]);
         }
 
@@ -268,7 +268,7 @@ namespace ForcaDeVendas.Tests.App
         [Fact]
         public void Cliente_ja_guardado_nao_e_cadastrado_de_novo()
         {
-            GravaCliente(cnpjCpf: "11144477735");
+            GravaCliente(cnpjCpf: "111.444.777-35");
             Runner.Start(typeof(CadastroClienteActivity));
             Assert.Contains("Cliente já existente na base de dados.", Faz("type txtNome Joao Neto", "type txtCnpjCpf 111.444.777-35", "click btnSalvar"));
             Assert.IsType<CadastroClienteActivity>(Runner.TopActivity);
