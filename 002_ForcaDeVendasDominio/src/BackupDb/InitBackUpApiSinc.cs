@@ -146,6 +146,7 @@ namespace ForcaDeVendas.Dominio.BackupDb
                                 // instead of another one.
                                 PedidoFind.codigo = p.codigo;
                                 var CodigoPedido = daoDbIntetno.UpdateAllPedidoAsync(PedidoFind);
+                                CodigoPedido.Wait();
                             }
                         });
                     }
@@ -535,18 +536,18 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     {
                         using (ProspectDao daoDbIntetno = new ProspectDao())
                         {
-                            lProspect.ForEach(async p =>
+                            lProspect.ForEach(p =>
                             {
-                                var statustProspect = await daoDbIntetno.InsertOrUpdateAsync(p);
+                                var statustProspect = daoDbIntetno.InsertOrUpdateAsync(p).Result;
                                 using (SolnonexMediaDao daoSolnonexMediaDbIntetno = new SolnonexMediaDao())
                                 {
                                     // listSolnonexMedia is used directly, so a prospect arriving
                                     // without a media list raises inside the loop.
                                     var listProspect = p.listSolnonexMedia;
 
-                                    listProspect.ForEach(async m =>
+                                    listProspect.ForEach(m =>
                                     {
-                                        var statusSolnonex = await daoSolnonexMediaDbIntetno.InsertOrUpdateAsync(m);
+                                        var statusSolnonex = daoSolnonexMediaDbIntetno.InsertOrUpdateAsync(m).Result;
                                     });
                                 }
                         });
@@ -577,9 +578,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                         using (ProspectEstagioDao daoDbIntetno = new ProspectEstagioDao())
                         {
 
-                            lProspectEstagio.ForEach(async p =>
+                            lProspectEstagio.ForEach(p =>
                             {
-                                var statustProspectEstagio = await daoDbIntetno.InsertOrUpdateAsync(p);
+                                var statustProspectEstagio = daoDbIntetno.InsertOrUpdateAsync(p).Result;
                             });
                         }
                     }
