@@ -468,9 +468,8 @@ namespace ForcaDeVendas.Dominio.BackupDb
                 {
                     parametros = parametroDao.GetListAsync().Result;
                     // If no parameter has flag INC_CLI_VEND_DIN_CARTAO with tipoTabela 2,
-                    // FirstOrDefault returns null and reading status throws a
-                    // NullReferenceException.
-                    incNovoCliVendDC = parametros.FirstOrDefault(r => r.flags == "INC_CLI_VEND_DIN_CARTAO" && r.tipoTabela == 2).status;
+                    // FirstOrDefault returns null and the flag is taken as false.
+                    incNovoCliVendDC = parametros.FirstOrDefault(r => r.flags == "INC_CLI_VEND_DIN_CARTAO" && r.tipoTabela == 2)?.status ?? false;
                 }
 
                 List<Cliente> dataSetCliente = new List<Cliente>();
