@@ -17,8 +17,8 @@ namespace ForcaDeVendas.Dominio
 
         /// <summary>
         /// Opens the SQLite file under Configuracoes.EnderecoAplicacao, or DBERP.db3 in the user's
-        /// documents folder when that is null. Any failure is only written to the console, so db
-        /// can stay null.
+        /// documents folder when that is null. Any failure is written to the console and then
+        /// rethrown.
         /// </summary>
         public ContextPdvMobile()
         {
@@ -42,6 +42,7 @@ namespace ForcaDeVendas.Dominio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -68,6 +69,7 @@ namespace ForcaDeVendas.Dominio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
