@@ -27,7 +27,7 @@ namespace ForcaDeVendas.Dominio.enumerable
 
         public static Operator LIKE { get { return new Operator(" LIKE "); } }
 
-        public static Operator NOT_LIKE { get { return new Operator(" NOT LIKE"); } }
+        public static Operator NOT_LIKE { get { return new Operator(" NOT LIKE "); } }
 
         /// <summary>
         /// IS NULL and IS NOT NULL take no right-hand operand and carry no trailing space.
