@@ -21,25 +21,24 @@ namespace ForcaDeVendas.Dominio.GenericDao
         }
 
         /// <summary>
-        /// The task is returned without being awaited, so the using block disposes the inner DAO
-        /// before the query may have finished. Any error raised by the query surfaces to the caller
-        /// and never reaches this catch.
+        /// The task is awaited inside the using block, so the inner DAO is disposed only after
+        /// the query has finished. Any error raised by the query passes through this catch.
         /// </summary>
-        public Task<Cliente> GetForCnpjCpfAsync(string cnpjCpf)
+        public async Task<Cliente> GetForCnpjCpfAsync(string cnpjCpf)
         {
             try
             {
                 if (originDb)
                 {
-                    // Unlike the awaited methods below, this using block ends as soon as the task
-                    // is handed back.
+                    // As in the methods below, this using block ends once the task has
+                    // completed.
                     using (MobDao.ClientesDao c = new MobDao.ClientesDao())
-                        return c.GetForCnpjCpfAsync(cnpjCpf);
+                        return await c.GetForCnpjCpfAsync(cnpjCpf);
                 }
                 else
                 {
                     using (ErpDao.ClientesDao c = new ErpDao.ClientesDao())
-                        return c.GetForCnpjCpfAsync(cnpjCpf);
+                        return await c.GetForCnpjCpfAsync(cnpjCpf);
                 }
             }
             catch (Exception ex)
@@ -48,19 +47,19 @@ namespace ForcaDeVendas.Dominio.GenericDao
             }
         }
 
-        public Task<Cliente> GetAsync(int codigoCliente)
+        public async Task<Cliente> GetAsync(int codigoCliente)
         {
             try
             {
                 if (originDb)
                 {
                     using (MobDao.ClientesDao c = new MobDao.ClientesDao())
-                        return c.GetAsync(codigoCliente);
+                        return await c.GetAsync(codigoCliente);
                 }
                 else
                 {
                     using (ErpDao.ClientesDao c = new ErpDao.ClientesDao())
-                        return c.GetAsync(codigoCliente);
+                        return await c.GetAsync(codigoCliente);
                 }
             }
             catch (Exception ex)
@@ -70,19 +69,19 @@ namespace ForcaDeVendas.Dominio.GenericDao
         }
 
 
-        public Task<Cliente> GetCnpjCpfAsync(string cnpjCpf)
+        public async Task<Cliente> GetCnpjCpfAsync(string cnpjCpf)
         {
             try
             {
                 if (originDb)
                 {
                     using (MobDao.ClientesDao c = new MobDao.ClientesDao())
-                        return c.GetCnpjCpfAsync(cnpjCpf);
+                        return await c.GetCnpjCpfAsync(cnpjCpf);
                 }
                 else
                 {
                     using (ErpDao.ClientesDao c = new ErpDao.ClientesDao())
-                        return c.GetCnpjCpfAsync(cnpjCpf);
+                        return await c.GetCnpjCpfAsync(cnpjCpf);
                 }
             }
             catch (Exception ex)
@@ -93,21 +92,21 @@ namespace ForcaDeVendas.Dominio.GenericDao
 
         /// <summary>
         /// The ERP side is read through GetListAll, while the mobile side uses GetListAsync. The
-        /// task is not awaited here.
+        /// task is awaited here.
         /// </summary>
-        public Task<List<Cliente>> GetListAsync()
+        public async Task<List<Cliente>> GetListAsync()
         {
             try
             {
                 if (originDb)
                 {
                     using (MobDao.ClientesDao c = new MobDao.ClientesDao())
-                        return c.GetListAsync();
+                        return await c.GetListAsync();
                 }
                 else
                 {
                     using (ErpDao.ClientesDao c = new ErpDao.ClientesDao())
-                        return c.GetListAll();
+                        return await c.GetListAll();
                 }
             }
             catch (Exception ex)
@@ -230,7 +229,7 @@ namespace ForcaDeVendas.Dominio.GenericDao
         }
 
         /// <summary>
-        /// Gives the same result as GetListAsync, except that here the task is awaited before the
+        /// Gives the same result as GetListAsync, and here too the task is awaited before the
         /// DAO is disposed.
         /// </summary>
         public async Task<List<Cliente>> GetListAll()
