@@ -81,8 +81,8 @@ namespace ForcaDeVendas.Dominio.Helpers
                 // Simple interest on the whole capital; dividing by and multiplying back by the
                 // count cancels, so the result is capital times (1 + rate). Example: 1000 at 10%
                 // gives 1100.
-                result = ((prmCapital * taxaMonetaria) + prmCapital) / prmParcelas;
-                result *= prmParcelas;
+                result = ((prmCapital * taxaMonetaria) + prmCapital) / Math.Max(prmParcelas, 1);
+                result *= Math.Max(prmParcelas, 1);
             }
 
             // When round is false the result is still rounded, to 2 places; round only selects
@@ -106,13 +106,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             taxaMonetaria = prmTaxa / 100;
             if (taxaMonetaria <= 0)
             {
-                // Zero or negative rate divides the capital evenly; one instalment with a down
-                // payment leaves a divisor of zero.
-                result = prmCapital / prmParcelas;
+                // Zero or negative rate divides the capital evenly.
+                result = prmCapital / Math.Max(prmParcelas, 1);
             }
             else
             {
-                result = ((prmCapital * taxaMonetaria) + prmCapital) / prmParcelas;
+                result = ((prmCapital * taxaMonetaria) + prmCapital) / Math.Max(prmParcelas, 1);
             }
 
             if (!round) { result = Math.Round(result, 2); }
