@@ -19,6 +19,10 @@ namespace ForcaDeVendas.Dominio.Helpers
             if (cpf.Length != 11)
                 return false;
 
+            foreach (char ch in cpf)
+                if (ch < '0' || ch > '9')
+                    return false;
+
             for (int b = 0; b < 10; b++)
                 if (b.ToString().PadLeft(11, char.Parse(b.ToString())) == cpf)
                     return false;
@@ -60,6 +64,10 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             if (cnpj.Length != 14)
                 return false;
+
+            foreach (char ch in cnpj)
+                if (ch < '0' || ch > '9')
+                    return false;
 
             string b = cnpj.Substring(0, 12), d;
             int i = 0, m;
