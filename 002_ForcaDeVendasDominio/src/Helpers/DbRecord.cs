@@ -365,6 +365,32 @@ namespace ForcaDeVendas.Dominio.Helpers
 
         public void Dispose()
         {
+            if (executaSQLDappter != null)
+            {
+                try
+                {
+                    executaSQLDappter._transacao?.Rollback();
+                }
+                catch (Exception)
+                {
+                }
+                executaSQLDappter.Dispose();
+
+                executaSQLDappter = null;
+            }
+            if (executaSQLOrmLite != null)
+            {
+                try
+                {
+                    executaSQLOrmLite._transacao?.Rollback();
+                }
+                catch (Exception)
+                {
+                }
+                executaSQLOrmLite.Dispose();
+
+                executaSQLOrmLite = null;
+            }
             GC.SuppressFinalize(this);
         }
     }
