@@ -34,7 +34,7 @@ namespace ForcaDeVendas.Dominio.Helpers
         }
         public override bool CanConvert(Type objectType)
         {
-            return objectType == typeof(Boolean);
+            return objectType == typeof(Double);
         }
     }
 }
