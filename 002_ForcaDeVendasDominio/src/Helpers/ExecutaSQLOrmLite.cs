@@ -79,11 +79,13 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -147,12 +149,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -225,12 +229,14 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -301,11 +307,13 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -426,7 +434,7 @@ namespace ForcaDeVendas.Dominio.Helpers
 
                 var entity = typeof(T);
                 var propriedadesX = entity.GetProperties();
-                var entityName = entity.Name;
+                var entityName = tableName<T>();
 
                 foreach (PropertyInfo propx in propriedadesX)
                 {
@@ -453,12 +461,14 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -482,12 +492,14 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -510,10 +522,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             { _transacao?.Rollback(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
+            _transacao = null;
 
             return retorno;
         }
@@ -570,10 +584,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             { _transacao?.Rollback(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
+            _transacao = null;
 
             return retorno;
         }
@@ -616,9 +632,15 @@ namespace ForcaDeVendas.Dominio.Helpers
 
                 var parameters = whereClause.Split('=');
 
+                var campo = string.Empty;
                 foreach (var parameter in parameters)
                 {
-                    if (parameter.Length > 0 && !parameter.Contains("@") && !Clausula(parameter))
+                    if (parameter.Contains("@"))
+                    {
+                        parameterList.Add(campo);
+                        continue;
+                    }
+                    if (parameter.Length > 0 && !Clausula(parameter))
                     {
                         var param = string.Empty;
                         if (parameter.Contains(','))
@@ -626,7 +648,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                         else
                             param = parameter;
 
-                        parameterList.Add(param.Trim());
+                        campo = param.Trim();
                     }
 
                 }
@@ -680,6 +702,8 @@ namespace ForcaDeVendas.Dominio.Helpers
 
         public void Dispose()
         {
+            _transacao?.Dispose();
+            _conexao?.Dispose();
             GC.SuppressFinalize(this);
         }
 
@@ -718,10 +742,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             { _transacao?.Rollback(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
+            _transacao = null;
 
             return retorno;
         }
