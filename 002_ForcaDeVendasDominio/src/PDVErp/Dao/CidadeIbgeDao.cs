@@ -74,7 +74,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                 List<CidadeIbge> list = new List<CidadeIbge>();
                 // Unlike the other lookups, the name and state here are not accent-stripped or
                 // upper-cased, so they must already match the stored form.
-                list = Query<CidadeIbge>($"{sqlTable} WHERE C.NOME = '{Escape(cidadeNome)}' AND C.UF LIKE '%{Escape(estado)}%' ORDER BY C.NOMEMUNIC").ToList();
+                list = Query<CidadeIbge>($"{sqlTable} WHERE C.NOMEMUNIC = '{Escape(cidadeNome)}' AND C.UF LIKE '%{Escape(estado)}%' ORDER BY C.NOMEMUNIC").ToList();
                 return await Task.FromResult(list.FirstOrDefault());
             }
             catch (Exception ex)
