@@ -107,11 +107,11 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
             }
         }
         /// <summary>
-        /// Being async void, the caller cannot await this method or catch its exceptions; one
-        /// thrown here reaches the synchronization context instead. All rows go into a single save,
+        /// This method runs synchronously and cannot be awaited; an exception thrown here reaches
+        /// the caller directly. All rows go into a single save,
         /// so one failure stops the whole batch from being written.
         /// </summary>
-        public async void InsertOrUpdateAsync(List<FuncionarioChat> listDataset)
+        public void InsertOrUpdateAsync(List<FuncionarioChat> listDataset)
         {
             try
             {
@@ -150,10 +150,10 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
             }
         }
         /// <summary>
-        /// The single-row form of the method above, with the same async void behaviour and the same
+        /// The single-row form of the method above, with the same behaviour and the same
         /// rule that CODIGO must be positive for an update.
         /// </summary>
-        public async void InsertOrUpdateAsync(FuncionarioChat dataSet)
+        public void InsertOrUpdateAsync(FuncionarioChat dataSet)
         {
             try
             {
