@@ -34,9 +34,9 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
             }
         }
         /// <summary>
-        /// Async void, so callers cannot await it or catch its errors.
+        /// Runs synchronously, so callers can catch its errors.
         /// </summary>
-        public async void deleteAll()
+        public void deleteAll()
         {
             try
             {
@@ -48,7 +48,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                 throw ex;
             }
         }
-        public async void InsertOrUpdateAsync(GrupoEmpresa dataset)
+        public void InsertOrUpdateAsync(GrupoEmpresa dataset)
         {
             try
             {
