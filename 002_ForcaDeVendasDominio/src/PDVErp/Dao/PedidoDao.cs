@@ -97,7 +97,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
 
                 if (pedidos != null)
                 {
-                    pedidos.ForEach(async pedido =>
+                    foreach (Pedido pedido in pedidos)
                     {
                         if (pedido.OrcamentoVenda.Equals("2"))
                         {
@@ -109,8 +109,8 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                             pedido.status = 10;
                         }
 
-                        pedido = await getInfors(pedido);
-                    });
+                        await getInfors(pedido);
+                    }
                 }
 
                 return await Task.FromResult(pedidos);
@@ -132,10 +132,10 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
 
                 if (pedidos != null)
                 {
-                    pedidos.ForEach(async pedido =>
+                    foreach (Pedido pedido in pedidos)
                     {
-                        pedido = await getInfors(pedido);
-                    });
+                        await getInfors(pedido);
+                    }
                 }
 
                 return await Task.FromResult(pedidos);
@@ -190,7 +190,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                     pedido.pedidoInforPisosList = await dao.GetAsync(pedido.codigoPedidoErp);
                     if (pedido.pedidoInforPisosList != null)
                     {
-                        pedido.parcelamentoPedidoList.ForEach(r => { r.pedidoCodigo = pedido.codigo; });
+                        pedido.pedidoInforPisosList.ForEach(r => { r.pedidoCodigo = pedido.codigo; });
                     }
                 }
 
