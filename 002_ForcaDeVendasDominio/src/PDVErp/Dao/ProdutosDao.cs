@@ -257,23 +257,23 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                 string where = string.Format(" WHERE P.CODLOJA = {0} AND V1.CODLOJA = {0} AND P.CODIGORAMO = {1} AND (NOT (P.ATIVO in ('N','V'))) AND ", codigoLoja, codigoRamo);
 
                 where = string.Format( where + "(P.NOME LIKE '{0}%' ", serachSql);
-                where = string.Format( where + " OR P.CBARRA LIKE '{0}%' ", serachSql);
-                where = string.Format( where + " OR P.CBARRA2 LIKE '{0}%' ", serachSql);
-                where = string.Format( where + " OR P.CBARRA3 LIKE '{0}%' ", serachSql);
-                where = string.Format( where + " OR P.ALTERNATI LIKE '{0}%' ", serachSql);
-                where = string.Format( where + " OR P.APLICACAO LIKE '{0}%' ", serachSql);
-                where = string.Format( where + " OR P.ALTERNATI_ADICIONAIS LIKE '%{0}%' ", serachSql);
+                where += string.Format(" OR P.CBARRA LIKE '{0}%' ", serachSql);
+                where += string.Format(" OR P.CBARRA2 LIKE '{0}%' ", serachSql);
+                where += string.Format(" OR P.CBARRA3 LIKE '{0}%' ", serachSql);
+                where += string.Format(" OR P.ALTERNATI LIKE '{0}%' ", serachSql);
+                where += string.Format(" OR P.APLICACAO LIKE '{0}%' ", serachSql);
+                where += string.Format(" OR P.ALTERNATI_ADICIONAIS LIKE '%{0}%' ", serachSql);
 
                 // The code clause is placed before the closing ORIGINAL clause so it stays inside
                 // the OR group.
                 if (codigoProduto > 0)
                 {
-                    where = string.Format( where + " OR P.CODIGO = {0}", codigoProduto);
+                    where += string.Format(" OR P.CODIGO = {0}", codigoProduto);
                 }
 
-                where = string.Format( where + " OR P.ORIGINAL LIKE '{0}%') ", serachSql);
+                where += string.Format(" OR P.ORIGINAL LIKE '{0}%') ", serachSql);
 
-                where = string.Format( where + " ORDER BY P.NOME");
+                where += " ORDER BY P.NOME";
 
                 // where already carries its leading space and ORDER BY, so it is appended directly
                 // to the base script.
@@ -310,8 +310,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
 
 
         /// <summary>
-        /// Exact-match variant of the search. Every field is compared with =, so NOME only matches
-        /// text that ends in a literal '%'.
+        /// Exact-match variant of the search. Every field is compared with =.
         /// </summary>
         public async Task<List<PDVMobile.Models.Produto>> GetListSearchEqualsAsync(string serach, int codigoLoja, int codigoRamo)
         {
@@ -321,7 +320,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                 string serachSql = (serach ?? string.Empty).Replace("'", "''");
                 // Placeholders {0} to {8} all receive the same escaped text. {9} is the store and
                 // {10} is the ramo.
-                string sqlQuery = string.Format(this.script + @" WHERE P.CODLOJA = {9} AND V1.CODLOJA = {9} AND  P.CODIGORAMO = {10} AND (P.NOME ='{0}%' OR P.CODIGO = '{1}' OR P.CBARRA = '{2}' OR P.CBARRA2 = '{3}' OR P.CBARRA3 = '{4}' OR P.ALTERNATI = '{5}' OR P.APLICACAO = '{6}' OR P.ALTERNATI_ADICIONAIS = '{7}' OR P.ORIGINAL = '{8}') AND (NOT (P.ATIVO in ('N','V'))) ORDER BY P.NOME", serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, codigoLoja, codigoRamo);
+                string sqlQuery = string.Format(this.script + @" WHERE P.CODLOJA = {9} AND V1.CODLOJA = {9} AND  P.CODIGORAMO = {10} AND (P.NOME ='{0}' OR CAST(P.CODIGO AS VARCHAR(20)) = '{1}' OR P.CBARRA = '{2}' OR P.CBARRA2 = '{3}' OR P.CBARRA3 = '{4}' OR P.ALTERNATI = '{5}' OR P.APLICACAO = '{6}' OR P.ALTERNATI_ADICIONAIS = '{7}' OR P.ORIGINAL = '{8}') AND (NOT (P.ATIVO in ('N','V'))) ORDER BY P.NOME", serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, serachSql, codigoLoja, codigoRamo);
 
                 list = this.Query<PDVMobile.Models.Produto>(sqlQuery).ToList();
                 using (ProdLojasDao _dao = new ProdLojasDao())
