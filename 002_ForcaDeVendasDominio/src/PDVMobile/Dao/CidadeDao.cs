@@ -42,14 +42,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// DeleteAll returns the number of rows removed, so this is true only when the table held
-        /// exactly one row; a larger successful delete still returns false.
+        /// Reports true once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<Cidade>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -161,9 +160,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 // InsertAll runs inside a transaction and returns the number inserted, so true
-                // only when the list held exactly one row.
+                // only when every row in the list was inserted.
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false); ;
+                return await Task.FromResult(id == r.Count ? true : false); ;
             }
             catch (Exception ex)
             {
