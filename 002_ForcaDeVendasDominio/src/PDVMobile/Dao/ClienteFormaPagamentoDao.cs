@@ -37,7 +37,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             var codigo = context.db.DeleteAll<ClienteFormaPagamento>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -67,7 +67,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<List<ClienteFormaPagamento>> GetListMaxAsync(int id, int max)
         {
-            var list = context.db.Table<ClienteFormaPagamento>().Where(r => r.codigoCliente > id).OrderBy(r => r.codigoForma).Take(max).ToList();
+            var list = context.db.Table<ClienteFormaPagamento>().Where(r => r.codigoCliente > id).OrderBy(r => r.codigoCliente).ThenBy(r => r.codigoForma).Take(max).ToList();
 
             return await Task.FromResult(list);
         }
@@ -93,7 +93,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 var id = context.db.InsertAll(r);
 
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
@@ -107,7 +107,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 var exit = context.db.Table<ClienteFormaPagamento>().Where(c => c.codigoCliente == r.codigoCliente && c.codigoForma == r.codigoForma).FirstOrDefault();
                 if (exit != null)
+                {
+                    r.id = exit.id;
                     context.db.Update(r);
+                }
                 else
                     context.db.Insert(r);
 
