@@ -37,7 +37,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             var codigo = context.db.DeleteAll<FormaPagamento>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
             return await Task.FromResult(false);
         }
@@ -112,14 +112,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only when exactly one row was inserted; larger lists report false even on success.
+        /// True when every row of the list was inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<FormaPagamento> r)
         {
             try
             {
                 var id = this.context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
