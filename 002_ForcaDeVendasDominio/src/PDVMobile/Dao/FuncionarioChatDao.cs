@@ -45,7 +45,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<FuncionarioChat>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -80,8 +80,8 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             // the statement.
             var list = context.db.Query<FuncionarioChat>(string.Format(@"SELECT * FROM FuncionarioChat
                                                         WHERE codigoFuncionarioChat = {0} 
-                                                        AND codigoFuncionarioDe = {1} 
-                                                        OR codigoFuncionarioPara = {1} 
+                                                        AND (codigoFuncionarioDe = {1} 
+                                                        OR codigoFuncionarioPara = {1}) 
                                                         ORDER BY dataCadastro", codigoFuncionarioChat, codigoFuncionarioConversa)).ToList();
             return await Task.FromResult(list);
         }
@@ -119,7 +119,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 // The search text is upper-cased and wrapped in % for a contains match. A null
                 // search throws before the query runs.
-                var list = context.db.Query<FuncionarioChat>("SELECT * FROM FuncionarioMensagem WHERE nome LIKE ?", "%" + serach.ToUpper() + "%").ToList();
+                var list = context.db.Query<FuncionarioChat>("SELECT * FROM FuncionarioChat WHERE nome LIKE ?", "%" + serach.ToUpper() + "%").ToList();
                 return await Task.FromResult(list);
             }
             catch (Exception ex)
@@ -135,7 +135,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                 // Passing true makes InsertAll run the whole list in one transaction, so a failing
                 // row rolls back the batch.
                 int id = context.db.InsertAll(r, true);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
             }
             catch (Exception ex)
             {
