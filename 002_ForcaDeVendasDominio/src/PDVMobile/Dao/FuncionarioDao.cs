@@ -44,7 +44,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<Funcionario>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -164,7 +164,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                 // Passing true makes InsertAll run the list in one transaction, so one failing row
                 // rolls back all of them.
                 int id = context.db.InsertAll(r, true);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
             }
             catch (Exception ex)
             {
