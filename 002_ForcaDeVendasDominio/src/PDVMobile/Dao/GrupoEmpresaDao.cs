@@ -44,7 +44,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<GrupoEmpresa>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -106,7 +106,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 // The list is inserted in a single transaction, so a failure rolls back every row.
                 int id = context.db.InsertAll(r, true);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
             }
             catch (Exception ex)
             {
