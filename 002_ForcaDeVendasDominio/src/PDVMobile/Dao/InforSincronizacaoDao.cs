@@ -43,7 +43,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<InforSincronizacaoDb>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -103,7 +103,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                 // The whole list is inserted in one transaction, so a failing row rolls back the
                 // batch.
                 int id = context.db.InsertAll(r, true);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
             }
             catch (Exception ex)
             {
