@@ -33,10 +33,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<bool> DeleteAllAsync()
         {
-            // DeleteAll returns the number of rows removed, so this yields true only when exactly
-            // one row was deleted. An empty table or several rows both give false.
+            // DeleteAll returns the number of rows removed, so this yields true for any count,
+            // including an empty table.
             var result = context.db.DeleteAll<ItensPedido>();
-            if (result.Equals(1))
+            if (result >= 0)
                 return await Task.FromResult(true);
             else
                 return await Task.FromResult(false);
@@ -168,10 +168,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 // InsertAll with true runs the whole list in one transaction and returns the count
-                // inserted. The result is true only for a one-element list; larger lists give
-                // false even when they succeed.
+                // inserted. The result is true when every element of the list was inserted.
                 var result = context.db.InsertAll(r, true);
-                return await Task.FromResult(result == 1 ? true : false);
+                return await Task.FromResult(result == r.Count ? true : false);
             }
             catch (Exception ex)
             {
