@@ -34,9 +34,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<bool> DeleteAllAsync()
         {
-            // True only when exactly one row was removed; an empty table gives false.
+            // True when the delete completes, whatever the number of rows removed.
             var result = context.db.DeleteAll<MobileDispositivo>();
-            if (result.Equals(1))
+            if (result >= 0)
                 return await Task.FromResult(true);
             else
                 return await Task.FromResult(false);
@@ -84,8 +84,8 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 var result = context.db.InsertAll(r, true);
-                // The count is compared with 1, so any list longer than one element reports false.
-                return await Task.FromResult(result == 1 ? true : false);
+                // The count is compared with the list size, so true only when every element was inserted.
+                return await Task.FromResult(result == r.Count ? true : false);
             }
             catch (Exception ex)
             {
