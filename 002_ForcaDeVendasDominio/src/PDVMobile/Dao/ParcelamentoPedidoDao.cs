@@ -21,13 +21,12 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// DeleteAll returns the removed row count, so true only when exactly one instalment
-        /// existed.
+        /// True once the table has been cleared, whatever the number of instalments removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<ParcelamentoPedido>();
-            if (codigo.Equals(1)) { return await Task.FromResult(true); };
+            if (codigo >= 0) { return await Task.FromResult(true); };
             return await Task.FromResult(false);
         }
 
@@ -121,15 +120,15 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// InsertAll returns the number of rows, so true only for a one-item list, while longer
-        /// lists return false even on success.
+        /// InsertAll returns the number of rows, so true only when every item of the list was
+        /// inserted.
         /// </summary>
         public async Task<bool> InsertAllAsync(List<ParcelamentoPedido> r)
         {
             try
             {
                 int id = context.db.InsertAll(r, true);
-                if (id.Equals(1)) { return await Task.FromResult(true); };
+                if (id.Equals(r.Count)) { return await Task.FromResult(true); };
                 return await Task.FromResult(false);
             }
             catch (Exception ex)
@@ -174,7 +173,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// The same behaviour as InsertAllAsync: true only when exactly one row was inserted.
+        /// The same behaviour as InsertAllAsync: true only when every row was inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<ParcelamentoPedido> r)
         {
@@ -182,7 +181,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 int id = context.db.InsertAll(r, true);
 
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
