@@ -31,14 +31,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         #region DELETE
 
         /// <summary>
-        /// Returns true only when the delete removed exactly one row. An empty table returns false,
-        /// and so does a table with two or more rows, even though those rows were removed.
+        /// Returns true once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<Pedido>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
 
             return await Task.FromResult(false);
@@ -141,9 +140,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 int id = context.db.InsertAll(r);
-                // The result is true only when InsertAll reports exactly one inserted row. A list
-                // of two orders that both insert still returns false.
-                return await System.Threading.Tasks.Task.FromResult(id == 1 ? true : false);
+                // The result is true only when InsertAll reports as many inserted rows as the
+                // list holds.
+                return await System.Threading.Tasks.Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception error)
             {
