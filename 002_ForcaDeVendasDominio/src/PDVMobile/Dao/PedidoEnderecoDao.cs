@@ -33,14 +33,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// Returns true only when exactly one row was removed, so a table holding several addresses
-        /// gives false even though they were cleared.
+        /// Returns true once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<PedidoEndereco>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
 
             return await Task.FromResult(false);
@@ -208,9 +207,8 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 int id = context.db.InsertAll(r);
 
-                // Returns true only for a single inserted row, so inserting several addresses
-                // reports false.
-                return await System.Threading.Tasks.Task.FromResult(id == 1 ? true : false);
+                // Returns true when every address of the list was inserted.
+                return await System.Threading.Tasks.Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception error)
             {
