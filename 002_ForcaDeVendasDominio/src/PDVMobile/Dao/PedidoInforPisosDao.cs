@@ -33,14 +33,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// True only when exactly one row was deleted. An empty table and a table with several rows
-        /// both give false.
+        /// True once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<PedidoInforPisos>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
 
             return await Task.FromResult(false);
@@ -160,15 +159,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// True only when InsertAll reports exactly one row. InsertAsync(List) behaves the same
-        /// way.
+        /// True when every row of the list was inserted, as InsertAsync(List) is.
         /// </summary>
         public async Task<bool> InsertAllAsync(List<PedidoInforPisos> r)
         {
             try
             {
                 int id = context.db.InsertAll(r);
-                if (id.Equals(1))
+                if (id == r.Count)
                     return await Task.FromResult(true);
 
                 return await Task.FromResult(false);
@@ -212,9 +210,8 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 int id = context.db.InsertAll(r);
 
-                // True only for exactly one inserted row. A successful insert of several rows
-                // returns false, so callers should not treat false as a failure.
-                return await System.Threading.Tasks.Task.FromResult(id == 1 ? true : false);
+                // True when every row of the list was inserted.
+                return await System.Threading.Tasks.Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception error)
             {
