@@ -41,11 +41,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<bool> DeleteAllAsync()
         {
-            // DeleteAll returns how many rows were removed, so this reports true only when the
-            // table held exactly one row. Emptying an empty table or a table with several rows
-            // reports false.
+            // DeleteAll returns how many rows were removed, so this reports true for any count,
+            // including an empty table or a table with several rows.
             var codigo = context.db.DeleteAll<PlanoPagamento>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -149,10 +148,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             try
             {
-                // InsertAll returns the number of rows inserted, so the result is true only for a
-                // one-item list. The true argument runs the whole batch in a single transaction.
+                // InsertAll returns the number of rows inserted, so the result is true when every
+                // item was inserted. The true argument runs the whole batch in a single transaction.
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
