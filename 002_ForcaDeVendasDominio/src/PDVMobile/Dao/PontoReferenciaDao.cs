@@ -26,10 +26,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<bool> DeleteAllAsync()
         {
-            // True only when exactly one row was deleted. Emptying an empty table or a table with
-            // several rows returns false.
+            // True when the delete-all completes, whether the table held zero, one or several
+            // rows.
             var codigo = context.db.DeleteAll<PontoReferencia>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -172,10 +172,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             try
             {
-                // Inside one transaction. The result is true only when exactly one row was
+                // Inside one transaction. The result is true only when every row in the list was
                 // inserted.
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
