@@ -39,10 +39,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<bool> DeleteAllAsync()
         {
-            // The returned count is compared with 1, so clearing a table with zero rows or several
-            // rows reports false.
+            // The returned count is the number of rows removed, so any non-negative count means
+            // the table was cleared, whether it held zero rows or several.
             var codigo = context.db.DeleteAll<PrazosItem>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -94,10 +94,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             try
             {
-                // InsertAll returns the count of inserted rows, so any list other than a single
-                // item yields false even when it succeeds.
+                // InsertAll returns the count of inserted rows, which is compared with the
+                // number of items in the list.
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
