@@ -39,7 +39,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             var codigo = context.db.DeleteAll<PrecoProduto>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -145,7 +145,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
