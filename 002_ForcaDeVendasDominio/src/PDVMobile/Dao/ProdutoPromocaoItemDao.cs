@@ -40,7 +40,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<ProdutoPromocaoItem>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -169,7 +169,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 int id = context.db.InsertAll(r);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
