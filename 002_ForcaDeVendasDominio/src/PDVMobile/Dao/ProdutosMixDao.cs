@@ -41,14 +41,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// DeleteAll returns the number of rows removed, so this yields true only when the table
-        /// held exactly one row. An empty table or several rows both give false even though the
-        /// delete succeeded.
+        /// DeleteAll returns the number of rows removed; any count, zero included, means the
+        /// delete succeeded and yields true.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<ProdutoMix>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -75,10 +74,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             try
             {
-                // FirstOrDefault yields null when nothing matches, and the next dereference of
-                // produto then throws.
+                // FirstOrDefault yields null when nothing matches, and null is then returned.
                 var produto = context.db.Table<ProdutoMix>()
                     .FirstOrDefault(r => r.codigo == codigoCliente && r.codigoLoja == codigoLoja);
+                if (produto == null)
+                {
+                    return null;
+                }
                 using (var prodLojasDao = new PrecoProdutoDao())
                 {
                     // Blocks on .Result inside an async method. The price DAO opens its own
@@ -241,8 +243,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// Exact match on each field except the first parameter. nome is compared with an equals
-        /// sign against the value plus "%", so it matches only a name that literally ends in "%".
+        /// Exact match on each field, nome included.
         /// </summary>
         public async Task<List<ProdutoMix>> GetListSearchEqualsAsync(string serach, int codigoLoja, int codigoRamo)
         {
@@ -257,7 +258,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                     "alternativo = ? OR aplicacao = ? OR " +
                     "alternativoAdicional = ? OR original = ?) ORDER BY nome", codigoLoja, codigoRamo);
 
-                var list = context.db.Query<ProdutoMix>(sqlQuery, valor + "%",
+                var list = context.db.Query<ProdutoMix>(sqlQuery, valor,
                     valor, valor, valor, valor, valor, valor, valor, valor).ToList();
                 if (list.Count > 0)
                 {
@@ -311,15 +312,15 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             }
         }
         /// <summary>
-        /// InsertAll runs in a transaction and returns the count inserted. The result is true only
-        /// for a one-item list.
+        /// InsertAll runs in a transaction and returns the count inserted. The result is true when
+        /// every item of the list was inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<ProdutoMix> r)
         {
             try
             {
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {
