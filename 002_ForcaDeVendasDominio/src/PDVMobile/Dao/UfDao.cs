@@ -28,7 +28,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             listuf.Add(new Uf() { codigo = 6, nome = "Distrito Federal", sigla = "DF", regiao = "Centro Oeste" });
             listuf.Add(new Uf() { codigo = 7, nome = "Espírito Santo", sigla = "ES", regiao = "Sudeste" });
             listuf.Add(new Uf() { codigo = 8, nome = "Goiás", sigla = "GO", regiao = "Centro Oeste" });
-            listuf.Add(new Uf() { codigo = 9, nome = "Maranhão", sigla = "MA", regiao = "Norte" });
+            listuf.Add(new Uf() { codigo = 9, nome = "Maranhão", sigla = "MA", regiao = "Nordeste" });
             listuf.Add(new Uf() { codigo = 10, nome = "Mato Grosso", sigla = "MT", regiao = "Centro Oeste" });
             listuf.Add(new Uf() { codigo = 11, nome = "Mato Grosso do Sul", sigla = "MS", regiao = "Centro Oeste" });
             listuf.Add(new Uf() { codigo = 12, nome = "Minas Gerais", sigla = "MG", regiao = "Sudeste" });
