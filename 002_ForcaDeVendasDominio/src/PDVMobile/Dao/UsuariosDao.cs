@@ -45,13 +45,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             }
         }
         /// <summary>
-        /// DeleteAll returns the number of rows removed, so this is true only when the table held
-        /// exactly one row; clearing three rows reports false.
+        /// DeleteAll returns the number of rows removed, so any non-negative count, including zero
+        /// for an empty table, reports true.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = this.context.db.DeleteAll<UsuarioErp>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -122,14 +122,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             }
         }
         /// <summary>
-        /// InsertAll returns the count of rows inserted, so this is true only for a one-item list.
+        /// InsertAll returns the count of rows inserted, so this is true when every item was inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<UsuarioErp> r)
         {
             try
             {
                 int id = this.context.db.InsertAll(r);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
 
             }
             catch (System.Exception ex)
