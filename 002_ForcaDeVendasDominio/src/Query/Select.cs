@@ -67,7 +67,7 @@ namespace ForcaDeVendas.Dominio.Query
         {
             mergeConditions (conditions);
             try {
-                // The built text, for example "NOME = @NOME", is passed with the values as
+                // The built text, for example "NOME = @NOME0", is passed with the values as
                 // parameters.
                 return _dbRecord.find<T> (_whereClause.ToString (), whereValues.ToArray ());
             }
@@ -83,9 +83,9 @@ namespace ForcaDeVendas.Dominio.Query
         private void mergeConditions (Condition[] conditions)
         {
             for (int i = 0; i < conditions.Length; i++) {
-                // The property name is used both as the column name and as the parameter name. Two
-                // conditions on the same property therefore share one parameter name.
-                _whereClause.Append (conditions[i].getProperty ()).Append (conditions[i].getOperator ().Value).Append ("@").Append (conditions[i].getProperty ());
+                // The property name is used as the column name and, with the value's position, as the
+                // parameter name, so conditions on the same property get distinct parameter names.
+                _whereClause.Append (conditions[i].getProperty ()).Append (conditions[i].getOperator ().Value).Append ("@").Append (conditions[i].getProperty ()).Append (whereValues.Count);
                 // Every value is passed as text, so a number 2 is sent as "2".
                 whereValues.Add (conditions[i].getValue ().ToString ());
 
