@@ -92,7 +92,7 @@ namespace ForcaDeVendas.Dominio.SincronizaErp
 
                 using (var funcionarioChatDao = new PDVMobile.Dao.FuncionarioChatDao())
                 {
-                    funcionarioChatDao.InsertAsync(dataSet);
+                    funcionarioChatDao.InsertAsync(dataSet).GetAwaiter().GetResult();
                 }
             }
             catch (Exception e)
