@@ -55,9 +55,9 @@ namespace PDVMobile.Activitys
                 // local device path is used as is.
                 string url = string.IsNullOrEmpty(dataSet.url) ? dataSet.pathDevice : f_amazonServer.GetUrlFileAutorization(dataSet.url);
 
-                // Video is detected from the device path name, images from the url name, and
-                // anything else is handed to an outside viewer.
-                if (dataSet.pathDevice.Contains(".mp4"))
+                // Video is detected from the device path name, images from the url name (or the
+                // device path when there is no url), and anything else is handed to an outside viewer.
+                if (dataSet.pathDevice?.Contains(".mp4") == true)
                 {
                     try
                     {
@@ -79,7 +79,7 @@ namespace PDVMobile.Activitys
                        
                     }
                 }
-                else if (dataSet.url.Contains(".png") || dataSet.url.Contains(".jpg"))
+                else if ((dataSet.url ?? dataSet.pathDevice ?? string.Empty).Contains(".png") || (dataSet.url ?? dataSet.pathDevice ?? string.Empty).Contains(".jpg"))
                 {
                     videoView.Visibility = ViewStates.Gone;
                     // The listener hides the progress bar whether the load succeeds or fails.
