@@ -35,6 +35,8 @@ namespace PDVMobile.Adapters
             public Android.Support.V7.Widget.PopupMenu popup;
             public LinearLayout linearLayout;
             public FrameLayout frameLayout;
+            public EventHandler menuClick;
+            public EventHandler cardClick;
 
             public GalleryViewHolder(View view) : base(view)
             {
@@ -125,10 +127,12 @@ namespace PDVMobile.Adapters
             string path = string.IsNullOrEmpty(row.url) ? row.pathDevice : aws.GetUrlFileAutorization(row.url);
 
 
-            // The file type is judged from pathDevice even when the image comes from the url, so
-            // pathDevice must not be null. Video is loaded as a bitmap so a still frame serves as
+            // The file type is judged from pathDevice even when the image comes from the url, or
+            // from the url when there is no pathDevice. Video is loaded as a bitmap so a still frame serves as
             // the thumbnail.
-            if (row.pathDevice.Contains(".mp4"))
+            holder.frameLayout.Visibility = ViewStates.Visible;
+            holder.title.Visibility = ViewStates.Visible;
+            if (row.pathDevice?.Contains(".mp4") == true)
             {
                 Glide.With(context)
                 .AsBitmap()
@@ -141,7 +145,7 @@ namespace PDVMobile.Adapters
 
                 holder.title.Visibility = ViewStates.Gone;
             }
-            else if (row.pathDevice.Contains(".png") || row.pathDevice.Contains(".jpg"))
+            else if ((row.pathDevice ?? row.url ?? string.Empty).Contains(".png") || (row.pathDevice ?? row.url ?? string.Empty).Contains(".jpg"))
             {
                 Glide.With(holder.img)
                     .Load(path)
@@ -161,18 +165,24 @@ namespace PDVMobile.Adapters
 
             // Sets row again at click time, because the row set during bind belongs to whichever
             // position was bound last.
-            holder.imageViewMenu.Click += (o, e) => {
+            if (holder.menuClick != null)
+                holder.imageViewMenu.Click -= holder.menuClick;
+            holder.menuClick = (o, e) => {
                 row = dataSet[position];
                 showMenu(holder.popup);
             };
+            holder.imageViewMenu.Click += holder.menuClick;
 
             // Tapping the card passes the whole item as JSON to the full view activity.
-            holder.linearLayout.Click += (o, e) =>
+            if (holder.cardClick != null)
+                holder.linearLayout.Click -= holder.cardClick;
+            holder.cardClick = (o, e) =>
             {
                 var intent = new Intent(context, typeof(Activitys.ViewImageVideoActivity));
                 intent.PutExtra("json", JsonConvert.SerializeObject(dataSet[position]));
                 context.StartActivity(intent);
             };
+            holder.linearLayout.Click += holder.cardClick;
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup viewGroup, int viewType)
@@ -206,6 +216,7 @@ namespace PDVMobile.Adapters
         /// </summary>
         private void deleteRow()
         {
+            var alvo = row;
             var builder = new AlertDialog.Builder(context);
 
             builder.SetTitle("Confirme");
@@ -215,17 +226,17 @@ namespace PDVMobile.Adapters
                 return;
             });
 
-            builder.SetPositiveButton("Ok", (c, e) =>
+            builder.SetPositiveButton("Ok", async (c, e) =>
             {
                 using(SolnonexMediaDao dao = new SolnonexMediaDao(Configuracoes.modoOffLine))
                 {
                     try
                     {
-                        dao.DeleteAsync(row);
+                        await dao.DeleteAsync(alvo);
 
-                        aws.Delete(row.url);
+                        aws.Delete(alvo.url);
 
-                        dataSet.Remove(row);
+                        dataSet.Remove(alvo);
 
                         NotifyDataSetChanged();
                     }
