@@ -136,6 +136,7 @@ namespace PDVMobile.Adapters
 
                     try
                     {
+                        ItensPedido itemSelecionado = row;
                         AlertDialog.Builder alert = new AlertDialog.Builder(context);
                         alert.SetTitle("Remover produto");
                         alert.SetMessage($"Deseja remover o produto {row.produtoNome}.");
@@ -147,17 +148,17 @@ namespace PDVMobile.Adapters
                             {
                                 // Blocks the UI thread until the delete completes; nothing below
                                 // runs unless it reports success.
-                                resultado = itensPedidoDao.DeleteAsync(row).Result;
+                                resultado = itensPedidoDao.DeleteAsync(itemSelecionado).Result;
                                 if (resultado)
                                 {
                                     // The order is recalculated before the item is removed from
                                     // its list, so the totals may still count this item.
                                     Configuracoes.pedido = AtualizaPedido.Atualiza(Configuracoes.pedido);
-                                    dataSet.Remove(row);
+                                    dataSet.Remove(itemSelecionado);
                                     // The item is removed from both the adapter list and the
                                     // current order's list; the adapter list may be the same list
                                     // object.
-                                    Configuracoes.pedido.itensPedido.Remove(row);
+                                    Configuracoes.pedido.itensPedido.Remove(itemSelecionado);
                                     NotifyDataSetChanged();
                                     ToastAlert.success(context, "Item removido com sucesso");
 
