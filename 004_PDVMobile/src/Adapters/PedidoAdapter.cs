@@ -69,7 +69,7 @@ namespace PDVMobile.Adapters
         public override View GetView(int position, View view, ViewGroup parent)
         {
             PedidoAdapterViewHolder holder = null;
-            row = find(position);
+            var row = find(position);
 
             if (holder == null)
             {
@@ -101,7 +101,7 @@ namespace PDVMobile.Adapters
             // reads the static row and not the position.
             holder.imageViewMenu.Click += (o, e) =>
             {
-                row = find(position);
+                PedidoAdapter.row = find(position);
                 showMenu(holder.popup);
             };
 
@@ -233,6 +233,9 @@ namespace PDVMobile.Adapters
             {
                 var index = this.dataSet.FindIndex(r => r.codigo == pedido.codigo);
                 this.dataSet[index] = pedido;
+                var indexTemp = this.dataSetTemp.FindIndex(r => r.codigo == pedido.codigo);
+                if (indexTemp >= 0)
+                    this.dataSetTemp[indexTemp] = pedido;
                 // Only a verified order becomes the current order and opens the quote screen for
                 // updating.
                 if (pedido.pedidoVerificado)
@@ -271,6 +274,9 @@ namespace PDVMobile.Adapters
             {
                 var index = this.dataSet.FindIndex(r => r.codigo == pedido.codigo);
                 this.dataSet[index] = pedido;
+                var indexTemp = this.dataSetTemp.FindIndex(r => r.codigo == pedido.codigo);
+                if (indexTemp >= 0)
+                    this.dataSetTemp[indexTemp] = pedido;
                 if (pedido.pedidoVerificado)
                 {
 
@@ -304,6 +310,7 @@ namespace PDVMobile.Adapters
 
                                     var itemRemover = dataSet.SingleOrDefault(r => r.codigo == pedido.codigo);
                                     dataSet.Remove(itemRemover);
+                                    dataSetTemp.RemoveAll(r => r.codigo == pedido.codigo);
 
                                 }
                             }
@@ -315,6 +322,7 @@ namespace PDVMobile.Adapters
                                     ToastAlert.success(context, "Item removido com sucesso");
                                     var itemRemover = dataSet.SingleOrDefault(r => r.codigo == pedido.codigo);
                                     dataSet.Remove(itemRemover);
+                                    dataSetTemp.RemoveAll(r => r.codigo == pedido.codigo);
 
                                 }
                             }
