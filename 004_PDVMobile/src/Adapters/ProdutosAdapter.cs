@@ -206,8 +206,8 @@ namespace PDVMobile.Adapters
                 holder.linearLayout.SetBackgroundColor(colorAtacarejo);
                 return;
             }
-            // Throws if more than one active promotion item has this product's code.
-            var promoProduto = Configuracoes.promocaoItems.SingleOrDefault(r => r.codigoProduto == produto.codigo && r.ativo == "S");
+            // Uses the first active promotion item with this product's code.
+            var promoProduto = Configuracoes.promocaoItems.FirstOrDefault(r => r.codigoProduto == produto.codigo && r.ativo == "S");
             if (promoProduto != null)
             {
                 holder.linearLayout.SetBackgroundColor(colorProdutoPromocao);
