@@ -50,7 +50,7 @@ namespace PDVMobile.Adapters
         {
             View view = convertView; // re-use an existing view, if one is available
             ClientesAdapterViewHolder holder = null;
-            row = dataSet[position];
+            Prospect prospect = dataSet[position];
 
             // Holder is always null, so every row is inflated fresh and gets its own popup menu.
             if (holder == null)
@@ -82,10 +82,10 @@ namespace PDVMobile.Adapters
                 showMenu(holder.popup);
             };
 
-            holder.txtCodigo.Text = Convert.ToString(row.id);
-            holder.txtCidade.Text = row.cidade;
-            holder.txtNome.Text = row.nome;
-            holder.txtRazao.Text = row.razao;
+            holder.txtCodigo.Text = Convert.ToString(prospect.id);
+            holder.txtCidade.Text = prospect.cidade;
+            holder.txtNome.Text = prospect.nome;
+            holder.txtRazao.Text = prospect.razao;
             return view;
         }
 
