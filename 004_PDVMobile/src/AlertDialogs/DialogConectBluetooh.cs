@@ -166,6 +166,7 @@ namespace PDVMobile.AlertDialogs
                         {
                             Toast.MakeText(DialogConectBluetooh.activity, "Não conectado", ToastLength.Short).Show();
                             Android.Util.Log.Verbose("ConnectBTMacActivity", "Connect Result: " + result);
+                            _this.dialog.Cancel();
                             break;
                         }
                     default:
