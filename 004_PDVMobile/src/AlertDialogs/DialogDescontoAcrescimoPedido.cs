@@ -118,7 +118,8 @@ namespace PDVMobile.AlertDialogs
             // sends with the LIBERACAO extra set to true.
             btnLiberarSenha.Click += (sender, e) =>
             {
-
+                if (receiver != null)
+                    LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiver);
                 receiver = new LiberacaoRemotaReceiver();
                 LocalBroadcastManager.GetInstance(context).RegisterReceiver(receiver,
                    new IntentFilter("LIBERACAO"));
@@ -231,6 +232,10 @@ namespace PDVMobile.AlertDialogs
 
                     }
                 }
+                else
+                {
+                    descPercentual = 0;
+                }
             };
             txtValor.TextChanged += (o, e) =>
             {
@@ -240,11 +245,12 @@ namespace PDVMobile.AlertDialogs
                     {
                         if (!string.IsNullOrEmpty(e.Text.ToString()))
                         {
-                            // The amount is turned into a percentage of pedido.valorTotalProduto,
-                            // not of the local valorTotalProduto. From here on the same percentage
+                            // A discount amount is turned into a percentage of the local
+                            // valorTotalProduto, a surcharge amount into a percentage of
+                            // pedido.valorTotalProduto. From here on the same percentage
                             // path as the percent field is used, and descPercentual is what
                             // Aplicar sends.
-                            descPercentual = CalcHelper.RetornaPorcentagem(pedido.valorTotalProduto.TODouble(), Convert.ToDouble(e.Text.ToString()));
+                            descPercentual = CalcHelper.RetornaPorcentagem(rButtonAcrescimo.Checked ? pedido.valorTotalProduto.TODouble() : valorTotalProduto, Convert.ToDouble(e.Text.ToString()));
 
                             if (rButtonAcrescimo.Checked)
                             {
@@ -270,7 +276,7 @@ namespace PDVMobile.AlertDialogs
                                     // Over the limit, the field is rewritten as the maximum
                                     // amount. This raises TextChanged again, and that value
                                     // converts back to exactly the limit percentage.
-                                    var valorDesconto = CalcHelper.RetornaValorPorcentagem(pedido.valorTotalProduto.ToDouble(), descontoMaximoVendedor);
+                                    var valorDesconto = CalcHelper.RetornaValorPorcentagem(valorTotalProduto, descontoMaximoVendedor);
                                     txtValor.Text = FormataString.CasasDecimais(valorDesconto,2);
                                     ToastAlert.Infor(context, String.Format("Desconto máximo de R$ {0}.", txtValor.Text), GravityFlags.Bottom, ToastLength.Short);
                                 }
@@ -288,6 +294,10 @@ namespace PDVMobile.AlertDialogs
                     {
                         Android.Util.Log.Info("txtDesconto: ", ex.Message);
                     }
+                }
+                else
+                {
+                    descPercentual = 0;
                 }
             };
 
