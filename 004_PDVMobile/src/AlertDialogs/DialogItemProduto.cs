@@ -95,21 +95,22 @@ namespace PDVMobile.AlertDialogs
             // selling without stock is blocked.
             var param = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "FAZ_ORC_PROD_EST_ZERO" && r.tipoTabela == 2);
             permitirVendaProdutoSemEstoq = param != null ? param.status : false;
+            liberado = false;
+            pedidoInforPisos = null;
 
 
 
 
-            // Both checks apply only when selling without stock is blocked. When it is allowed,
-            // precoProduto can still be null and the line that reads descontoMaximo further down
-            // would throw.
+            // The price check always applies. The stock check applies only when selling without
+            // stock is blocked.
+            if (precoProduto == null)
+            {
+                ToastAlert.Infor(context, "Produto sem preços", GravityFlags.Bottom, ToastLength.Short);
+                return;
+            }
+
             if (!permitirVendaProdutoSemEstoq)
             {
-                if (precoProduto == null)
-                {
-                    ToastAlert.Infor(context, "Produto sem preços", GravityFlags.Bottom, ToastLength.Short);
-                    return;
-                }
-
                 if (precoProduto.estoque_atual <= 0)
                 {
                     ToastAlert.Infor(context, "Produto sem estoque", GravityFlags.Bottom, ToastLength.Short);
@@ -202,10 +203,12 @@ namespace PDVMobile.AlertDialogs
 
 
             // The receiver is registered before the request is sent, so a reply arriving after the
-            // request dialog closes is still caught. Each click registers a new receiver and drops
-            // the reference to the previous one.
+            // request dialog closes is still caught. Each click first unregisters the receiver of an
+            // earlier click.
             btnEditarPreco.Click += (sender, e) =>
             {
+                if (receiver != null)
+                    LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiver);
                 receiver = new LiberacaoRemotaReceiver();
                 LocalBroadcastManager.GetInstance(context)
                   .RegisterReceiver(receiver, new IntentFilter("LIBERACAO"));
@@ -216,6 +219,8 @@ namespace PDVMobile.AlertDialogs
 
             btnLiberarSenha.Click += (sender, e) =>
             {
+                if (receiverDesc != null)
+                    LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiverDesc);
                 receiverDesc = new LiberacaoRemotaDescReceiver();
                 LocalBroadcastManager.GetInstance(context)
                   .RegisterReceiver(receiverDesc, new IntentFilter("LIBERACAO_DESCONTO"));
@@ -229,7 +234,7 @@ namespace PDVMobile.AlertDialogs
             txtValorUnitario.Text = Convert.ToString(precoProdutoDefault).CasasDecimais(2);
 
             // Every quantity change re-runs the promotion and wholesale rules, since those prices
-            // depend on quantity. Changing the quantity does not reapply an existing discount or
+            // depend on quantity. Changing the quantity also reapplies an existing discount or
             // surcharge to the total.
             txtQuantidade.TextChanged += (o, e) =>
             {
@@ -256,8 +261,8 @@ namespace PDVMobile.AlertDialogs
                         }
                         else
                         {
-                            // When the quantity is above stock, the toast is shown but txtTotal
-                            // keeps its previous value, which may then be confirmed.
+                            // When the quantity is above stock, the toast is shown and txtTotal
+                            // is cleared, so the item is not added.
                             if (Convert.ToDouble(e.Text.ToString()) <= precoProduto.estoque_atual)
                             {
                                 double total = precoProdutoDefault * quantidade;
@@ -266,8 +271,15 @@ namespace PDVMobile.AlertDialogs
                             else
                             {
                                 ToastAlert.Infor(context, string.Format("Estoque máximo de {0}", precoProduto.estoque_atual), GravityFlags.Bottom, ToastLength.Short);
+                                txtTotal.Text = string.Empty;
+                                return;
                             }
                         }
+
+                        if (!string.IsNullOrEmpty(txtDesconto.Text))
+                            txtDesconto.Text = txtDesconto.Text;
+                        else if (!string.IsNullOrEmpty(txtAcrescimo.Text))
+                            txtAcrescimo.Text = txtAcrescimo.Text;
                     }
                     catch (Exception ex)
                     {
@@ -321,6 +333,7 @@ namespace PDVMobile.AlertDialogs
                         }
                         else
                         {
+                            valorPercentualDesconto = 0.0;
                             if (string.IsNullOrEmpty(txtAcrescimo.Text))
                             {
                                 double total = precoProdutoDefault * Convert.ToDouble(txtQuantidade.Text);
@@ -370,6 +383,7 @@ namespace PDVMobile.AlertDialogs
                         }
                         else
                         {
+                            valorPercentualAcrescimo = 0.0;
                             if (string.IsNullOrEmpty(txtDesconto.Text))
                             {
                                 double total = precoProdutoDefault * Convert.ToDouble(txtQuantidade.Text);
@@ -556,9 +570,9 @@ namespace PDVMobile.AlertDialogs
                 {
                     try
                     {
-                        // Convert.ToInt32 fails on a fractional quantity such as "1,500", and the
-                        // catch then resets it to 1.
-                        int valor = Convert.ToInt32(txtQuantidade.Text) + 1;
+                        // A fractional quantity such as "1,500" is parsed too, and one whole unit
+                        // is added to it.
+                        double valor = Convert.ToDouble(txtQuantidade.Text) + 1;
                         txtQuantidade.Text = valor.ToString();
                     }
                     catch (Exception ex)
@@ -578,7 +592,7 @@ namespace PDVMobile.AlertDialogs
                 {
                     try
                     {
-                        int valor = Convert.ToInt32(txtQuantidade.Text) - 1;
+                        double valor = Convert.ToDouble(txtQuantidade.Text) - 1;
                         // The quantity never goes below 1.
                         valor = valor <= 0 ? 1 : valor;
                         txtQuantidade.Text = valor.ToString();
