@@ -105,7 +105,10 @@ namespace PDVMobile.AlertDialogs
 
                 // The installment's current method preselects the spinner.
                 FormaPagamento formaPagamento = listFormaPagamento.Find(r => r.codigo == dataSet.codigoFormaPagamento);
-                spinnerListFormaPagamento.SetSelection(listPagamento.IndexOf(formaPagamento.nome));
+                if (formaPagamento != null)
+                {
+                    spinnerListFormaPagamento.SetSelection(listPagamento.IndexOf(formaPagamento.nome));
+                }
 
                 Android.Support.V4.App.FragmentManager fm = ((FragmentActivity)context).SupportFragmentManager;
                 txtVencimento.Click += (sender, e) =>
