@@ -137,12 +137,12 @@ namespace PDVMobile.AlertDialogs
             }
             using (ForcaDeVendas.Dominio.PDVMobile.Dao.ParcelamentoPedidoDao parcelamentoDao = new ForcaDeVendas.Dominio.PDVMobile.Dao.ParcelamentoPedidoDao())
             {
-                // ForEach does not await its async lambdas, so the inserts may still run after the
-                // DAO is disposed and after the sync starts.
-                pedido.parcelamentoPedidoList.ForEach(async r =>
+                // Each insert is awaited, so all are stored before the DAO is disposed and before
+                // the sync starts.
+                foreach (var r in pedido.parcelamentoPedidoList)
                 {
                     await parcelamentoDao.InsertAsync(r);
-                });
+                }
             }
 
             if (pedido.pontoReferencia != null)
