@@ -202,10 +202,11 @@ namespace PDVMobile.AlertDialogs
             //Solita pedido de liberação remota, onde leva ate aprovação do supervisor.
             supervisor.Click += (sender, e) =>
             {
-                // Each click replaces the static receiver; only the latest instance is
-                // unregistered when a result arrives.
-                receiver = new LiberacaoRemotaReceiver();
+                // A receiver still registered from an earlier click is unregistered first.
                 var localBroad = LocalBroadcastManager.GetInstance(context);
+                if (receiver != null)
+                    localBroad.UnregisterReceiver(receiver);
+                receiver = new LiberacaoRemotaReceiver();
                 localBroad.RegisterReceiver(receiver, new IntentFilter("LIBERACAO_REMOTA"));
 
                 new PedirLiberacaoRemota(context, cliente).Execute();
@@ -216,8 +217,10 @@ namespace PDVMobile.AlertDialogs
             //Solicita autorização por login e senha de udm supervisor.
             senha.Click += (sender, e) =>
             {
-                receiver = new LiberacaoRemotaReceiver();
                 var localBroad = LocalBroadcastManager.GetInstance(context);
+                if (receiver != null)
+                    localBroad.UnregisterReceiver(receiver);
+                receiver = new LiberacaoRemotaReceiver();
                 localBroad.RegisterReceiver(receiver, new IntentFilter("LIBERACAO_REMOTA"));
 
                 DialogLoginSupervisor dialog = new DialogLoginSupervisor(context, "LIBERACAO_REMOTA");
@@ -229,8 +232,10 @@ namespace PDVMobile.AlertDialogs
             //Solicita chave de liberação, sem autorização de supervisor.
             permissao.Click += (sender, e) =>
             {
-                receiver = new LiberacaoRemotaReceiver();
                 var localBroad = LocalBroadcastManager.GetInstance(context);
+                if (receiver != null)
+                    localBroad.UnregisterReceiver(receiver);
+                receiver = new LiberacaoRemotaReceiver();
                 localBroad.RegisterReceiver(receiver, new IntentFilter("LIBERACAO_REMOTA"));
 
                 DialogLiberacaoMobile dialogLiberacaoMobile = new DialogLiberacaoMobile(
@@ -250,7 +255,7 @@ namespace PDVMobile.AlertDialogs
         /// Receives the outcome of any release route; "RESULT" true accepts the stored customer
         /// exactly as a clean selection would.
         /// </summary>
-        [BroadcastReceiver(Enabled = true)]
+        [BroadcastReceiver(Enabled = true, Exported = false)]
         [IntentFilter(new[] { "LIBERACAO_REMOTA" })]
         public class LiberacaoRemotaReceiver : BroadcastReceiver
         {
