@@ -90,15 +90,18 @@ namespace PDVMobile.AlertDialogs
                 pedido.caixa = (double)1;
                 using (PedidoDao pedidoDao = new PedidoDao())
                 {
-                    // .Result blocks the UI thread until the update finishes; the returned flag is
-                    // not checked, so the success toast and broadcast follow regardless.
+                    // .Result blocks the UI thread until the update finishes; the success toast
+                    // and broadcast follow only when the returned flag is true.
                     bool retorno = pedidoDao.UpdateAsync(pedido).Result;
+                    if (retorno)
+                    {
                     Configuracoes.pedido = pedido;
                     ToastAlert.success(context, "Pedido atualizado com sucesso.", GravityFlags.Bottom, ToastLength.Short);
 
                     // Listeners for ADD_UP_PEDIDO reload the order after the customer change.
                     Intent intentBroadcast = new Intent("ADD_UP_PEDIDO");
                     LocalBroadcastManager.GetInstance(context).SendBroadcast(intentBroadcast);
+                    }
                 }
                 alertDialog.Dismiss();
             };
@@ -110,9 +113,9 @@ namespace PDVMobile.AlertDialogs
         /// </summary>
         private void submetButton(object sender, Android.Support.V7.Widget.SearchView.QueryTextSubmitEventArgs e)
         {
-            if (!string.IsNullOrEmpty(e.NewText))
+            if (!string.IsNullOrEmpty(e.Query))
             {
-                new ClientesTask("CLIENTES", context, e.NewText, null).Execute();
+                new ClientesTask("CLIENTES", context, e.Query, null).Execute();
 
                 // The receiver is registered after Execute; it relies on the task delivering its
                 // broadcast later than this registration.
@@ -144,12 +147,13 @@ namespace PDVMobile.AlertDialogs
                     {
                         _dataSet.Add(r);
                     });
-                    // Only notified on success; after a miss the cleared list is shown once the
-                    // adapter next refreshes.
+                    // The adapter is notified on both success and a miss, so the shown rows match
+                    // the list.
                     clientesAdapter.NotifyDataSetChanged();
                 }
                 else
                 {
+                    clientesAdapter.NotifyDataSetChanged();
                     ToastAlert.Infor(context, "Cliente não encontrado.", GravityFlags.Bottom, ToastLength.Short);
                 }
                 receiver = null;
