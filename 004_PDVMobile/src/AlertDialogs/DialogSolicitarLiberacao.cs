@@ -79,10 +79,11 @@ namespace PDVMobile.AlertDialogs
             _alertDialog = alerBuilder.Show();
 
             // Each option registers a new receiver before the flow starts, so the reply is not
-            // missed. Repeated clicks replace the static reference, and only the last receiver
-            // gets unregistered.
+            // missed. Any receiver still registered from an earlier click is unregistered first.
             btnSolicitarNaHora.Click += (sender, e) =>
             {
+                if (receiver != null)
+                    LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiver);
                 receiver = new LiberacaoRemotaReceiver();
                 LocalBroadcastManager.GetInstance(context).RegisterReceiver(receiver,
                     new IntentFilter("LIBERACAO_REMOTA"));
@@ -91,6 +92,8 @@ namespace PDVMobile.AlertDialogs
 
             btnLoginSupervisor.Click += (sender, e) =>
             {
+                if (receiver != null)
+                    LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiver);
                 receiver = new LiberacaoRemotaReceiver();
                 LocalBroadcastManager.GetInstance(context).RegisterReceiver(receiver,
                     new IntentFilter("LIBERACAO_REMOTA"));
@@ -99,6 +102,8 @@ namespace PDVMobile.AlertDialogs
             };
             btnLiberacaoAgendada.Click += (sender, e) =>
             {
+                if (receiver != null)
+                    LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiver);
                 receiver = new LiberacaoRemotaReceiver();
                 LocalBroadcastManager.GetInstance(context).RegisterReceiver(receiver,
                     new IntentFilter("LIBERACAO_REMOTA"));
