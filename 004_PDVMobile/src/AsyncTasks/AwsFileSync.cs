@@ -63,11 +63,11 @@ namespace PDVMobile.AsyncTasks
                                 progress.PercentComplete = aws.progress;
                                 await Task.Delay(60);
                                 // Loops every 60 ms until the progress reaches 100 or the user
-                                // cancels. Both ways set finishUpload, so url is set even after a
-                                // cancel.
+                                // cancels. finishUpload is set only when the progress reached 100,
+                                // so url is not set after a cancel.
                                 if (aws.progress != 100 && !cancelled)
                                     continue;
-                                finishUpload = true;
+                                finishUpload = aws.progress == 100;
                                 break;
                             } while (finishUpload = true);
 
