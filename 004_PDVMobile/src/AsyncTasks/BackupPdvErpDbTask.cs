@@ -195,8 +195,8 @@ namespace PDVMobile.AsyncTasks
                     }
                 }
 
-                // The old database is deleted before the copy, so if the unpacked source is
-                // missing the app is left with no DBERP.db3.
+                // The old database is deleted only when an unpacked source is present to replace
+                // it, so a missing source leaves the installed DBERP.db3 in place.
                 var pathFileTarget = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "DBERP.db3");
 
                 string pathFileSource = Path.Combine(pathFile, string.Format("{0}/DBERP.db3", Configuracoes.DiretoryPath));
@@ -204,7 +204,7 @@ namespace PDVMobile.AsyncTasks
                 FileInfo sourceFile = new FileInfo(pathFileSource);
                 FileInfo fileTarget = new FileInfo(pathFileTarget);
 
-                if (fileTarget.Exists)
+                if (fileTarget.Exists && sourceFile.Exists)
                 {
                     Console.WriteLine(fileTarget.Exists);
                     Console.WriteLine(fileTarget.Length);
