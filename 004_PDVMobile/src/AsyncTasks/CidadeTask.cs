@@ -70,7 +70,7 @@ namespace PDVMobile.AsyncTasks
 
                                 var NomeMunicipio = item.NomeMunicipio.RemoveAccents().ToUpper();
                                 var Uf = UfList.FirstOrDefault(r => r.nome.Equals(item.NomeUf));
-                                if (dataSet.FirstOrDefault(r => r.nome.Equals(NomeMunicipio)) == null && Uf != null)
+                                if (Uf != null && dataSet.FirstOrDefault(r => r.nome.Equals(NomeMunicipio) && r.estado == Uf.sigla) == null)
                                 {
 
                                     dataSet.Add(new Cidade()
