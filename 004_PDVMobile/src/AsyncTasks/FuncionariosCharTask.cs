@@ -82,9 +82,9 @@ namespace PDVMobile.AsyncTasks
         {
             try
             {
-                // The task stops early only when there is no connection and modoOffLine is set.
-                // Otherwise it goes on with a stale or missing connection.
-                if (!internet && ForcaDeVendas.Dominio.Helpers.Configuracoes.modoOffLine)
+                // Without a connection the task stops early, unless modoOffLine is set and no message
+                // is to be sent: offline listing reads only the phone's database.
+                if (!internet && (!ForcaDeVendas.Dominio.Helpers.Configuracoes.modoOffLine || dataSetFuncionatioChat != null))
                 {
                     error = "Não há conexão com a internet.";
                     return 0;
