@@ -231,6 +231,11 @@ namespace PDVMobile.AsyncTasks
             progressdialog.Dismiss();
         }
 
+        protected override void OnCancelled()
+        {
+            OnPostExecute(false);
+        }
+
         /// <summary>
         ///Generate the html to be sent to web
         /// </summary>
