@@ -177,9 +177,14 @@ namespace PDVMobile.AsyncTasks
                             continue;
                         }
 
+                        if (!pedido.pedidoVerificado)
+                        {
+                            continue;
+                        }
+
                         if (tipoAcao == 0 || tipoAcao == 3)
                         {
-                            VendaSincroniza objSincronizar = new VendaSincroniza(Configuracoes.grupoEmpresa, pedidoVerificado, Configuracoes.modoOffLine);
+                            VendaSincroniza objSincronizar = new VendaSincroniza(Configuracoes.grupoEmpresa, pedido, Configuracoes.modoOffLine);
                             List<Pedido> listPedidos = objSincronizar.salva();
 
                             //atualiza pedido com status de sinronizado com o erp
