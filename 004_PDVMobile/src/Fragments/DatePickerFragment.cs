@@ -14,6 +14,10 @@ namespace PDVMobile.Fragments
         Context context;
         Action<DateTime> _dateSelectedHandler = delegate { };
 
+        public DatePickerFragment()
+        {
+        }
+
         public DatePickerFragment(Context context, Action<DateTime> onDateSelected)
         {
             this.context = context;
@@ -26,7 +30,7 @@ namespace PDVMobile.Fragments
             
             // Android's date picker takes a zero-based month, so 1 is subtracted here (March is
             // passed as 2); the picker opens on today's date.
-            DatePickerDialog dialog = new DatePickerDialog(context, this, currently.Year, currently.Month - 1, currently.Day);
+            DatePickerDialog dialog = new DatePickerDialog(context ?? Activity, this, currently.Year, currently.Month - 1, currently.Day);
 
             return dialog;
         }
