@@ -134,10 +134,10 @@ namespace PDVMobile.Fragments
                         using (PedidoDao pedidoDao = new PedidoDao())
                         {
                             // The update is skipped unless an order exists with a positive code.
-                            // The call is not awaited, so its result is not observed here.
+                            // The call completes before the DAO is disposed.
                             if (Configuracoes.pedido != null && Configuracoes.pedido.codigo > 0)
                             {
-                                pedidoDao.UpdateAsync(Configuracoes.pedido);
+                                pedidoDao.UpdateAsync(Configuracoes.pedido).GetAwaiter().GetResult();
                             }
                         }
                     }
@@ -286,6 +286,10 @@ namespace PDVMobile.Fragments
 
                 // The receiver is registered right after the task starts. Its reply comes back on
                 // "CAPA".
+                if (receiver != null)
+                {
+                    LocalBroadcastManager.GetInstance(Context).UnregisterReceiver(receiver);
+                }
                 receiver = new SampleReceiver();
                 LocalBroadcastManager.GetInstance(Context).RegisterReceiver(receiver, new IntentFilter("CAPA"));
             }
@@ -574,6 +578,10 @@ namespace PDVMobile.Fragments
 
                 new CidadeTask("CIDADE", _context, query.Trim()).Execute();
 
+                if (cidadeReceiver != null)
+                {
+                    LocalBroadcastManager.GetInstance(_context).UnregisterReceiver(cidadeReceiver);
+                }
                 cidadeReceiver = new CidadeReceiver();
                 LocalBroadcastManager.GetInstance(_context).RegisterReceiver(cidadeReceiver, new IntentFilter("CIDADE"));
             }
@@ -629,7 +637,6 @@ namespace PDVMobile.Fragments
                 {
                     txtCodigo.Text = _cliente.codigo.ToString();
                     txtNome.Text = _dataSetPedidoEndereco.nome;
-                    txtCpfCnpj.Text = _dataSetPedidoEndereco.cnpjCpf;
                     txtTelefone.Text = _dataSetPedidoEndereco.fone;
                     txtEndereco.Text = _dataSetPedidoEndereco.endereco;
                     txtCidade.Text = _dataSetPedidoEndereco.cidade;
@@ -644,6 +651,7 @@ namespace PDVMobile.Fragments
                     {
                         radioGroupPessoaFj.Check(Resource.Id.radioPessoafisica);
                     }
+                    txtCpfCnpj.Text = _dataSetPedidoEndereco.cnpjCpf;
                     txtEmail.Text = _dataSetPedidoEndereco.email;
                     txtBairro.Text = _dataSetPedidoEndereco.bairro;
                     txtCep.Text = _dataSetPedidoEndereco.cep;
@@ -694,9 +702,9 @@ namespace PDVMobile.Fragments
 
                 using (PedidoEnderecoDao pedidoEnderecoDao = new PedidoEnderecoDao())
                 {
-                    // The update is not awaited, so the catch below sees only errors raised before
-                    // the call returns.
-                    pedidoEnderecoDao.UpdateAsync(_dataSetPedidoEndereco);
+                    // The update completes before the DAO is disposed, so the catch below also
+                    // sees its errors.
+                    pedidoEnderecoDao.UpdateAsync(_dataSetPedidoEndereco).GetAwaiter().GetResult();
                 }
             }
             catch (Exception ex)
