@@ -231,8 +231,7 @@ namespace PDVMobile.Fragments
 
                 listView.ItemClick += (object o, AdapterView.ItemClickEventArgs e) =>
                 {
-                    // A new receiver is created per click and stored in the shared static field
-                    // that OnReceive unregisters.
+                    // A new receiver is created per click and stored in the shared static field.
                     receiver = new FecharVendaReceiver();
                     if (Configuracoes.pedido.parcelamentoPedidoList.Count > 0)
                     {
@@ -303,7 +302,7 @@ namespace PDVMobile.Fragments
                     validaSalvarPedido();
                     return true;
                 case Resource.Id.action_atualizar_fecharPedido:
-                    parcelamento(Configuracoes.pedido, Converters.ToDouble(txtEntrada.Text), Convert.ToInt32(txtParcelas.Text));
+                    parcelamento(Configuracoes.pedido, Converters.ToDouble(txtEntrada.Text), Converters.ToInt32(txtParcelas.Text));
                     return true;
                 case Resource.Id.action_desconto:
                     descontoAcrescimoTotalVenda();
@@ -574,10 +573,9 @@ namespace PDVMobile.Fragments
                     parcelamentoPedido.codigPrazoItem = item.codigPrazoItem;
                     // The fixed day applies from the second installment on; the first keeps its
                     // computed date. The day replaces only the day part, keeping year, month and
-                    // time. A day the month lacks makes the DateTime constructor throw, which is
-                    // caught below.
+                    // time. A day the month lacks is moved to the month's last day.
                     if (planoPagamento.diasFixosPrazo && diaFixo > 0 && i > 0)
-                        parcelamentoPedido.vencimento = new DateTime(parcelamentoPedido.vencimento.Year, parcelamentoPedido.vencimento.Month, diaFixo, parcelamentoPedido.vencimento.Hour, parcelamentoPedido.vencimento.Minute, parcelamentoPedido.vencimento.Second);
+                        parcelamentoPedido.vencimento = new DateTime(parcelamentoPedido.vencimento.Year, parcelamentoPedido.vencimento.Month, Math.Min(diaFixo, DateTime.DaysInMonth(parcelamentoPedido.vencimento.Year, parcelamentoPedido.vencimento.Month)), parcelamentoPedido.vencimento.Hour, parcelamentoPedido.vencimento.Minute, parcelamentoPedido.vencimento.Second);
                     // First row gets the primary value, middle rows get the regular value and the
                     // last row gets its own value. With a single row, only the primary value is
                     // used.
@@ -607,7 +605,7 @@ namespace PDVMobile.Fragments
         private void AlertDiasFixos()
         {
             // The flag prevents several prompts from stacking while text changes keep calling
-            // parcelamento. It is cleared only on OK.
+            // parcelamento. It is cleared when the prompt closes.
             if (AlertDiasFixosOpen)
                 return;
             LayoutInflater layoutInflater = LayoutInflater.From(Context);
@@ -637,7 +635,8 @@ namespace PDVMobile.Fragments
                 parcelamento(Configuracoes.pedido, Converters.ToDouble(txtEntrada.Text), Converters.ToInt32(txtParcelas.Text));
                 AlertDiasFixosOpen = false;
             });
-            alertBuilder.Show();
+            AlertDialog dialogDias = alertBuilder.Show();
+            dialogDias.DismissEvent += (s, ev) => AlertDiasFixosOpen = false;
             AlertDiasFixosOpen = true;
         }
 
@@ -657,9 +656,9 @@ namespace PDVMobile.Fragments
         {
             public override void OnReceive(Context context, Intent intent)
             {
-                // The receiver unregisters the instance held in the static field first. This way
-                // each registration handles exactly one broadcast.
-                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(receiver);
+                // The receiver unregisters itself first. This way each registration handles
+                // exactly one broadcast.
+                LocalBroadcastManager.GetInstance(context).UnregisterReceiver(this);
                 if (intent.GetStringExtra("ParcelamentoPedido") != null)
                 {
                     var parcelamentoP = JsonConvert.DeserializeObject<ParcelamentoPedido>(intent.GetStringExtra("ParcelamentoPedido"));
