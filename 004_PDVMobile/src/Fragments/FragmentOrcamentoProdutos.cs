@@ -133,7 +133,7 @@ namespace PDVMobile.Fragments
                 {
                     // The search runs in the background and its result comes back as a
                     // "PRODUTOS_PESQUISA" broadcast, handled by the receiver registered next.
-                    new ProdutosTask(Context, ProdutosTask.CONTEM, e.NewText.Trim()).Execute();
+                    new ProdutosTask(Context, ProdutosTask.CONTEM, e.Query.Trim()).Execute();
 
                     // A fresh receiver on each submit replaces the static reference. It is removed
                     // once its broadcast arrives.
