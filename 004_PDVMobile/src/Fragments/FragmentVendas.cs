@@ -52,6 +52,12 @@ namespace PDVMobile.Fragments
             vendasAdapter = new VendasAdapter(Context, _dataSet);
             listView.Adapter = vendasAdapter;
 
+            if (receiver == null)
+            {
+                receiver = new SampleReceiver();
+                LocalBroadcastManager.GetInstance(Context).RegisterReceiver(receiver, new IntentFilter("VENDAS"));
+            }
+
             listView.Scroll += (o, e) =>
             {
             };
