@@ -46,17 +46,17 @@ namespace PDVMobile.Helpers
                 {
                     case "COM INSC":
                         // SingleOrDefault throws if two parameters share a flag and table type 3;
-                        // if none match, reading valor on the null result throws.
-                        valorDesconto = Converters.ToDouble(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_DE_COM_I_PE" && r.tipoTabela == 3).valor);
-                        codFiscal = Converters.ToInt32(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_DE_COM_I_CODF" && r.tipoTabela == 3).valor);
+                        // if none match, the value stays 0.
+                        valorDesconto = Configuracoes.listParametro.Where(r => r.flags == "D_DE_COM_I_PE" && r.tipoTabela == 3).Select(r => Converters.ToDouble(r.valor)).SingleOrDefault();
+                        codFiscal = Configuracoes.listParametro.Where(r => r.flags == "D_DE_COM_I_CODF" && r.tipoTabela == 3).Select(r => Converters.ToInt32(r.valor)).SingleOrDefault();
                         break;
                     case "SEM INSC":
-                        valorDesconto = Converters.ToDouble(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_DE_SEM_I_PE" && r.tipoTabela == 3).valor);
-                        codFiscal = Converters.ToInt32(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_DE_SEM_I_CODF" && r.tipoTabela == 3).valor);
+                        valorDesconto = Configuracoes.listParametro.Where(r => r.flags == "D_DE_SEM_I_PE" && r.tipoTabela == 3).Select(r => Converters.ToDouble(r.valor)).SingleOrDefault();
+                        codFiscal = Configuracoes.listParametro.Where(r => r.flags == "D_DE_SEM_I_CODF" && r.tipoTabela == 3).Select(r => Converters.ToInt32(r.valor)).SingleOrDefault();
                         break;
                     case "ISENTO":
-                        valorDesconto = Converters.ToDouble(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_DE_ISE_I_PE" && r.tipoTabela == 3).valor);
-                        codFiscal = Converters.ToInt32(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_DE_ISE_I_CODF" && r.tipoTabela == 3).valor);
+                        valorDesconto = Configuracoes.listParametro.Where(r => r.flags == "D_DE_ISE_I_PE" && r.tipoTabela == 3).Select(r => Converters.ToDouble(r.valor)).SingleOrDefault();
+                        codFiscal = Configuracoes.listParametro.Where(r => r.flags == "D_DE_ISE_I_CODF" && r.tipoTabela == 3).Select(r => Converters.ToInt32(r.valor)).SingleOrDefault();
                         break;
                 }
                 // Gross-up, not a discount: a base of 90 with 10 percent gives 90 / 0.9 = 100. A
@@ -75,16 +75,16 @@ namespace PDVMobile.Helpers
                 {
                     case "COM INSC":
                         // Same lookup rules as inside the state, but with the out-of-state flags.
-                        valorDesconto = Converters.ToDouble(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_FE_COM_I_PE" && r.tipoTabela == 3).valor);
-                        codFiscal = Converters.ToInt32(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_FE_COM_I_CODF" && r.tipoTabela == 3).valor);
+                        valorDesconto = Configuracoes.listParametro.Where(r => r.flags == "D_FE_COM_I_PE" && r.tipoTabela == 3).Select(r => Converters.ToDouble(r.valor)).SingleOrDefault();
+                        codFiscal = Configuracoes.listParametro.Where(r => r.flags == "D_FE_COM_I_CODF" && r.tipoTabela == 3).Select(r => Converters.ToInt32(r.valor)).SingleOrDefault();
                         break;
                     case "SEM INSC":
-                        valorDesconto = Converters.ToDouble(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_FE_SEM_I_PE" && r.tipoTabela == 3).valor);
-                        codFiscal = Converters.ToInt32(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_FE_SEM_I_CODF" && r.tipoTabela == 3).valor);
+                        valorDesconto = Configuracoes.listParametro.Where(r => r.flags == "D_FE_SEM_I_PE" && r.tipoTabela == 3).Select(r => Converters.ToDouble(r.valor)).SingleOrDefault();
+                        codFiscal = Configuracoes.listParametro.Where(r => r.flags == "D_FE_SEM_I_CODF" && r.tipoTabela == 3).Select(r => Converters.ToInt32(r.valor)).SingleOrDefault();
                         break;
                     case "ISENTO":
-                        valorDesconto = Converters.ToDouble(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_FE_ISE_I_PE" && r.tipoTabela == 3).valor);
-                        codFiscal = Converters.ToInt32(Configuracoes.listParametro.SingleOrDefault(r => r.flags == "D_FE_ISE_I_CODF" && r.tipoTabela == 3).valor);
+                        valorDesconto = Configuracoes.listParametro.Where(r => r.flags == "D_FE_ISE_I_PE" && r.tipoTabela == 3).Select(r => Converters.ToDouble(r.valor)).SingleOrDefault();
+                        codFiscal = Configuracoes.listParametro.Where(r => r.flags == "D_FE_ISE_I_CODF" && r.tipoTabela == 3).Select(r => Converters.ToInt32(r.valor)).SingleOrDefault();
                         break;
                 }
                 valorFinal = valorProd / ((100 - valorDesconto) / 100.0);
