@@ -85,8 +85,8 @@ namespace PDVMobile.Helpers
             builder.SetPositiveButton("OK", (senderAlert, args) =>
             {
                 var dataModelChecked = dataSet.FirstOrDefault(r => r.selecionado);
-                // Throws if nothing is selected, because dataModelChecked is then null.
-                tabelaPreco = tabelaPrecos.FirstOrDefault(r => r.codigo == dataModelChecked.codigo);
+                // If nothing is selected, tabelaPreco stays null and the configured table is resolved.
+                tabelaPreco = tabelaPrecos.FirstOrDefault(r => r.codigo == dataModelChecked?.codigo);
                 SelecionaTabelaPreco();
                 ShowDialogVenda();
             });
@@ -274,9 +274,9 @@ namespace PDVMobile.Helpers
             var utilizarParametroDiferido = ramoAgroveterinaria != null ? ramoAgroveterinaria.status : false;
             var vparam357 = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "UTILIZAR" && r.tipoTabela == 3);
             this.utiliarPrecoDiferido = vparam357 != null ? vparam357.valor.ToUpper() == "SIM" : false;
-            // The deferred price ends up on when the UTILIZAR "SIM" setting and the agroveterinary
-            // branch flag agree, so it is also on when both are off.
-            this.utiliarPrecoDiferido = this.utiliarPrecoDiferido == utilizarParametroDiferido ? true : false;
+            // The deferred price is on only when the UTILIZAR "SIM" setting and the agroveterinary
+            // branch flag are both on.
+            this.utiliarPrecoDiferido = this.utiliarPrecoDiferido && utilizarParametroDiferido ? true : false;
 
             Console.WriteLine($"utiliarPrecoDiferido: {this.utiliarPrecoDiferido}");
             Console.WriteLine($"ramoAgroveterinaria: {utilizarParametroDiferido}");
