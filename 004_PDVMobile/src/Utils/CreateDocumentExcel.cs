@@ -92,8 +92,8 @@ namespace PDVMobile.Utils
                 lstColumns = new Columns();
                 needToInsertColumns = true;
             }
-            lstColumns.Append(new Column() { Min = 1, Max = 2, Width = 15, CustomWidth = true });
-            lstColumns.Append(new Column() { Min = 2, Max = 3, Width = 70, CustomWidth = true });
+            lstColumns.Append(new Column() { Min = 1, Max = 1, Width = 15, CustomWidth = true });
+            lstColumns.Append(new Column() { Min = 2, Max = 2, Width = 70, CustomWidth = true });
             lstColumns.Append(new Column() { Min = 3, Max = 4, Width = 15, CustomWidth = true });
             lstColumns.Append(new Column() { Min = 5, Max = 5, Width = 15, CustomWidth = true });
 
@@ -271,6 +271,8 @@ namespace PDVMobile.Utils
                     foreach (var row in rows)
                     {
                         List<Cell> cellsRows = row.Elements<Cell>().ToList();
+                        if (cellsRows.Count < 4)
+                            continue;
 
                         // Cell values of type SharedString hold an index into the shared string
                         // table, not the text itself.
@@ -610,6 +612,7 @@ namespace PDVMobile.Utils
 
             nf = new NumberingFormat();
             nf.NumberFormatId = iExcelIndex++;
+            nf.FormatCode = "General";
             nfs.Append(nf);
             cf = new CellFormat();
             cf.NumberFormatId = nf.NumberFormatId;
