@@ -68,7 +68,7 @@ namespace PDVMobile.Utils
                 // e-mail. A null address is normal here and is not an error.
                 if(pedido.pedidoEndereco != null && !String.IsNullOrEmpty(pedido.pedidoEndereco.email))
                 {
-                    intent.PutExtra(Intent.ExtraEmail, pedido.pedidoEndereco.email);
+                    intent.PutExtra(Intent.ExtraEmail, pedido.pedidoEndereco.email.ToLower().Split(";", StringSplitOptions.None));
                 }
                 context.StartActivity(intent);
             }
@@ -106,7 +106,7 @@ namespace PDVMobile.Utils
                 intent.PutExtra(Intent.ExtraStream, uri);
                 if (pedido.pedidoEndereco != null && !String.IsNullOrEmpty(pedido.pedidoEndereco.email))
                 {
-                    intent.PutExtra(Intent.ExtraEmail, pedido.pedidoEndereco.email);
+                    intent.PutExtra(Intent.ExtraEmail, pedido.pedidoEndereco.email.ToLower().Split(";", StringSplitOptions.None));
                 }
                 context.StartActivity(intent);
             }
