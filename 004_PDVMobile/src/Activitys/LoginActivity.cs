@@ -71,7 +71,7 @@ namespace PDVMobile.Activitys
             base.OnDestroy();
         }
 
-        [BroadcastReceiver(Enabled = true)]
+        [BroadcastReceiver(Enabled = true, Exported = false)]
         [IntentFilter(new[] { "LOGIN" })]
         public class LoginReceiver : BroadcastReceiver
         {

@@ -77,7 +77,7 @@ namespace PDVMobile.AlertDialogs
             alertDialog = alert.Show();
         }
 
-        [BroadcastReceiver(Enabled = true)]
+        [BroadcastReceiver(Enabled = true, Exported = false)]
         [IntentFilter(new string[] { "LOGIN" })]
         public class LoginReceiver : BroadcastReceiver
         {

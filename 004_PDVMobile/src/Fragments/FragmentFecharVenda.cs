@@ -651,7 +651,7 @@ namespace PDVMobile.Fragments
         /// A single receiver type handles the results of all the dialogs on this screen, telling
         /// them apart by intent extras. Several extras can be present in one broadcast.
         /// </summary>
-        [BroadcastReceiver(Enabled = true), IntentFilter(new[] { "FECHAR_VENDA", "DESCONTO_VENDA", "LIBERACAO" })]
+        [BroadcastReceiver(Enabled = true, Exported = false), IntentFilter(new[] { "FECHAR_VENDA", "DESCONTO_VENDA", "LIBERACAO" })]
         public class FecharVendaReceiver : BroadcastReceiver
         {
             public override void OnReceive(Context context, Intent intent)
