@@ -183,5 +183,10 @@ namespace PDVMobile.AsyncTasks
             LocalBroadcastManager.GetInstance(context).SendBroadcast(intent);
             progressdialog.Dismiss();
         }
+
+        protected override void OnCancelled()
+        {
+            OnPostExecute(false);
+        }
     }
 }
