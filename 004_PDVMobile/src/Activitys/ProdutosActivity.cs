@@ -48,7 +48,7 @@ namespace PDVMobile.Activitys
 
             FindViewById<ListView>(Resource.Id.listViewProdutos).Adapter = adapter;
             var searchView = FindViewById<SearchView>(Resource.Id.searchProdutos);
-            searchView.QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
+            searchView.QueryTextSubmit += (s, e) => Pesquisa(e.Query.Trim());
             searchView.QueryTextChange += (s, e) => { if (string.IsNullOrEmpty(e.NewText)) Pesquisa(string.Empty); };
 
             receiver = TarefaReceiver.Registra(this, false, intent =>

@@ -38,7 +38,7 @@ namespace PDVMobile.Activitys
             var listView = FindViewById<ListView>(Resource.Id.listViewPromocoes);
             listView.Adapter = adapter;
             listView.ItemClick += (s, e) => new ProdutoPromocaoItemTask(PROMOCAO_ITENS, this, adapter.find(e.Position).codigo, null).Execute();
-            FindViewById<SearchView>(Resource.Id.searchPromocoes).QueryTextSubmit += (s, e) => new ProdutoPromocaoTask(PROMOCOES, this, e.NewText.Trim()).Execute();
+            FindViewById<SearchView>(Resource.Id.searchPromocoes).QueryTextSubmit += (s, e) => new ProdutoPromocaoTask(PROMOCOES, this, e.Query.Trim()).Execute();
 
             receiver = TarefaReceiver.Registra(this, false, Recebe, PROMOCOES, PROMOCAO_ITENS);
             new ProdutoPromocaoTask(PROMOCOES, this, null).Execute();

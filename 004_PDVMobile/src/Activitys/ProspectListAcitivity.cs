@@ -35,7 +35,7 @@ namespace PDVMobile.Activitys
 
             adapter = new ProspectsAdapter(this, dataSet);
             FindViewById<ListView>(Resource.Id.listViewProspects).Adapter = adapter;
-            FindViewById<SearchView>(Resource.Id.searchProspects).QueryTextSubmit += (s, e) => Pesquisa(e.NewText.Trim());
+            FindViewById<SearchView>(Resource.Id.searchProspects).QueryTextSubmit += (s, e) => Pesquisa(e.Query.Trim());
 
             receiver = TarefaReceiver.Registra(this, false, intent =>
             {

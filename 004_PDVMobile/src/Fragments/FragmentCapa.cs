@@ -558,12 +558,12 @@ namespace PDVMobile.Fragments
 
         private void submetButton(object sender, SearchView.QueryTextSubmitEventArgs e)
         {
-            pesquisar(e.NewText);
+            pesquisar(e.Query);
         }
 
         private void submetButtonCidade(object sender, SearchView.QueryTextSubmitEventArgs e)
         {
-            pesquisarCidade(e.NewText);
+            pesquisarCidade(e.Query);
         }
 
         private void pesquisarCidade(string query)

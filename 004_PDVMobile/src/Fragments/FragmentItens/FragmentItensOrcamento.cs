@@ -45,7 +45,7 @@ namespace PDVMobile.Fragments.FragmentItens
             adapter = new ItensPedidoOrcamentoAdapter(Activity, _dataSet);
             view.FindViewById<ListView>(Resource.Id.listViewItens).Adapter = adapter;
             view.FindViewById<Button>(Resource.Id.btnPesquisarProduto).Click += (s, e) => pesquisar(searchView.Query);
-            searchView.QueryTextSubmit += (s, e) => pesquisar(e.NewText);
+            searchView.QueryTextSubmit += (s, e) => pesquisar(e.Query);
             // One standing receiver per page for the item dialogs' "ADD_UP_PEDIDO".
             var broadcast = LocalBroadcastManager.GetInstance(Context);
             if (itensReceiver != null) broadcast.UnregisterReceiver(itensReceiver);

@@ -28,10 +28,9 @@ namespace Android.Support.V7.Widget
 
         public class QueryTextSubmitEventArgs : EventArgs
         {
-            public QueryTextSubmitEventArgs(bool handled, string newText) { Handled = handled; NewText = newText; }
+            public QueryTextSubmitEventArgs(bool handled, string query) { Handled = handled; Query = query; }
             public bool Handled { get; set; }
-            public string NewText { get; }
-            public string Query => NewText;
+            public string Query { get; }
         }
 
         public string Query => query;
