@@ -41,13 +41,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only when exactly one row was removed; clearing a larger table returns false.
+        /// Reports true once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<CidadeIbge>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -147,7 +147,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only when the list held exactly one row, since InsertAll returns the count
+        /// True only when every row in the list was inserted, since InsertAll returns the count
         /// inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<CidadeIbge> r)
@@ -155,7 +155,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false); ;
+                return await Task.FromResult(id == r.Count ? true : false); ;
             }
             catch (Exception ex)
             {

@@ -25,13 +25,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// True only when exactly one row was removed.
+        /// Reports true once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<ClienteApi>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -41,13 +41,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         /// <summary>
         /// Clears the table for any mapped type T, not only ClienteApi, with the same
-        /// exactly-one-row result rule.
+        /// result rule: true once the table has been cleared, whatever the row count.
         /// </summary>
         public async Task<bool> DeleteAsync<T>()
         {
             int codigo = context.db.DeleteAll<T>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -86,14 +86,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only for a one-item list, since the count inserted is compared with 1.
+        /// True only when every row in the list was inserted, the count being compared with its size.
         /// </summary>
         public async Task<bool> InsertAsync(List<ClienteApi> r)
         {
             try
             {
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false); ;
+                return await Task.FromResult(id == r.Count ? true : false); ;
             }
             catch (Exception ex)
             {

@@ -25,7 +25,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             var codigo = context.db.DeleteAll<Cliente>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -126,7 +126,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             {
                 var id = context.db.InsertAll(r);
 
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {

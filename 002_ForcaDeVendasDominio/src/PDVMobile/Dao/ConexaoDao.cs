@@ -21,16 +21,16 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// The result is true only when exactly one row was removed, so clearing a table of two or
-        /// more rows reports false even though it succeeded.
+        /// The result is true once the table has been cleared, whatever the number of rows
+        /// removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             var codigo = context.db.DeleteAll<Conexao>();
 
-            // DeleteAll returns the number of rows deleted; an empty table gives 0 and therefore
-            // false.
-            if (codigo.Equals(1))
+            // DeleteAll returns the number of rows deleted; an empty table gives 0, which is still
+            // true.
+            if (codigo >= 0)
                 return await Task.FromResult(true);
             return await Task.FromResult(false);
         }

@@ -35,14 +35,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// Returns true only when exactly one row was deleted; zero rows or several rows both give
-        /// false.
+        /// Returns true once the table has been cleared; zero rows or several rows both give
+        /// true.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             var codigo = context.db.DeleteAll<ConfiguracaoErp>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
             return await Task.FromResult(false);
         }
@@ -130,9 +130,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 var id = this.context.db.InsertAll(r, true);
-                // InsertAll returns the count inserted, so only a one-element list yields true; an
-                // empty list gives 0 and false.
-                return await Task.FromResult(id == 1 ? true : false);
+                // InsertAll returns the count inserted, so the result is true only when every row
+                // in the list was inserted.
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {

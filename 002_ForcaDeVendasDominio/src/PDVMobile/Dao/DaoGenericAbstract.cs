@@ -36,13 +36,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// Like the typed DAOs, true only when exactly one row was deleted.
+        /// Like the typed DAOs, true once the table has been cleared, whatever the row count.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             var codigo = context.db.DeleteAll<T>();
 
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
             return await Task.FromResult(false);
         }

@@ -36,7 +36,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<bool> DeleteAllAsync()
         {
             var codigo = context.db.DeleteAll<Empresa>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
                 return await Task.FromResult(true);
             return await Task.FromResult(false);
         }
@@ -102,14 +102,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// InsertAll returns the row count, so only a one-element list reports true.
+        /// InsertAll returns the row count, so true only when every row in the list was inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<Empresa> r)
         {
             try
             {
                 var id = this.context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {

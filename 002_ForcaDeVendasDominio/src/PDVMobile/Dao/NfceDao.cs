@@ -35,9 +35,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         public async Task<bool> DeleteAllAsync()
         {
-            // True only when exactly one row was removed.
+            // True once the table has been cleared, whatever the number of rows removed.
             var result = context.db.DeleteAll<Nfce>();
-            if (result.Equals(1))
+            if (result >= 0)
                 return await Task.FromResult(true);
             else
                 return await Task.FromResult(false);
@@ -117,8 +117,8 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 var result = context.db.InsertAll(r, true);
-                // True only when the list held exactly one record.
-                return await Task.FromResult(result == 1 ? true : false);
+                // True only when every record in the list was inserted.
+                return await Task.FromResult(result == r.Count ? true : false);
             }
             catch (Exception ex)
             {

@@ -29,13 +29,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// The result is true only when exactly one row was deleted, since DeleteAll returns the
-        /// row count.
+        /// The result is true once the table has been cleared, whatever row count DeleteAll
+        /// returns.
         /// </summary>
         public async s.Threading.Tasks.Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<Parametro>();
-            if (codigo.Equals(1)) { return await Task.FromResult(true); };
+            if (codigo >= 0) { return await Task.FromResult(true); };
             return await Task.FromResult(false);
         }
 
@@ -126,7 +126,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// True only when the list had exactly one item, since InsertAll returns the number of rows
+        /// True only when every item was inserted, since InsertAll returns the number of rows
         /// inserted in its transaction.
         /// </summary>
         public async s.Threading.Tasks.Task<bool> InsertAsync(List<Parametro> r)
@@ -134,7 +134,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             try
             {
                 int id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (s.Exception ex)
             {

@@ -22,13 +22,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only when exactly one row was removed. An empty table or several rows both return
-        /// false.
+        /// True once the table has been cleared. An empty table or several rows both return
+        /// true.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<Prospect>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -137,15 +137,15 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             }
         }
         /// <summary>
-        /// Returns true only when exactly one row was inserted. Larger lists return false even on
-        /// success.
+        /// Returns true only when every row in the list was inserted, whatever the size of
+        /// the list.
         /// </summary>
         public async Task<bool> InsertAsync(List<Prospect> r)
         {
             try
             {
                 var id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {

@@ -31,12 +31,12 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
         /// <summary>
         /// Runs synchronously on the caller's thread and returns an already completed task. Returns
-        /// true only when exactly one row was deleted; an empty table or several rows gives false.
+        /// true once the table has been cleared, whether it held no rows, one or several.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<ProspectEstagio>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -116,15 +116,15 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only when the insert count is exactly 1, so a list of two or more rows yields false
-        /// even when all were inserted.
+        /// True only when the insert count equals the list size, so a list of two or more rows
+        /// yields true when all were inserted.
         /// </summary>
         public async Task<bool> InsertAsync(List<ProspectEstagio> r)
         {
             try
             {
                 int id = context.db.InsertAll(r);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
             }
             catch (Exception ex)
             {

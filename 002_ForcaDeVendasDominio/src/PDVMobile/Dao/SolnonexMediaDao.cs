@@ -23,13 +23,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             context = new ContextPdvMobile(pathDatabase);
         }
         /// <summary>
-        /// DeleteAll returns the number of rows removed, so this reports true only when exactly one
-        /// row was deleted; an empty table or several rows both give false.
+        /// DeleteAll returns the number of rows removed, so this reports true for any count;
+        /// an empty table or several rows both give true.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<SolnonexMedia>();
-            if (codigo.Equals(1)) { return await System.Threading.Tasks.Task.FromResult(true); };
+            if (codigo >= 0) { return await System.Threading.Tasks.Task.FromResult(true); };
             return await System.Threading.Tasks.Task.FromResult(false);
         }
         /// <summary>
@@ -99,15 +99,15 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             }
         }
         /// <summary>
-        /// InsertAll returns the number of rows inserted, so true only when the list held exactly
-        /// one item; the second argument wraps the insert in one transaction.
+        /// InsertAll returns the number of rows inserted, so true only when every item of the list
+        /// was inserted; the second argument wraps the insert in one transaction.
         /// </summary>
         public async Task<bool> InsertAsync(List<SolnonexMedia> r)
         {
             try
             {
                 int id = context.db.InsertAll(r, true);
-                return await Task.FromResult(id == 1 ? true : false);
+                return await Task.FromResult(id == r.Count ? true : false);
             }
             catch (Exception ex)
             {

@@ -45,12 +45,12 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// Returns true only when the table held exactly one row before the delete.
+        /// Returns true once the table has been cleared, whatever the number of rows removed.
         /// </summary>
         public async Task<bool> DeleteAllAsync()
         {
             int codigo = context.db.DeleteAll<Titulo>();
-            if (codigo.Equals(1))
+            if (codigo >= 0)
             {
                 return await Task.FromResult(true);
             }
@@ -194,14 +194,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         }
 
         /// <summary>
-        /// True only when the insert count is exactly 1.
+        /// True only when the insert count equals the list size.
         /// </summary>
         public async Task<bool> InsertAsync(List<Titulo> r)
         {
             try
             {
                 int id = context.db.InsertAll(r);
-                return await Task.FromResult((id == 1) ? true : false);
+                return await Task.FromResult((id == r.Count) ? true : false);
             }
             catch (Exception ex)
             {
