@@ -307,7 +307,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                     foreach (var item in pedido.itensPedido)
                     {
                         // SingleOrDefault throws if a product appears twice in promocaoItems.
-                        ProdutoPromocaoItem tpValor = promocaoItems.SingleOrDefault(p => p.codigoProduto == item.codigoProduto);
+                        ProdutoPromocaoItem tpValor = promocaoItems.FirstOrDefault(p => p.codigoProduto == item.codigoProduto);
 
                         var percentual = descontoAcrescimo && tpValor != null && !permitirDescProdutoPromocao ? 0 : valorPercentual;
 

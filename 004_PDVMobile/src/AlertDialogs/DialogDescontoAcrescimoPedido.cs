@@ -340,7 +340,7 @@ namespace PDVMobile.AlertDialogs
             pedido.itensPedido.ForEach(r =>
             {
                 // Throws if a product code appears more than once in promocaoItems.
-                var prodPromocao = Configuracoes.promocaoItems.SingleOrDefault(p => p.codigoProduto == r.codigoProduto);
+                var prodPromocao = Configuracoes.promocaoItems.FirstOrDefault(p => p.codigoProduto == r.codigoProduto);
                 //Verifica se permite dar desconto em produto que está em promoção
                 if (prodPromocao != null && !permitirDescProdutoPromocao)
                 {

@@ -119,7 +119,7 @@ namespace PDVMobile.AlertDialogs
             }
 
             // SingleOrDefault throws if two active promotion items share this product code.
-            promocaoItem = Configuracoes.promocaoItems.SingleOrDefault(r => r.codigoProduto == produto.codigo && r.ativo == "S");
+            promocaoItem = Configuracoes.promocaoItems.FirstOrDefault(r => r.codigoProduto == produto.codigo && r.ativo == "S");
 
             var inflate = LayoutInflater.From(context);
             var alert = new AlertDialog.Builder(context);
