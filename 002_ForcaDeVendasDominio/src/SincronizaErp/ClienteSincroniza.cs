@@ -225,8 +225,8 @@ namespace ForcaDeVendas.Dominio.SincronizaErp
 
         /// <summary>
         /// Stores the customer locally. When the restriction is on, it also adds payment forms 1
-        /// and 4, the same codes the ERP restriction reads from PAGTO. The async inserts are not
-        /// awaited, so their errors are not caught here.
+        /// and 4, the same codes the ERP restriction reads from PAGTO. The inserts are waited
+        /// for, so their errors reach the catch here.
         /// </summary>
         private void EnviarDbMobile(Cliente cliente)
         {
@@ -234,7 +234,7 @@ namespace ForcaDeVendas.Dominio.SincronizaErp
             {
                 using (ClientesDao clienteDao = new ClientesDao())
                 {
-                    clienteDao.InsertAsync(cliente);
+                    clienteDao.InsertAsync(cliente).GetAwaiter().GetResult();
                     if (restricaoClienteNovo)
                     {
                         using (ClienteFormaPagamentoDao clienteFormaPagamentoDao = new ClienteFormaPagamentoDao())
@@ -243,12 +243,12 @@ namespace ForcaDeVendas.Dominio.SincronizaErp
                             {
                                 codigoForma = 1,
                                 codigoCliente = cliente.codigo
-                            });
+                            }).GetAwaiter().GetResult();
                             clienteFormaPagamentoDao.InsertAsync(new ClienteFormaPagamento()
                             {
                                 codigoForma = 4,
                                 codigoCliente = cliente.codigo
-                            });
+                            }).GetAwaiter().GetResult();
                         }
                     }
                 }
