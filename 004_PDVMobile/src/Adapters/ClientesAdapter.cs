@@ -62,9 +62,9 @@ namespace PDVMobile.Adapters
             // popup are inflated on every call and convertView goes unused.
             ClientesAdapterViewHolder holder = null;
 
-            // Stores the customer being bound in the shared field; the colour and texts below read
-            // it.
-            row = dataSet[position];
+            // The customer being bound; the colour and texts below read it. The shared field is set
+            // only when the menu is opened.
+            var row = dataSet[position];
 
             if (holder == null)
             {
@@ -91,7 +91,7 @@ namespace PDVMobile.Adapters
             // A handler is added on each bind; it sets row from the current list at click time, so
             // the menu action gets this position's customer.
             holder.imageViewMenu.Click += (o, e) => {
-                row = find(position);
+                this.row = find(position);
                 showMenu(holder.popup);
             };
 
