@@ -72,11 +72,13 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -132,12 +134,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -198,12 +202,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -269,11 +275,13 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -381,7 +389,7 @@ namespace ForcaDeVendas.Dominio.Helpers
             try
             {
                 var propriedades = typeof(T).GetProperties();
-                string table = typeof(T).Name;
+                string table = tableName<T>();
 
                 foreach (var p in propriedades)
                 {
@@ -404,12 +412,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -430,12 +440,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao.Rollback();
+                _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -456,12 +468,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
                 if (_transacao != null)
-                    _transacao.Rollback();
+                    _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -508,12 +522,14 @@ namespace ForcaDeVendas.Dominio.Helpers
             catch (SqlException ex)
             {
                 _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
                 if (_transacao != null)
-                    _transacao.Rollback();
+                    _transacao?.Rollback();
+                _transacao = null;
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -552,9 +568,15 @@ namespace ForcaDeVendas.Dominio.Helpers
                 whereClause = ReplaceOperadores(whereClause);
 
                 var wheresClause = whereClause.Split('=');
+                var campo = string.Empty;
                 foreach (var clause in wheresClause)
                 {
-                    if (clause.Length > 0 && !clause.Contains("@"))
+                    if (clause.Contains("@"))
+                    {
+                        wheresTemp.Add(campo);
+                        continue;
+                    }
+                    if (clause.Length > 0)
                     {
                         if (!Clausula(clause))
                         {
@@ -563,7 +585,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                                 where = clause.Substring(0, clause.IndexOf(','));
                             else
                                 where = clause;
-                            wheresTemp.Add(where.Trim());
+                            campo = where.Trim();
                         }
                     }
                 }
