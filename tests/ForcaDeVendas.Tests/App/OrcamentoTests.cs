@@ -157,6 +157,37 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(91.80, (double)item.valorTotal, 2);
         }
 
+        /// <summary>Rule: a discount typed before the quantity changes goes on the new quantity's total.</summary>
+        [Fact]
+        public void Desconto_no_item_vale_para_a_nova_quantidade()
+        {
+            Banco();
+            AdicionaProduto();
+            var tela = Faz("type txtAditionarProduto_Qtd 3", "type txtAditionarProduto_DescontoPercentual 5", "type txtAditionarProduto_Qtd 4");
+            Assert.Contains("#txtAditionarProduto_Total \"114.00\"", tela);
+            Faz("dialog Adicionar");
+            Assert.Equal(114, (double)Assert.Single(Itens()).valorTotal, 2);
+        }
+
+        /// <summary>Rule: a quantity above the stock leaves the item out of the order.</summary>
+        [Fact]
+        public void Quantidade_acima_do_estoque_nao_entra_no_pedido()
+        {
+            Banco(estoque: 5);
+            AdicionaProduto();
+            Assert.Contains("Estoque máximo de 5", Faz("type txtAditionarProduto_Qtd 3", "type txtAditionarProduto_Qtd 6"));
+            Faz("dialog Adicionar");
+            Assert.Empty(Itens());
+        }
+
+        /// <summary>Rule: a product flagged for the deferred price keeps the retail price while the deferred price is not set up.</summary>
+        [Fact]
+        public void Sem_preco_diferido_configurado_vale_o_preco_de_varejo()
+        {
+            Banco().Execute("UPDATE PrecosProduto SET diferido = 'S', precoDiferido = 40");
+            Assert.Contains("#txtAditionarProduto_ValorUnitario \"30.00\"", AdicionaProduto());
+        }
+
         /// <summary>Job 3, rule: a discount above the product's limit is cut to the limit, with one warning.</summary>
         [Fact]
         public void Desconto_acima_do_limite_fica_no_limite()
@@ -251,6 +282,8 @@ namespace ForcaDeVendas.Tests.App
             tela = Faz("type txtAditionarProduto_Qtd 4", "dialog Adicionar");
             Assert.Equal(120, (double)Assert.Single(Itens()).valorTotal, 2);
             Assert.Contains("Líquido R$ 120.00", tela);
+            Assert.Contains("#txtAditionarProduto_Qtd \"5\"", Faz("click imageViewMenu:0", "menu item_editar", "click btnAditionarProduto_QtdMais"));
+            Faz("dialog Cancelar");
             tela = Faz("click imageViewMenu:0", "menu item_remover", "dialog Sim");
             Assert.Contains("Item removido com sucesso", tela);
             Assert.Empty(Itens());
@@ -335,6 +368,19 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(85.50, (double)Gravado().valorTotalVenda, 2);
         }
 
+        /// <summary>Rule: a discount typed on the whole order and then cleared is not applied.</summary>
+        [Fact]
+        public void Desconto_apagado_no_total_do_pedido_nao_se_aplica()
+        {
+            Banco();
+            Configuracoes.listParametro = new List<Parametro> { Param("PARAM16", 2, "0"), Param("DESCMAXIMO", 1, "10") };
+            Configuracoes.listConfiguracoes = new List<ConfiguracaoErp>();
+            AdicionaProduto();
+            Faz("type txtAditionarProduto_Qtd 3", "dialog Adicionar", "item tabs 2");
+            Faz("menu action_desconto", "type txtPercentual 5", "type txtPercentual ", "dialog Aplicar");
+            Assert.Equal(90, (double)Gravado().valorTotalVenda, 2);
+        }
+
         /// <summary>Job 5: a surcharge on the whole order raises each line by its quantity, a promotion item's too, as the dialog previews; a discount leaves that item out.</summary>
         [Fact]
         public void Acrescimo_no_total_do_pedido()
@@ -375,6 +421,23 @@ namespace ForcaDeVendas.Tests.App
                 Assert.Contains(parcelas, p => p.entrada == 30);
                 Assert.Equal(DateTime.Today, parcelas.Single(p => p.parcela == 2).vencimento.Date);
             }
+        }
+
+        /// <summary>Rule: a fixed due day that a month lacks falls on that month's last day.</summary>
+        [Fact]
+        public void Dia_fixo_de_vencimento_que_o_mes_nao_tem_cai_no_ultimo_dia()
+        {
+            var db = Banco();
+            db.Execute("UPDATE PlanoPagamentos SET diasFixosPrazo = 1, quantidadeParcela = 4");
+            db.Insert(new PrazosItem { codigPrazoItem = 7, parcela = 3, dias = 90, codigoFormaPagamento = 1, formaPagamentoNome = "BOLETO" });
+            db.Insert(new PrazosItem { codigPrazoItem = 7, parcela = 4, dias = 120, codigoFormaPagamento = 1, formaPagamentoNome = "BOLETO" });
+            AdicionaProduto();
+            Assert.Contains("Informe o dia de vencimento da parcela.", Faz("type txtAditionarProduto_Qtd 3", "dialog Adicionar", "item tabs 2"));
+            var tela = Faz("type txtDias 31", "dialog OK");
+            Assert.DoesNotContain("error", tela, StringComparison.OrdinalIgnoreCase);
+            var vencimentos = Configuracoes.pedido.parcelamentoPedidoList.Skip(1).Select(p => p.vencimento).ToList();
+            Assert.Equal(3, vencimentos.Count);
+            Assert.All(vencimentos, v => Assert.Equal(Math.Min(31, DateTime.DaysInMonth(v.Year, v.Month)), v.Day));
         }
 
         /// <summary>Rule: a user who is not a cash supervisor releases nothing; the product's limit stays.</summary>

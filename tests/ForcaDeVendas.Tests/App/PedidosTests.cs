@@ -135,6 +135,30 @@ namespace ForcaDeVendas.Tests.App
         }
 
         [Fact]
+        public void Enviar_de_novo_leva_os_itens_editados_no_telefone()
+        {
+            Grava(1);
+            Runner.Start(typeof(PedidoActivity));
+            Faz("click imageViewMenu:0", "menu Enviar", "dialog Enviar");
+            new ContextPdvMobile().db.Execute("UPDATE ItensPedidos SET quantidade = 4, valorTotal = 130 WHERE pedidoCodigo = 1 AND item = 1");
+            Faz("click imageViewMenu:0", "menu Enviar", "dialog Enviar");
+            var itens = (JArray)JArray.Parse(Cloud.Le(Configuracoes.grupoEmpresa.token, "pedido"))[0]["itensPedido"];
+            Assert.Contains(itens, i => (double)i["quantidade"] == 4);
+        }
+
+        [Fact]
+        public void Pedido_apagado_com_a_lista_filtrada_nao_volta_ao_limpar_o_filtro()
+        {
+            Grava(1); Grava(2, "JOSE LIMA");
+            Runner.Start(typeof(PedidoActivity));
+            Faz("type searchView JOSE", "longclick txtNome:0", "dialog Sim");
+            Assert.Null(Le(2));
+            var tela = Faz("type searchView ");
+            Assert.Contains("MARIA SOUZA", tela);
+            Assert.DoesNotContain("JOSE LIMA", tela);
+        }
+
+        [Fact]
         public void Enviar_offline_devolve_o_codigo_da_api()
         {
             Grava(1);

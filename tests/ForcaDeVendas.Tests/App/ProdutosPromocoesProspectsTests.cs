@@ -87,6 +87,19 @@ namespace ForcaDeVendas.Tests.App
             using (Online()) ListaPesquisaEDetalhes();
         }
 
+        /// <summary>A product with active promotion items in two stores is still listed.</summary>
+        [Fact]
+        public void Produto_em_promocao_em_duas_lojas_aparece_na_lista()
+        {
+            Offline();
+            ProdutosNoCelular();
+            Configuracoes.promocaoItems = new List<ProdutoPromocaoItem> { new ProdutoPromocaoItem { codigoLoja = 1, codigoProduto = 500, ativo = "S" },
+                new ProdutoPromocaoItem { codigoLoja = 2, codigoProduto = 500, ativo = "S" } };
+            var tela = Runner.Start(typeof(ProdutosActivity));
+            Assert.Contains("\"CIMENTO CP2\"", tela);
+            Assert.DoesNotContain("error:", tela);
+        }
+
         /// <summary>Emptying the search box after a search that found nothing shows every product again.</summary>
         [Fact]
         public void Pesquisa_esvaziada_mostra_todos_os_produtos()

@@ -118,6 +118,8 @@ namespace ForcaDeVendas.Tests.Dominio
             Assert.Equal(100, CalcHelper.ValorParcela(100, 1));
             Assert.Equal(576.19, CalcHelper.RetornaParcelaCalculoTipoEntrada_2(1000, 10, 2, 2, true));
             Assert.Equal(1100, CalcHelper.ValorTotalVenda(1000, 0, 10, 2, 2, true));
+            // A single instalment paid as the down payment leaves the rest with interest, not NaN.
+            Assert.Equal(990, CalcHelper.ValorTotalVenda(1000, 100, 10, 1, 2, true));
         }
 
         [Fact]
@@ -148,6 +150,8 @@ namespace ForcaDeVendas.Tests.Dominio
             Assert.False(CpfCnpjUtils.IsValid("11.444.777/0001-62"));
             Assert.False(CpfCnpjUtils.IsValid("111.111.111-11"));
             Assert.False(CpfCnpjUtils.IsValid(""));
+            Assert.False(CpfCnpjUtils.IsValid("529.982.247-2A"));
+            Assert.False(CpfCnpjUtils.IsValid("11.444.777/O001-61"));
 
             var parametros = new List<Parametro> { new Parametro { flags = "CAMPOCLIENTE", tipoTabela = 1, valor = "11111S00000" } };
             Assert.True(ValidaCampoCadCliente.Valida(parametros, ValidaCampoCadCliente.CNPj_CPF));
