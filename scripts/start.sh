@@ -4,7 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")/.."
 export PDV_CLOUD_URL="${PDV_CLOUD_URL:-http://127.0.0.1:5080/}" PDV_S3_URL="${PDV_S3_URL:-http://127.0.0.1:5000}"
-for p in stubs/CloudApi/CloudApi.csproj stubs/Android/Host/Host.csproj 004_PDVMobile/PDVMobile.csproj; do
+for p in stubs/CloudApi/CloudApi.csproj stubs/Android/Host/Host.csproj PDVMobile/PDVMobile.csproj; do
   dotnet build -v q -nologo "$p" >/dev/null
 done
 pids=()
@@ -18,4 +18,4 @@ if ! curl -s -o /dev/null "$PDV_S3_URL"; then
   moto_server -H 127.0.0.1 -p "${port%%/*}" >/tmp/pdvmobile-moto.log 2>&1 & pids+=($!)
 fi
 for _ in $(seq 50); do curl -s -o /dev/null "$PDV_CLOUD_URL" && break; sleep 0.2; done
-dotnet stubs/Android/Host/bin/Debug/net10.0/AndroidHost.dll 004_PDVMobile/bin/Debug/net10.0/PDVMobile.dll
+dotnet stubs/Android/Host/bin/Debug/net10.0/AndroidHost.dll PDVMobile/bin/Debug/net10.0/PDVMobile.dll

@@ -1,4 +1,4 @@
-// Java side of com.google.zxing.client.android.camera.CameraConfigurationUtils (bound by 001_Com), run by the
+// Java side of com.google.zxing.client.android.camera.CameraConfigurationUtils (bound by Com), run by the
 // runtime stand-in: picks and sets camera parameters (focus, flash, exposure, fps, areas, scene, zoom, effect, preview
 // size) from the values the parameters say they support, as the zxing helper does.
 using System;

@@ -1,4 +1,4 @@
-// Java side of the media picker library net.dortatec.mediapicker (bound by 003_Net), run by the runtime stand-in:
+// Java side of the media picker library net.dortatec.mediapicker (bound by Net), run by the runtime stand-in:
 // FileProcessing and Utility (paths of file and document uris, folders, copies), the picker enums, and the image and
 // video picker builders, which keep their options; build() hands a picker those options. The stand-in has no image
 // codec, so "compress" copies the image unchanged.

@@ -1,4 +1,4 @@
-// Java side of the printer library com.tornerio.io (bound by 001_Com), run by the runtime stand-in: IO and its
+// Java side of the printer library com.tornerio.io (bound by Com), run by the runtime stand-in: IO and its
 // printers BTPrinting, BLEPrinting and USBPrinting, and the label page Label1. A printer is a file per device
 // address in the device's data folder (PDV_DEVICE_DIR): bluetooth/, ble/ or usb/<address, ':' and '/' as '_'>.bin;
 // Open creates it and every byte sent while open is appended to it.

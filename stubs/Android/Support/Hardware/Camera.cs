@@ -1,5 +1,5 @@
 // Stand-in for Android.Hardware.Camera.Parameters (Mono.Android), the settings object the zxing camera helper
-// (CameraConfigurationUtils, 001_Com) reads and sets. As on Android it is a map of string keys to string values
+// (CameraConfigurationUtils, Com) reads and sets. As on Android it is a map of string keys to string values
 // ("focus-mode", "focus-mode-values", ...), with typed accessors over it; Flatten/Unflatten give the "k=v;k=v" form.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for Android.Hardware.Usb.UsbManager and UsbDevice (Mono.Android), the handles USBPrinting.Open (001_Com)
+// Stand-in for Android.Hardware.Usb.UsbManager and UsbDevice (Mono.Android), the handles USBPrinting.Open (Com)
 // receives. A USB device is known by its name (e.g. /dev/bus/usb/001/002) and vendor/product ids; the manager lists the
 // attached devices of the setting PDV_USB_DEVICES ("name:vendorId:productId;...").
 using System;
