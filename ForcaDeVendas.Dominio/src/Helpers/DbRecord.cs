@@ -5,7 +5,7 @@ namespace ForcaDeVendas.Dominio.Helpers
 {
     public class DbRecord : IDisposable
     {
-        ExecutaSQLDappter executaSQLDappter;
+        ExecutaSQLDapper executaSQLDapper;
         ExecutaSQLOrmLite executaSQLOrmLite;
 
         public DbRecord(string conexao, string ormLiteStringConexao)
@@ -26,7 +26,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 }
                 else
                 {
-                    executaSQLDappter = new ExecutaSQLDappter(conexao);
+                    executaSQLDapper = new ExecutaSQLDapper(conexao);
                 }
             }
             catch (Exception ex)
@@ -43,7 +43,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Insert(entidade);
                 }
-                return executaSQLDappter.Insert(entidade);
+                return executaSQLDapper.Insert(entidade);
                 
             }
             catch (Exception exc)
@@ -60,7 +60,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Insert(entidade, whereClause, whereValues);
                 }
-                return executaSQLDappter.Insert(entidade, whereClause, whereValues);
+                return executaSQLDapper.Insert(entidade, whereClause, whereValues);
             }
             catch (Exception exc)
             {
@@ -83,7 +83,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     foreach (var item in entidade)
                     {
-                        executaSQLDappter.Insert(item, whereClause, whereValues);
+                        executaSQLDapper.Insert(item, whereClause, whereValues);
                     }
                 }
 
@@ -109,7 +109,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     foreach (var item in entidades)
                     {
-                        executaSQLDappter.Insert(item);
+                        executaSQLDapper.Insert(item);
                     }
                 }
 
@@ -128,7 +128,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Delete<T>(whereClause, whereValues);
                 }
-                return executaSQLDappter.Delete<T>(whereClause, whereValues);
+                return executaSQLDapper.Delete<T>(whereClause, whereValues);
             }
             catch (Exception exc)
             {
@@ -144,7 +144,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Update(entidade);
                 }
-                return executaSQLDappter.Update(entidade);
+                return executaSQLDapper.Update(entidade);
             }
             catch (Exception exc)
             {
@@ -167,7 +167,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     foreach (var item in entidades)
                     {
-                        executaSQLDappter.Update(item);
+                        executaSQLDapper.Update(item);
                     }
                 }
 
@@ -186,7 +186,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Update(entidade, whereClause, whereValues);
                 }
-                return executaSQLDappter.Update(entidade, whereClause, whereValues);
+                return executaSQLDapper.Update(entidade, whereClause, whereValues);
 
             }
             catch (Exception exc)
@@ -212,7 +212,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     foreach (var item in entidade)
                     {
-                        executaSQLDappter.Update(item, whereClause, whereValues);
+                        executaSQLDapper.Update(item, whereClause, whereValues);
                     }
                 }
 
@@ -227,13 +227,13 @@ namespace ForcaDeVendas.Dominio.Helpers
         {
             try
             {
-                if (executaSQLDappter != null)
+                if (executaSQLDapper != null)
                 {
-                    executaSQLDappter._transacao?.Commit();
+                    executaSQLDapper._transacao?.Commit();
 
-                    executaSQLDappter.Dispose();
+                    executaSQLDapper.Dispose();
 
-                    executaSQLDappter = null;
+                    executaSQLDapper = null;
                 }
                 if (executaSQLOrmLite != null)
                 {
@@ -246,9 +246,9 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (Exception exc)
             {
-                if (executaSQLDappter != null)
+                if (executaSQLDapper != null)
                 {
-                    executaSQLDappter._transacao?.Rollback();
+                    executaSQLDapper._transacao?.Rollback();
                 }
                 if (executaSQLOrmLite != null)
                 {
@@ -267,7 +267,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Find<T>(whereClause, whereValues, groupBy, orderBy, top);
                 }
-                return executaSQLDappter.Find<T>(whereClause, whereValues, groupBy, orderBy, top);
+                return executaSQLDapper.Find<T>(whereClause, whereValues, groupBy, orderBy, top);
 
 
             }
@@ -284,7 +284,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.Find<T>(query);
                 }
-                return executaSQLDappter.Find<T>(query);
+                return executaSQLDapper.Find<T>(query);
 
             }
             catch (Exception exc)
@@ -301,7 +301,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.SelectAll<T>();
                 }
-                return executaSQLDappter.SelectAll<T>();
+                return executaSQLDapper.SelectAll<T>();
 
             }
             catch (Exception exc)
@@ -318,7 +318,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.SqlQuery<T>(query);
                 }
-                return executaSQLDappter.SqlQuery<T>(query);
+                return executaSQLDapper.SqlQuery<T>(query);
 
 
             }
@@ -336,7 +336,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.FindObject(query);
                 }
-                return executaSQLDappter.FindObject(query);
+                return executaSQLDapper.FindObject(query);
 
             }
             catch (Exception exc)
@@ -354,7 +354,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
                     return executaSQLOrmLite.ExecutSql(sql);
                 }
-                return executaSQLDappter.ExecutSql(sql);
+                return executaSQLDapper.ExecutSql(sql);
 
             }
             catch (Exception exc)
@@ -365,18 +365,18 @@ namespace ForcaDeVendas.Dominio.Helpers
 
         public void Dispose()
         {
-            if (executaSQLDappter != null)
+            if (executaSQLDapper != null)
             {
                 try
                 {
-                    executaSQLDappter._transacao?.Rollback();
+                    executaSQLDapper._transacao?.Rollback();
                 }
                 catch (Exception)
                 {
                 }
-                executaSQLDappter.Dispose();
+                executaSQLDapper.Dispose();
 
-                executaSQLDappter = null;
+                executaSQLDapper = null;
             }
             if (executaSQLOrmLite != null)
             {

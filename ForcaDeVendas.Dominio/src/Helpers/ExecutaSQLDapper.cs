@@ -11,13 +11,13 @@ using System.Text;
 
 namespace ForcaDeVendas.Dominio.Helpers
 {
-    public class ExecutaSQLDappter : IDaoAction, IDisposable
+    public class ExecutaSQLDapper : IDaoAction, IDisposable
     {
         public SqlTransaction _transacao;
         public SqlConnection _conexao;
         public string StringConexao;
 
-        public ExecutaSQLDappter(string conexao)
+        public ExecutaSQLDapper(string conexao)
         {
             _conexao = new SqlConnection(conexao);
             _conexao.Open();
