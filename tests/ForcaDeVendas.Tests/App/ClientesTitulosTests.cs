@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ForcaDeVendas.Tests.App
 {
-    /// <summary>Issue 7, jobs 1 and 2: clients, visit-day clients and títulos, offline (phone database) and online (ERP).</summary>
+    /// <summary>Clients, visit-day clients and títulos, offline (phone database) and online (ERP).</summary>
     public class ClientesTitulosTests : AppTeste
     {
         static readonly int Hoje = DateTime.Today.Day;
@@ -42,7 +42,7 @@ namespace ForcaDeVendas.Tests.App
             erp.Exec("INSERT INTO TITULOS (CODIGO, CODLOJA, CREDOR, EMISSAO, VENCIMENTO, PAGAMENTO, VALOR, OBSERVACAO) VALUES (5001, 1, 101, '2030-01-01', '2030-01-10', NULL, 150.5, 'PARCELA 1'), (5002, 1, 101, '2030-01-01', '2030-02-10', NULL, 49.5, 'PARCELA 2'), (5004, 1, 101, '2020-01-01', '2020-01-10', '2020-01-09', 80, 'PAGO'), (5003, 1, 103, '2020-01-01', '2020-01-10', NULL, 10, NULL)");
         }
 
-        /// <summary>Job 1: the list, a search that narrows it, a row's details, maps and títulos.</summary>
+        /// <summary>The list, a search that narrows it, a row's details, maps and títulos.</summary>
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -103,7 +103,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("4 rows", Runner.Start(typeof(ClientesListAcitivity)));
         }
 
-        /// <summary>Job 1: clients to visit from today to a week later; the menu opens their títulos.</summary>
+        /// <summary>Clients to visit from today to a week later; the menu opens their títulos.</summary>
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -122,7 +122,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("Total: 10.00", tela);
         }
 
-        /// <summary>Job 2: every client's títulos with its total and the grand total; a search; one client's títulos.</summary>
+        /// <summary>Every client's títulos with its total and the grand total; a search; one client's títulos.</summary>
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

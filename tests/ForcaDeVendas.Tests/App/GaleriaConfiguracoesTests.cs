@@ -19,7 +19,7 @@ using Xunit;
 
 namespace ForcaDeVendas.Tests.App
 {
-    /// <summary>Issue 7, jobs 6 and 7: a client's gallery (records and S3) and the settings kept for the next start.</summary>
+    /// <summary>A client's gallery (records and S3) and the settings kept for the next start.</summary>
     public class GaleriaConfiguracoesTests : AppTeste
     {
         const string Cnpj = "11.222.333/0001-81";

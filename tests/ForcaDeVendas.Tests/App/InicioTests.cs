@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ForcaDeVendas.Tests.App
 {
-    /// <summary>Issue 6: splash, licence, connection and database download, store, login.</summary>
+    /// <summary>Splash, licence, connection and database download, store, login.</summary>
     public class InicioTests : AppTeste
     {
         const string Cnpj = "11.222.333/0001-81";

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace ForcaDeVendas.Tests.App
 {
-    /// <summary>Issue 8, job 1: the main menu opens each screen; leaving backs the database up to S3.</summary>
+    /// <summary>The main menu opens each screen; leaving backs the database up to S3.</summary>
     public class MenuPrincipalTests : AppTeste
     {
         const string Cnpj = "11.222.333/0001-81";

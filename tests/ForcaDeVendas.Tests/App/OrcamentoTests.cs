@@ -16,7 +16,7 @@ using Xunit;
 
 namespace ForcaDeVendas.Tests.App
 {
-    /// <summary>Issue 8, jobs 2 to 6: the order editor (client, items, releases, discount on the order, closing).</summary>
+    /// <summary>The order editor (client, items, releases, discount on the order, closing).</summary>
     public class OrcamentoTests : AppTeste
     {
         public OrcamentoTests(CloudApiFixture cloud) : base(cloud)
@@ -56,7 +56,7 @@ namespace ForcaDeVendas.Tests.App
             using (var dao = new ItensPedidoDao()) return dao.GetIdPedidoAsync(Configuracoes.pedido.codigo).Result;
         }
 
-        /// <summary>Job 2: a new order is stored at once; the chosen client goes on it.</summary>
+        /// <summary>A new order is stored at once; the chosen client goes on it.</summary>
         [Fact]
         public void Novo_pedido_escolhe_o_cliente_e_fica_gravado()
         {
@@ -68,7 +68,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal("ANA", Gravado().nomeUsuario);
         }
 
-        /// <summary>Job 2: the client tab keeps its fields after a round trip through the closing tab.</summary>
+        /// <summary>The client tab keeps its fields after a round trip through the closing tab.</summary>
         [Fact]
         public void Aba_do_cliente_guarda_os_campos_ao_voltar()
         {
@@ -80,7 +80,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("#edtEndereco \"RUA A\"", tela);
         }
 
-        /// <summary>Job 2: an inactive client is not taken: it asks for a release, which opens the supervisor's login.</summary>
+        /// <summary>An inactive client is not taken: it asks for a release, which opens the supervisor's login.</summary>
         [Fact]
         public void Cliente_inativo_pede_liberacao_pelo_login_do_supervisor()
         {
@@ -94,7 +94,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.NotEqual(6, Gravado().codigoCliente);
         }
 
-        /// <summary>Job 2 and 6: a client added from the editor is taken without a release, and its order is sent now.</summary>
+        /// <summary>A client added from the editor is taken without a release, and its order is sent now.</summary>
         [Fact]
         public void Cliente_novo_e_vendido_sem_liberacao_e_o_pedido_enviado()
         {
@@ -111,7 +111,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal("PEDRO NOVO", (string)JArray.Parse(Cloud.Le(Configuracoes.grupoEmpresa.token, "pedido"))[0]["nomeCliente"]);
         }
 
-        /// <summary>Job 3 and 6: a product found by name goes in with its quantity; the sale closes in two parcels.</summary>
+        /// <summary>A product found by name goes in with its quantity; the sale closes in two parcels.</summary>
         [Fact]
         public void Item_com_quantidade_e_fechamento_em_duas_parcelas()
         {
@@ -143,7 +143,7 @@ namespace ForcaDeVendas.Tests.App
             return Faz("type searchViewProduto " + busca);
         }
 
-        /// <summary>Job 3: a discount, then a surcharge in its place, change the item's total.</summary>
+        /// <summary>A discount, then a surcharge in its place, change the item's total.</summary>
         [Fact]
         public void Desconto_e_acrescimo_no_item()
         {
@@ -188,7 +188,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("#txtAditionarProduto_ValorUnitario \"30.00\"", AdicionaProduto());
         }
 
-        /// <summary>Job 3, rule: a discount above the product's limit is cut to the limit, with one warning.</summary>
+        /// <summary>Rule: a discount above the product's limit is cut to the limit, with one warning.</summary>
         [Fact]
         public void Desconto_acima_do_limite_fica_no_limite()
         {
@@ -212,7 +212,7 @@ namespace ForcaDeVendas.Tests.App
             }
         });
 
-        /// <summary>Job 3: a promotion by quantity gives its price from its quantity on, and locks the discount.</summary>
+        /// <summary>A promotion by quantity gives its price from its quantity on, and locks the discount.</summary>
         [Fact]
         public void Preco_da_promocao_por_quantidade()
         {
@@ -228,7 +228,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(125, (double)Assert.Single(Itens()).valorTotal, 2);
         }
 
-        /// <summary>Job 3: from the wholesale minimum on, the wholesale table's price applies.</summary>
+        /// <summary>From the wholesale minimum on, the wholesale table's price applies.</summary>
         [Fact]
         public void Preco_de_atacado_a_partir_da_quantidade_minima()
         {
@@ -242,7 +242,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(240, (double)Assert.Single(Itens()).valorTotal, 2);
         }
 
-        /// <summary>Job 3: the floor-area calculator opens over the item and its boxes become the quantity.</summary>
+        /// <summary>The floor-area calculator opens over the item and its boxes become the quantity.</summary>
         [Fact]
         public void Calculadora_de_piso_preenche_a_quantidade()
         {
@@ -256,7 +256,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("#txtAditionarProduto_Total \"150.00\"", tela);
         }
 
-        /// <summary>Job 3: an item added after a floor item, without the calculator, stores no floor record.</summary>
+        /// <summary>An item added after a floor item, without the calculator, stores no floor record.</summary>
         [Fact]
         public void So_o_item_da_calculadora_guarda_o_registro_de_piso()
         {
@@ -270,7 +270,7 @@ namespace ForcaDeVendas.Tests.App
             using (var dao = new PedidoInforPisosDao()) Assert.Equal(10, Assert.Single(dao.GetListAsync(Configuracoes.pedido.codigo).Result).codigoProduto);
         }
 
-        /// <summary>Job 3: an item's row menu edits its quantity and removes it.</summary>
+        /// <summary>An item's row menu edits its quantity and removes it.</summary>
         [Fact]
         public void Edita_e_remove_o_item()
         {
@@ -289,7 +289,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Empty(Itens());
         }
 
-        /// <summary>Job 3 and 4: above the limit the discount asks for a release; the supervisor's login raises the limit to the fiscal one.</summary>
+        /// <summary>Above the limit the discount asks for a release; the supervisor's login raises the limit to the fiscal one.</summary>
         [Fact]
         public void Desconto_liberado_pelo_login_do_supervisor()
         {
@@ -306,7 +306,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("#txtAditionarProduto_Total \"67.50\"", tela);
         }
 
-        /// <summary>Job 4, online: the release asked in the ERP's REMOTO table; the answer there takes the client.</summary>
+        /// <summary>Online: the release asked in the ERP's REMOTO table; the answer there takes the client.</summary>
         [Fact]
         public void Cliente_liberado_pela_tabela_REMOTO_do_erp()
         {
@@ -326,7 +326,7 @@ namespace ForcaDeVendas.Tests.App
             }
         }
 
-        /// <summary>Job 4, offline: the release goes to a manager's device through the API's messaging; its answer takes the client.</summary>
+        /// <summary>Offline: the release goes to a manager's device through the API's messaging; its answer takes the client.</summary>
         [Fact]
         public void Cliente_liberado_pela_mensagem_da_api()
         {
@@ -350,7 +350,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("#edtNome \"JOAO INATIVO\"", tela);
         }
 
-        /// <summary>Job 5: a discount on the whole order, within the seller's limit, goes to the order's total.</summary>
+        /// <summary>A discount on the whole order, within the seller's limit, goes to the order's total.</summary>
         [Fact]
         public void Desconto_no_total_do_pedido()
         {
@@ -381,7 +381,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(90, (double)Gravado().valorTotalVenda, 2);
         }
 
-        /// <summary>Job 5: a surcharge on the whole order raises each line by its quantity, a promotion item's too, as the dialog previews; a discount leaves that item out.</summary>
+        /// <summary>A surcharge on the whole order raises each line by its quantity, a promotion item's too, as the dialog previews; a discount leaves that item out.</summary>
         [Fact]
         public void Acrescimo_no_total_do_pedido()
         {
@@ -402,7 +402,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Equal(184.80, (double)Gravado().valorTotalVenda, 2);
         }
 
-        /// <summary>Job 6: an entry and a due date changed in the parcel's dialog are stored with the closed order.</summary>
+        /// <summary>An entry and a due date changed in the parcel's dialog are stored with the closed order.</summary>
         [Fact]
         public void Entrada_e_vencimento_editado_no_fechamento()
         {

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace ForcaDeVendas.Tests.App
 {
-    /// <summary>Issue 8, jobs 7 to 12: the order list, its row menu, details and sharing, import, new client.</summary>
+    /// <summary>The order list, its row menu, details and sharing, import, new client.</summary>
     public class PedidosTests : AppTeste
     {
         const string Cnpj = "11.222.333/0001-81";

@@ -14,7 +14,7 @@ using MDao = ForcaDeVendas.Dominio.PDVMobile.Dao;
 namespace ForcaDeVendas.Tests.App
 {
     /// <summary>
-    /// Issue 7, jobs 3 to 5 through the screens: products, promotions and prospects, offline (the
+    /// Products, promotions and prospects, offline (the
     /// phone's database) and online (the ERP stand-in).
     /// </summary>
     public class ProdutosPromocoesProspectsTests : AppTeste
@@ -55,7 +55,7 @@ namespace ForcaDeVendas.Tests.App
                     new PrecoProduto { produtoCodigo = 501, codigoLoja = 1, codigoRamo = 1, tokenLoja = "T1", precoRemarcacao = 9, estoque_atual = 3, estoque_loja = 3, diferido = "N" } }).Wait();
         }
 
-        /// <summary>Job 3: all products, a search that narrows them, one that finds nothing, and a product's details.</summary>
+        /// <summary>All products, a search that narrows them, one that finds nothing, and a product's details.</summary>
         void ListaPesquisaEDetalhes()
         {
             var tela = Runner.Start(typeof(ProdutosActivity));
@@ -111,7 +111,7 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("2 rows", Faz("type searchProdutos "));
         }
 
-        /// <summary>Job 4: the store's active promotions, and a promotion's items with both prices.</summary>
+        /// <summary>The store's active promotions, and a promotion's items with both prices.</summary>
         void PromocaoEItens()
         {
             var tela = Runner.Start(typeof(PromocaoListAcitivity));
@@ -181,7 +181,7 @@ namespace ForcaDeVendas.Tests.App
             return prospect;
         }
 
-        /// <summary>Job 5: the prospects listed; deleting one removes it, its media record and its S3 object.</summary>
+        /// <summary>The prospects listed; deleting one removes it, its media record and its S3 object.</summary>
         void ExcluiProspect(ErpBanco erp = null)
         {
             bool offline = erp == null;

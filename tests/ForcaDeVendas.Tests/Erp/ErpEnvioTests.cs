@@ -30,7 +30,7 @@ namespace ForcaDeVendas.Tests.Erp
             pedidoEndereco = new PedidoEndereco { nome = "MARIA ENTREGA", endereco = "RUA A", numeroEndereco = "10", bairro = "CENTRO", cidade = "RECIFE", estado = "PE", codigoCidade = 1 }
         };
 
-        /// <summary>Job 2: orders are written straight into the ERP, numbered from SEQ_NVENDA2.</summary>
+        /// <summary>Orders are written straight into the ERP, numbered from SEQ_NVENDA2.</summary>
         [Fact]
         public void Envia_pedidos_ao_erp_com_os_numeros_da_sequencia()
         {
@@ -54,7 +54,7 @@ namespace ForcaDeVendas.Tests.Erp
             }
         }
 
-        /// <summary>Job 3: a new client goes into CLIENTES with the next code and is found by search.</summary>
+        /// <summary>A new client goes into CLIENTES with the next code and is found by search.</summary>
         [Fact]
         public void Envia_cliente_novo_ao_erp_e_o_acha_na_busca()
         {
@@ -75,7 +75,7 @@ namespace ForcaDeVendas.Tests.Erp
             }
         }
 
-        /// <summary>Job 4: a remote release request is written to REMOTO and its answer read once given.</summary>
+        /// <summary>A remote release request is written to REMOTO and its answer read once given.</summary>
         [Fact]
         public void Liberacao_remota_grava_o_pedido_e_le_a_resposta_do_supervisor()
         {
@@ -98,7 +98,7 @@ namespace ForcaDeVendas.Tests.Erp
             }
         }
 
-        /// <summary>Job 5: prospects, their stages and media records are written to the ERP and read back.</summary>
+        /// <summary>Prospects, their stages and media records are written to the ERP and read back.</summary>
         [Fact]
         public void Prospect_estagio_e_midia_sao_gravados_e_lidos_no_erp()
         {
@@ -124,7 +124,7 @@ namespace ForcaDeVendas.Tests.Erp
             }
         }
 
-        /// <summary>Job 6: with no stored connection the ERP DAOs stop with DbRecord's own message.</summary>
+        /// <summary>With no stored connection the ERP DAOs stop with DbRecord's own message.</summary>
         [Fact]
         public void Sem_conexao_guardada_a_string_vazia_da_a_mensagem_do_DbRecord()
         {

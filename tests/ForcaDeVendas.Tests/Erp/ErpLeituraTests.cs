@@ -8,7 +8,7 @@ namespace ForcaDeVendas.Tests.Erp
 {
     public class ErpLeituraTests
     {
-        /// <summary>Job 1: every read that the app makes in online mode returns the seeded ERP rows.</summary>
+        /// <summary>Every read that the app makes in online mode returns the seeded ERP rows.</summary>
         [Fact]
         public void Le_os_dados_da_loja_direto_do_erp()
         {

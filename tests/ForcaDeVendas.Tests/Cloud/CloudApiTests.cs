@@ -14,9 +14,9 @@ using Xunit;
 namespace ForcaDeVendas.Tests.Cloud
 {
     [Collection("Cloud")]
-    public class CloudApiJobsTests : CloudTeste
+    public class CloudApiTests : CloudTeste
     {
-        public CloudApiJobsTests(CloudApiFixture cloud) : base(cloud) { }
+        public CloudApiTests(CloudApiFixture cloud) : base(cloud) { }
 
         private static DateTime D(int ano, int mes, int dia) => new DateTime(ano, mes, dia, 8, 0, 0);
 
@@ -24,7 +24,7 @@ namespace ForcaDeVendas.Tests.Cloud
             cloud.Grava(g.token, "informacaoSinc", new InforSincronizacaoDb { codigo = 1, finalizado = true, dataInicioSincronizacao = data });
 
         [Fact]
-        public void Job1_InitBackUpApiSinc_traz_o_que_mudou_desde_a_ultima_sincronizacao()
+        public void InitBackUpApiSinc_traz_o_que_mudou_desde_a_ultima_sincronizacao()
         {
             var g = cloud.NovoGrupo();
             using (var dao = new InforSincronizacaoDao())
@@ -73,7 +73,7 @@ namespace ForcaDeVendas.Tests.Cloud
         }
 
         [Fact]
-        public void Job2_VendaSincroniza_envia_os_pedidos_pela_api()
+        public void VendaSincroniza_envia_os_pedidos_pela_api()
         {
             var g = cloud.NovoGrupo();
             var pedidos = new List<Pedido> {
@@ -109,7 +109,7 @@ namespace ForcaDeVendas.Tests.Cloud
         }
 
         [Fact]
-        public void Job3_cliente_novo_e_chat_vao_pela_api_e_ficam_no_telefone()
+        public void Cliente_novo_e_chat_vao_pela_api_e_ficam_no_telefone()
         {
             var g = cloud.NovoGrupo();
             var cliente = new ClienteSincroniza(g, new Cliente { nome = "ANA", cnpjCpf = "123.456.789-09" }, false, true).salva();
@@ -124,7 +124,7 @@ namespace ForcaDeVendas.Tests.Cloud
         }
 
         [Fact]
-        public void Job4_as_rotas_de_licenca_recusam()
+        public void As_rotas_de_licenca_recusam()
         {
             // The calls and payload of RegistraAparelhoValidadaLicencaTask.RunInBackground.
             var licenca = new Licenca { idDispositivo = "A1B2C3", cnpjCpfCliente = "12345678000190", modelo = "X - Y", tokenAplicacao = "YOUR_APP_TOKEN", sistemaOperacional = "Android", codigoItemLicenciamento = 26 };
@@ -146,7 +146,7 @@ namespace ForcaDeVendas.Tests.Cloud
         }
 
         [Fact]
-        public void Job5_token_errado_chega_como_excecao_com_a_mensagem_do_servidor()
+        public void Token_errado_chega_como_excecao_com_a_mensagem_do_servidor()
         {
             var pedido = new Pedido { codigo = 1 };
             var erro = Assert.Throws<Exception>(() => new VendaSincroniza(new GrupoEmpresa { token = "naoexiste" }, new List<Pedido> { pedido }, true).salva());
