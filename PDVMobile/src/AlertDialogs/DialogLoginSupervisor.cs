@@ -49,9 +49,9 @@ namespace PDVMobile.AlertDialogs
 
             alert.SetView(view);
 
-            if (!string.IsNullOrEmpty(PreferenceUtils.PutUltimoUsuarioSupervisorLogadoNome(context)))
+            if (!string.IsNullOrEmpty(PreferenceUtils.UltimoUsuarioSupervisorLogadoNome(context)))
             {
-                txtLogin.Text = PreferenceUtils.PutUltimoUsuarioSupervisorLogadoNome(context);
+                txtLogin.Text = PreferenceUtils.UltimoUsuarioSupervisorLogadoNome(context);
             }
             
             // Cancel reports RESULT false on the caller's own flag, so the caller sees a cancel on

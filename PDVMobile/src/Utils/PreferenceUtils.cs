@@ -179,9 +179,7 @@ namespace PDVMobile.Utils
         public static string UltimoUsuarioLogadoNome(Context context)
         {
             var defaultSharedPreferences = PreferenceManager.GetDefaultSharedPreferences(context);
-            var error = defaultSharedPreferences.GetString("utlimo_usuario_logado", string.Empty);
-
-            return error;
+            return defaultSharedPreferences.GetString("utlimo_usuario_logado", string.Empty);
         }
 
         /// <summary>
@@ -198,15 +196,13 @@ namespace PDVMobile.Utils
         }
 
         /// <summary>
-        /// Despite the name, this reads the supervisor name saved by the overload above. It returns
-        /// an empty string when none is saved.
+        /// Reads the supervisor name saved by PutUltimoUsuarioSupervisorLogadoNome. It returns an
+        /// empty string when none is saved.
         /// </summary>
-        public static string PutUltimoUsuarioSupervisorLogadoNome(Context context)
+        public static string UltimoUsuarioSupervisorLogadoNome(Context context)
         {
             var defaultSharedPreferences = PreferenceManager.GetDefaultSharedPreferences(context);
-            var error = defaultSharedPreferences.GetString("utlimo_usuario_supervisor_logado", string.Empty);
-
-            return error;
+            return defaultSharedPreferences.GetString("utlimo_usuario_supervisor_logado", string.Empty);
         }
     }
 }
