@@ -99,7 +99,7 @@ namespace PDVMobile.AsyncTasks
 
                     // A closed order with status 12 is skipped before any local reads or remote
                     // calls.
-                    if (pedido.pedidoFechado && pedido.status == 12)
+                    if (pedido.pedidoFechado && pedido.status == PedidoSendStatus.FATURADO)
                     {
                         error = "Pedido já foi faturado, não pode ser alterado ou removido.";
                         setProgres(pedido);
@@ -162,7 +162,7 @@ namespace PDVMobile.AsyncTasks
                     {
                         // Checked again after the remote check, which may have returned a status
                         // 12 order.
-                        if (pedidoVerificado.pedidoFechado && pedidoVerificado.status == 12)
+                        if (pedidoVerificado.pedidoFechado && pedidoVerificado.status == PedidoSendStatus.FATURADO)
                         {
                             error = "Pedido já foi faturado, não pode ser alterado ou removido.";
                             continue;
@@ -235,7 +235,7 @@ namespace PDVMobile.AsyncTasks
                 pedido.pedidoVerificado = false;
                 internet = CheckInternet.isNetworkConnected(context);
 
-                if (pedido.pedidoFechado && pedido.status == 12)
+                if (pedido.pedidoFechado && pedido.status == PedidoSendStatus.FATURADO)
                 {
                     error = "Pedido já foi faturado, não pode ser alterado ou excluído.";
                     setProgres(pedido);
@@ -383,8 +383,8 @@ namespace PDVMobile.AsyncTasks
 
                         // Both flags are forced on a closed order, so later local checks block it
                         // without a remote call.
-                        pedido.pedidoFechado = pedido.status == 12;
-                        pedido.sincronizadoErp = pedido.status == 12;
+                        pedido.pedidoFechado = pedido.status == PedidoSendStatus.FATURADO;
+                        pedido.sincronizadoErp = pedido.status == PedidoSendStatus.FATURADO;
                         pedidoDao.UpdateAllPedidoAsync(pedido);
                         return pedido;
                 }

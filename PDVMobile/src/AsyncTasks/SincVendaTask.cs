@@ -74,7 +74,7 @@ namespace PDVMobile.AsyncTasks
                     return false;
                 }
 
-                if (pedido.pedidoFechado && pedido.status == 12)
+                if (pedido.pedidoFechado && pedido.status == PedidoSendStatus.FATURADO)
                 {
 
                     error = "Pedido já foi faturado, não pode ser alterado ou removido.";
@@ -149,14 +149,14 @@ namespace PDVMobile.AsyncTasks
                 using (var pedidoDao = new PedidoDao())
                 {
                     var pedidoForEdit = pedidoDao.GetAsync(pedido.codigo).Result;
-                    if(pedidoForEdit.pedidoFechado && pedidoForEdit.status == 12)
+                    if(pedidoForEdit.pedidoFechado && pedidoForEdit.status == PedidoSendStatus.FATURADO)
                     {
                         error = "Pedido já foi faturado, não pode ser alterado ou removido.";
                         return false;
                     }
                     if (pedidoForEdit != null)
                     {
-                        if(pedidoForEdit.status == 12 && aciton == "CANCELAR_PEDIDO")
+                        if(pedidoForEdit.status == PedidoSendStatus.FATURADO && aciton == "CANCELAR_PEDIDO")
                         {
                             error = "Pedido já foi conferido, não pode ser cancelado.";
                             return false;

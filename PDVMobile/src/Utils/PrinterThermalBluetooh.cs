@@ -91,7 +91,7 @@ namespace PDVMobile.Utils
                     /*
                      *  DADOS DO CLIENTE
                      */
-                    printer.Send("Dados do cliente", 1);
+                    printer.Send("Dados do cliente", UtilsPrinter.ALIGN_CENTER);
                     printer.linhaPontilhada();
                     printer.Send(string.Format("Cliente: {0}", dataSet.nomeCliente));
                     printer.Send(string.Format("End.: {0}", dataSet.pedidoEndereco.endereco));
@@ -119,7 +119,7 @@ namespace PDVMobile.Utils
                             FormataString.CasasDecimais(r.valorUnitario.ToString(), 2),
                             FormataString.CasasDecimais(r.valorTotal.ToString(), 2));
                         printer.Send(ln1);
-                        printer.Send(ln2, 2); //Right
+                        printer.Send(ln2, UtilsPrinter.ALIGN_RIGHT);
                     });
                     printer.linhaPontilhada();
 
@@ -131,11 +131,11 @@ namespace PDVMobile.Utils
                     // Only one adjustment line is printed: the surcharge when it is positive,
                     // otherwise the discount, even if that is zero.
                     if (dataSet.acrescimo > 0)
-                        printer.Send("Acresc. R$   " + FormataString.CasasDecimais(dataSet.acrescimo.ToString(), 2), 2); //Right
+                        printer.Send("Acresc. R$   " + FormataString.CasasDecimais(dataSet.acrescimo.ToString(), 2), UtilsPrinter.ALIGN_RIGHT);
                     else
-                        printer.Send("Desc. R$   " + FormataString.CasasDecimais(dataSet.desconto.ToString(), 2), 2); //Right
-                    printer.Send("Valor Bruto R$    " + FormataString.CasasDecimais(dataSet.valorTotalProduto.ToString(), 2), 2); //Right
-                    printer.Send("Valor Liq. R$     " + FormataString.CasasDecimais(dataSet.valorTotalVenda.ToString(), 2), 2); //Right
+                        printer.Send("Desc. R$   " + FormataString.CasasDecimais(dataSet.desconto.ToString(), 2), UtilsPrinter.ALIGN_RIGHT);
+                    printer.Send("Valor Bruto R$    " + FormataString.CasasDecimais(dataSet.valorTotalProduto.ToString(), 2), UtilsPrinter.ALIGN_RIGHT);
+                    printer.Send("Valor Liq. R$     " + FormataString.CasasDecimais(dataSet.valorTotalVenda.ToString(), 2), UtilsPrinter.ALIGN_RIGHT);
                     printer.linhaPontilhada();
 
 
@@ -147,33 +147,33 @@ namespace PDVMobile.Utils
                         && dataSet.nfce != null)
                     {
                         printer.linhaPontilhada();
-                        printer.Send("SEGUNDA VIA DA NFCE", 1);
+                        printer.Send("SEGUNDA VIA DA NFCE", UtilsPrinter.ALIGN_CENTER);
                         // Any environment type other than 1 is printed as the no-fiscal-value test
                         // environment.
                         if (dataSet.nfce.TipoAmbienteNfce == 1)
                         {
-                            printer.Send("EMITIDA EM AMBIENTE DE PRODUCAO", 1);
+                            printer.Send("EMITIDA EM AMBIENTE DE PRODUCAO", UtilsPrinter.ALIGN_CENTER);
                         }
                         else
                         {
-                            printer.Send("EMITIDA EM AMBIENTE DE HOMOLOGACAO - SEM VALOR FISCAL", 1);
+                            printer.Send("EMITIDA EM AMBIENTE DE HOMOLOGACAO - SEM VALOR FISCAL", UtilsPrinter.ALIGN_CENTER);
                         }
                         if (Converters.TOBoolean(dataSet.nfce.ContigenciaNfce))
                         {
-                            printer.Send("EMITIDA EM CONTINGENCIA - PENDENTE DE AUTORIZACAO", 1);
+                            printer.Send("EMITIDA EM CONTINGENCIA - PENDENTE DE AUTORIZACAO", UtilsPrinter.ALIGN_CENTER);
                         }
 
-                        printer.Send(string.Format("Numero: {0} - Serie - {1}", dataSet.nfce.NumeroNfce, dataSet.serieNfce), 1);
-                        printer.Send(string.Format("Emissao: {0} - Serie - {1}", dataSet.nfce.DataAutorizacaoNfce, dataSet.serieNfce), 1);
+                        printer.Send(string.Format("Numero: {0} - Serie - {1}", dataSet.nfce.NumeroNfce, dataSet.serieNfce), UtilsPrinter.ALIGN_CENTER);
+                        printer.Send(string.Format("Emissao: {0} - Serie - {1}", dataSet.nfce.DataAutorizacaoNfce, dataSet.serieNfce), UtilsPrinter.ALIGN_CENTER);
                         printer.linhaPontilhada();
 
-                        printer.Send("Consulte pela chave de acesso em", 1);
-                        printer.Send("CHAVE DE ACESSO", 1);
-                        printer.Send(dataSet.nfce.ChaveNfce, 1);
+                        printer.Send("Consulte pela chave de acesso em", UtilsPrinter.ALIGN_CENTER);
+                        printer.Send("CHAVE DE ACESSO", UtilsPrinter.ALIGN_CENTER);
+                        printer.Send(dataSet.nfce.ChaveNfce, UtilsPrinter.ALIGN_CENTER);
                         printer.linhaPontilhada();
 
-                        printer.Send("CONSUMIDOR", 1);
-                        printer.Send(dataSet.nfce.CnpjCpfCliente + " - CONSUMIDOR", 1);
+                        printer.Send("CONSUMIDOR", UtilsPrinter.ALIGN_CENTER);
+                        printer.Send(dataSet.nfce.CnpjCpfCliente + " - CONSUMIDOR", UtilsPrinter.ALIGN_CENTER);
                         printer.linhaPontilhada();
 
                         printer.Send("Consulta via leitor de QrCode");
@@ -187,12 +187,12 @@ namespace PDVMobile.Utils
                         {
                             string line = ErpCalculos.NfceRodapeNota(dataSet); //Lei do de olho no imposto
                             
-                            printer.Send(line, 1); //Lei do de olho no imposto
+                            printer.Send(line, UtilsPrinter.ALIGN_CENTER); //Lei do de olho no imposto
                         }
                     }
 
                     printer.linhaPontilhada();
-                    printer.Send("www.pdv-loja.example", 1);
+                    printer.Send("www.pdv-loja.example", UtilsPrinter.ALIGN_CENTER);
                     // Two blank lines feed the paper past the cutter so the last lines can be torn
                     // off.
                     printer.printNewLine();

@@ -65,11 +65,11 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                 // other value keeps FLAG_DAV as read.
                 if (pedidoRet.OrcamentoVenda.Equals("2"))
                 {
-                    pedidoRet.status = 12;
+                    pedidoRet.status = PedidoSendStatus.FATURADO;
                 }
-                else if (pedidoRet.OrcamentoVenda.Equals("1") && pedidoRet.status == 12)
+                else if (pedidoRet.OrcamentoVenda.Equals("1") && pedidoRet.status == PedidoSendStatus.FATURADO)
                 {
-                    pedidoRet.status = 10;
+                    pedidoRet.status = PedidoSendStatus.LOCALMENTE;
                 }
 
                 // Must run after the status mapping, because getInfors derives pedidoFechado and
@@ -101,12 +101,12 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                     {
                         if (pedido.OrcamentoVenda.Equals("2"))
                         {
-                            pedido.status = 12;
+                            pedido.status = PedidoSendStatus.FATURADO;
                             pedido.pedidoFechado = true;
                         }
-                        else if (pedido.OrcamentoVenda.Equals("1") && pedido.status == 12)
+                        else if (pedido.OrcamentoVenda.Equals("1") && pedido.status == PedidoSendStatus.FATURADO)
                         {
-                            pedido.status = 10;
+                            pedido.status = PedidoSendStatus.LOCALMENTE;
                         }
 
                         await getInfors(pedido);
@@ -155,8 +155,8 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
             {
                 // This overwrites a pedidoFechado = true set earlier, so the final value depends
                 // only on status.
-                pedido.pedidoFechado = (pedido.status == 12) ? true : false;
-                pedido.sincronizadoErp = (pedido.status == 12) ? true : false;
+                pedido.pedidoFechado = (pedido.status == PedidoSendStatus.FATURADO) ? true : false;
+                pedido.sincronizadoErp = (pedido.status == PedidoSendStatus.FATURADO) ? true : false;
 
                 using (ItensPedidoDao dao = new ItensPedidoDao())
                 {
@@ -257,12 +257,12 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
 
                 if (pedidoRet.OrcamentoVenda.Equals("2"))
                 {
-                    pedidoRet.status = 12;
+                    pedidoRet.status = PedidoSendStatus.FATURADO;
                     pedidoRet.pedidoFechado = true;
                 }
-                else if (pedidoRet.OrcamentoVenda.Equals("1") && pedidoRet.status == 12)
+                else if (pedidoRet.OrcamentoVenda.Equals("1") && pedidoRet.status == PedidoSendStatus.FATURADO)
                 {
-                    pedidoRet.status = 10;
+                    pedidoRet.status = PedidoSendStatus.LOCALMENTE;
                 }
 
                 pedidoRet = await getInfors(pedidoRet);

@@ -85,9 +85,9 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             try
             {
-                // Status 12 is excluded by its raw value, and a codigoPedidoApi of 0 means the
+                // Invoiced orders are left out, and a codigoPedidoApi of 0 means the
                 // order has no API code yet.
-                var list = context.db.Table<Pedido>().Where(r => r.grupoEmpresaId == grupoEmpresaId && r.status != 12 && r.codigoPedidoApi != 0).ToList();
+                var list = context.db.Table<Pedido>().Where(r => r.grupoEmpresaId == grupoEmpresaId && r.status != PedidoSendStatus.FATURADO && r.codigoPedidoApi != 0).ToList();
                 return await Task.FromResult(list);
             }
             catch (Exception error)
