@@ -109,8 +109,7 @@ namespace ForcaDeVendas.Dominio.GenericDao {
     public async Task<bool> UpdateAllPedidoAsync(Pedido dataSet) {
       try {
         using (PDVMobile.Dao.PedidoDao dao = new PDVMobile.Dao.PedidoDao()) {
-          bool ret = dao.UpdateAllPedidoAsync(dataSet).Result;
-          return ret;
+          return dao.UpdateAllPedidoAsync(dataSet).Result;
         }
       } catch (Exception ex) {
         throw ex;

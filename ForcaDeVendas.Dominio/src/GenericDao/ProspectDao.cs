@@ -60,7 +60,7 @@ namespace ForcaDeVendas.Dominio.GenericDao
                     {
                         // The PDVMobile lookup takes the code as long, so the int is widened here.
                         // A code such as 42 is passed as 42L.
-                        return await dao.GetAsync((long)codigo);
+                        return await dao.GetAsync(codigo);
                     }
                 }
                 else

@@ -62,8 +62,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                         prop.SetValue(newObject, vlrConvert);
                     }
                 }
-                var novoobj = newObject;
-                retorno.Add(novoobj);
+                retorno.Add(newObject);
             }
             return retorno;
         }

@@ -660,9 +660,7 @@ namespace ForcaDeVendas.Dominio.Helpers
         {
             var enums = new List<string> { ">", ">=", "<=", "<", "<>", " " };
 
-            var whereClauseLower = enums.Aggregate(whereClause, (current, r) => current.Replace(r, "="));
-
-            return whereClauseLower;
+            return enums.Aggregate(whereClause, (current, r) => current.Replace(r, "="));
         }
 
         private bool Clausula(string valor)
@@ -677,9 +675,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 "LIKE"
             };
 
-            var whereClauseLower = enums.Any(r => r.Contains(valor.ToUpper()));
-
-            return whereClauseLower;
+            return enums.Any(r => r.Contains(valor.ToUpper()));
         }
 
         private void SetParameters<T>(SqlCommand command, string whereClause, object[] whereValues)

@@ -35,8 +35,7 @@ namespace PDVMobile.Fragments
 
         public static FragmentItensPedidoInfor NewInstance()
         {
-            FragmentItensPedidoInfor fragmentFechamentoVenda = new FragmentItensPedidoInfor();
-            return fragmentFechamentoVenda;
+            return new FragmentItensPedidoInfor();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container,

@@ -58,8 +58,8 @@ namespace PDVMobile.Utils
             (context as Android.App.Activity)?.WindowManager.DefaultDisplay.GetMetrics(displaymetrics);
             var height = displaymetrics.HeightPixels;
             var width = displaymetrics.WidthPixels;
-            int convertHighet = (int)height;
-            int convertWidth = (int)width;
+            int convertHighet = height;
+            int convertWidth = width;
 
             PdfDocument document = new PdfDocument();
 

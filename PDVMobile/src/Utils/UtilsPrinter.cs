@@ -169,11 +169,11 @@ namespace PDVMobile.Utils
                     {
                         if (bitMatrix[x, y])
                         {
-                            pixels[y * QR_WIDTH + x] = (int)mColorBlack;
+                            pixels[y * QR_WIDTH + x] = mColorBlack;
                         }
                         else
                         {
-                            pixels[y * QR_WIDTH + x] = (int)mColorWrite;
+                            pixels[y * QR_WIDTH + x] = mColorWrite;
                         }
                     }
                 }
