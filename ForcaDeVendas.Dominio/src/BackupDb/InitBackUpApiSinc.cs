@@ -152,9 +152,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -187,9 +187,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -211,9 +211,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -235,9 +235,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -259,9 +259,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -283,9 +283,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -307,9 +307,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -331,9 +331,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -355,9 +355,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -379,9 +379,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -412,9 +412,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -438,9 +438,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -464,9 +464,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -477,20 +477,20 @@ namespace ForcaDeVendas.Dominio.BackupDb
                 using (CloudApiData cloud = new CloudApiData())
                 {
                     cloud.tokenGrupo = grupoEmpresa.token;
-                    List<MobileDispositivo> ly = cloud.RetornaCloudApiFind<List<MobileDispositivo>>(null, CloudApiData.ROTA_FORCA_VENDA, "api/mobileDispositivo", RestSharp.Method.GET);
-                    if (ly != null && ly.Count > 0)
+                    List<MobileDispositivo> lDispositivos = cloud.RetornaCloudApiFind<List<MobileDispositivo>>(null, CloudApiData.ROTA_FORCA_VENDA, "api/mobileDispositivo", RestSharp.Method.GET);
+                    if (lDispositivos != null && lDispositivos.Count > 0)
                     {
                         using (LiberacaoMobileDao daoDbIntetno = new LiberacaoMobileDao())
                         {
                             var bolDelete = daoDbIntetno.DeleteAllAsync().Result;
-                            bolDelete = daoDbIntetno.InsertAsync(ly).Result;
+                            bolDelete = daoDbIntetno.InsertAsync(lDispositivos).Result;
                         }
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -514,9 +514,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -620,9 +620,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -644,9 +644,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 
@@ -668,9 +668,9 @@ namespace ForcaDeVendas.Dominio.BackupDb
                     }
                 }
             }
-            catch (Exception p1)
+            catch (Exception ex)
             {
-                throw p1;
+                throw ex;
             }
         }
 

@@ -307,9 +307,9 @@ namespace ForcaDeVendas.Dominio.Helpers
                     foreach (var item in pedido.itensPedido)
                     {
                         // SingleOrDefault throws if a product appears twice in promocaoItems.
-                        ProdutoPromocaoItem tpValor = promocaoItems.FirstOrDefault(p => p.codigoProduto == item.codigoProduto);
+                        ProdutoPromocaoItem itemPromocao = promocaoItems.FirstOrDefault(p => p.codigoProduto == item.codigoProduto);
 
-                        var percentual = descontoAcrescimo && tpValor != null && !permitirDescProdutoPromocao ? 0 : valorPercentual;
+                        var percentual = descontoAcrescimo && itemPromocao != null && !permitirDescProdutoPromocao ? 0 : valorPercentual;
 
                         item.pedidoCodigo = pedido.codigo;
                         item.codigoVendedor = usuario.codigo;

@@ -328,8 +328,8 @@ namespace PDVMobile.Activitys
                 $"App: Sellevo Balcão Mobile, Empresa : {Configuracoes.empresa.nome}, Cnpj/Cpf: {Configuracoes.empresa.cnpjCpf}.");
             // Split on ';' gives an array, which ExtraEmail needs; more addresses can be added
             // separated by ';'.
-            string[] vit = "faleconosco@empresa.example".Split(";", StringSplitOptions.None);
-            email.PutExtra(Intent.ExtraEmail, vit);
+            string[] destinatarios = "faleconosco@empresa.example".Split(";", StringSplitOptions.None);
+            email.PutExtra(Intent.ExtraEmail, destinatarios);
             StartActivity(email);
         }
 

@@ -131,16 +131,16 @@ namespace PDVMobile.AlertDialogs
         /// </summary>
         private class MHandler : Handler
         {
-            public MHandler(DialogConectBluetooh connectBTPairedActivity)
+            public MHandler(DialogConectBluetooh dialogConectBluetooh)
             {
-                this.connectBTPairedActivity = connectBTPairedActivity;
+                this.dialogConectBluetooh = dialogConectBluetooh;
             }
 
-            DialogConectBluetooh connectBTPairedActivity;
+            DialogConectBluetooh dialogConectBluetooh;
 
             public override void HandleMessage(Message msg)
             {
-                DialogConectBluetooh _this = this.connectBTPairedActivity;
+                DialogConectBluetooh _this = this.dialogConectBluetooh;
                 int result = msg.Arg1;
 
                 switch (result)

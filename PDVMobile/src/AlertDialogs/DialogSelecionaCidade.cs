@@ -91,8 +91,8 @@ namespace PDVMobile.AlertDialogs
             {
                 using (CidadeDao dao = new CidadeDao(Configuracoes.modoOffLine))
                 {
-                    var z = await dao.GetNomeAsync(cidade.nome, cidade.estado);
-                    if (z == null)
+                    var cidadeExistente = await dao.GetNomeAsync(cidade.nome, cidade.estado);
+                    if (cidadeExistente == null)
                     {
                         cidade = await dao.InsertAsync(cidade);
                     }

@@ -54,10 +54,10 @@ namespace PDVMobile.AsyncTasks
                 {
                     return 0;
                 }
-                var moOff = PreferenceUtils.enableModoOffLine(context);
+                var modoOffLine = PreferenceUtils.enableModoOffLine(context);
                 // In offline mode nothing is downloaded and the stored company list is returned as
                 // is.
-                if (moOff)
+                if (modoOffLine)
                 {
                     using (var daoOff = new ForcaDeVendas.Dominio.PDVMobile.Dao.EmpresaDao())
                     {

@@ -101,7 +101,7 @@ namespace PDVMobile.Fragments
                 // "result" list from a search.
                 if (!string.IsNullOrEmpty(intent.GetStringExtra("CLIENTE")))
                 {
-                    Boolean berro = false;
+                    Boolean clienteRecusado = false;
                     var cliente = JsonConvert.DeserializeObject<Cliente>(intent.GetStringExtra("CLIENTE"));
                     // The seller restriction is checked only in offline mode. A customer with no
                     // seller links is open to everyone. A customer with links is accepted only if
@@ -119,14 +119,14 @@ namespace PDVMobile.Fragments
                                 if (clientesVendedor == null)
                                 {
                                     AlertDialogUtil.warning(_context, "Cliente com vendedores externos definido, seu usuário não tem permissão.");
-                                    berro = true;
+                                    clienteRecusado = true;
                                 }
                             }
                         }
                     }
                     // Runs only when the seller check passed or was skipped, so a rejected
                     // customer leaves the current order and form untouched.
-                    if (!berro)
+                    if (!clienteRecusado)
                     {
                         _cliente = cliente;
                         atualizaDados();
@@ -512,7 +512,7 @@ namespace PDVMobile.Fragments
                 pedido.pedidoFechado = false;
                 pedido.grupoEmpresaId = Configuracoes.grupoEmpresa.id;
                 pedido.caixa = (double)1;
-                pedido.status = 10;
+                pedido.status = PedidoSendStatus.LOCALMENTE;
                 pedido.cancelado = "N";
                 pedido.idDevice = Settings.Secure.GetString(_context.ContentResolver, Settings.Secure.AndroidId).ToUpper();
 

@@ -268,25 +268,25 @@ namespace PDVMobile.Helpers
 
         private void iniciaParametros()
         {
-            var isRamo = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "ALT_TAB_PRECO" && r.tipoTabela == 2);
-            alterarTabelaPreco = isRamo != null ? isRamo.status : false;
+            var paramAltTabPreco = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "ALT_TAB_PRECO" && r.tipoTabela == 2);
+            alterarTabelaPreco = paramAltTabPreco != null ? paramAltTabPreco.status : false;
             var ramoAgroveterinaria = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "RAMO_AGROVETERINARIA" && r.tipoTabela == 2);
-            var utilizarParametroDiferido = ramoAgroveterinaria != null ? ramoAgroveterinaria.status : false;
-            var vparam357 = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "UTILIZAR" && r.tipoTabela == 3);
-            this.utiliarPrecoDiferido = vparam357 != null ? vparam357.valor.ToUpper() == "SIM" : false;
+            var ramoAgroveterinariaAtivo = ramoAgroveterinaria != null ? ramoAgroveterinaria.status : false;
+            var paramUtilizarDiferido = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "UTILIZAR" && r.tipoTabela == 3);
+            this.utiliarPrecoDiferido = paramUtilizarDiferido != null ? paramUtilizarDiferido.valor.ToUpper() == "SIM" : false;
             // The deferred price is on only when the UTILIZAR "SIM" setting and the agroveterinary
             // branch flag are both on.
-            this.utiliarPrecoDiferido = this.utiliarPrecoDiferido && utilizarParametroDiferido ? true : false;
+            this.utiliarPrecoDiferido = this.utiliarPrecoDiferido && ramoAgroveterinariaAtivo ? true : false;
 
             Console.WriteLine($"utiliarPrecoDiferido: {this.utiliarPrecoDiferido}");
-            Console.WriteLine($"ramoAgroveterinaria: {utilizarParametroDiferido}");
+            Console.WriteLine($"ramoAgroveterinaria: {ramoAgroveterinariaAtivo}");
 
             var isAtacarejo = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "MUDANCA_AUTOM_TABPRECO" && r.tipoTabela == 2);
             moduloAtacarejo = isAtacarejo != null ? isAtacarejo.status : false;
             var diferentesTabelaPreco = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "DIFERENTES_TABPRECO" && r.tipoTabela == 2);
             alterarDiferentesTabelaPreco = diferentesTabelaPreco != null ? diferentesTabelaPreco.status : false;
-            var teste = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "INFORMEPORITEM_TABPRECO" && r.tipoTabela == 2);
-            alterarTabelaPrecoPorItem = teste != null ? teste.status : false;
+            var paramInformePorItem = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "INFORMEPORITEM_TABPRECO" && r.tipoTabela == 2);
+            alterarTabelaPrecoPorItem = paramInformePorItem != null ? paramInformePorItem.status : false;
 
             pTabelaAtacarejo = Configuracoes.listParametro.SingleOrDefault(r => r.flags == "TAB_ATACADO" && r.tipoTabela == 1);
         }

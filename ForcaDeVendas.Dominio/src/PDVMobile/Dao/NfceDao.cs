@@ -139,10 +139,10 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         {
             try
             {
-                var u = context.db.Table<Nfce>().FirstOrDefault(c => c.CodigoPedidoErp == r.CodigoPedidoErp);
-                if (u != null)
+                var existente = context.db.Table<Nfce>().FirstOrDefault(c => c.CodigoPedidoErp == r.CodigoPedidoErp);
+                if (existente != null)
                 {
-                    r.CodigoPedidoErp = u.CodigoPedidoErp;
+                    r.CodigoPedidoErp = existente.CodigoPedidoErp;
                     context.db.Update(r);
                 }
                 else

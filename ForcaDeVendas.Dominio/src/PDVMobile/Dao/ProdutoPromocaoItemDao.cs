@@ -59,11 +59,11 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                 {
                     // The promotion is looked up only when the item exists, so a missing id
                     // returns null without opening a second connection.
-                    using (ProdutoPromocaoDao itemDao = new ProdutoPromocaoDao())
+                    using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
                     {
                         // Blocks on .Result; GetAsync completes synchronously here, so this does
                         // not wait on another thread.
-                        result.promocao = itemDao.GetAsync(result.codigoPromocao).Result;
+                        result.promocao = promocaoDao.GetAsync(result.codigoPromocao).Result;
                     }
                 }
                 return await Task.FromResult(result);
@@ -82,13 +82,13 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                 // items, so the two DAOs must not start filling each other's lists during the same
                 // read, or they would recurse.
                 List<ProdutoPromocaoItem> retuList = context.db.Table<ProdutoPromocaoItem>().Where(r => r.codigoPromocao == codigoPromocao && r.ativo == "S").ToList();
-                using (ProdutoPromocaoDao itemDao = new ProdutoPromocaoDao())
+                using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
                 {
                     foreach (ProdutoPromocaoItem item in retuList)
                     {
                         // Every item shares the same codigoPromocao, so this runs the same lookup
                         // once per item and yields separate but equal objects.
-                        item.promocao = itemDao.GetAsync(item.codigoPromocao).Result;
+                        item.promocao = promocaoDao.GetAsync(item.codigoPromocao).Result;
                     }
                 }
                 return await Task.FromResult(retuList);
@@ -104,11 +104,11 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             // Inactive items are never returned by any list query in this class; only GetAsync by
             // codigo can return one.
             List<ProdutoPromocaoItem> retuList = context.db.Table<ProdutoPromocaoItem>().Where(r => r.ativo == "S").ToList();
-            using (ProdutoPromocaoDao itemDao = new ProdutoPromocaoDao())
+            using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
             {
                 foreach (ProdutoPromocaoItem item in retuList)
                 {
-                    item.promocao = itemDao.GetAsync(item.codigoPromocao).Result;
+                    item.promocao = promocaoDao.GetAsync(item.codigoPromocao).Result;
                 }
             }
             return await Task.FromResult(retuList);
@@ -117,11 +117,11 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<List<ProdutoPromocaoItem>> GetListAllForLojaAsync(int codigoLoja)
         {
             List<ProdutoPromocaoItem> retuList = context.db.Table<ProdutoPromocaoItem>().Where(r => r.codigoLoja == codigoLoja && r.ativo == "S").ToList();
-            using (ProdutoPromocaoDao itemDao = new ProdutoPromocaoDao())
+            using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
             {
                 foreach (ProdutoPromocaoItem item in retuList)
                 {
-                    item.promocao = itemDao.GetAsync(item.codigoPromocao).Result;
+                    item.promocao = promocaoDao.GetAsync(item.codigoPromocao).Result;
                 }
             }
             return await Task.FromResult(retuList);
@@ -132,11 +132,11 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             // Filters by store and promotion together, for an item list of one promotion in one
             // store.
             List<ProdutoPromocaoItem> retuList = context.db.Table<ProdutoPromocaoItem>().Where(r => r.codigoLoja == codigoLoja && r.codigoPromocao == codigoPromocao && r.ativo == "S").ToList();
-            using (ProdutoPromocaoDao itemDao = new ProdutoPromocaoDao())
+            using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
             {
                 foreach (ProdutoPromocaoItem item in retuList)
                 {
-                    item.promocao = itemDao.GetAsync(item.codigoPromocao).Result;
+                    item.promocao = promocaoDao.GetAsync(item.codigoPromocao).Result;
                 }
             }
             return await Task.FromResult(retuList);
@@ -187,11 +187,11 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
             // Results are ordered by item codigo in memory after SQL has ordered by promotion
             // codigo; since codigoPromocao is fixed, the final order is by item codigo.
             var retuList = context.db.Query<ProdutoPromocaoItem>(sqlQuery, codigoLoja, codigoPromocao, "%" + valor + "%").OrderBy(r => r.codigo).ToList();
-            using (ProdutoPromocaoDao itemDao = new ProdutoPromocaoDao())
+            using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
             {
                 foreach (ProdutoPromocaoItem item in retuList)
                 {
-                    item.promocao = itemDao.GetAsync(item.codigoPromocao).Result;
+                    item.promocao = promocaoDao.GetAsync(item.codigoPromocao).Result;
                 }
             }
             return await Task.FromResult(retuList);
