@@ -71,14 +71,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -134,14 +132,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -202,14 +198,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -274,14 +268,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -412,14 +404,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -440,14 +430,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -467,15 +455,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                if (_transacao != null)
-                    _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -521,15 +506,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", ex.Message));
             }
             catch (Exception Ex)
             {
-                if (_transacao != null)
-                    _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception(string.Format("Ocorreu o seguinte erro: {0}", Ex.Message));
 
             }
@@ -623,6 +605,15 @@ namespace ForcaDeVendas.Dominio.Helpers
                     command.Parameters.AddWithValue(wheresParamiters[i], ConvertTypes.Values(p, whereValues[i]));
                 }
             }
+        }
+
+        /// <summary>
+        /// Rolls back the pending transaction and drops it, so the next command begins a new one.
+        /// </summary>
+        private void DesfazTransacao()
+        {
+            _transacao?.Rollback();
+            _transacao = null;
         }
 
         public void Dispose()

@@ -78,14 +78,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -149,14 +147,12 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -229,14 +225,12 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -306,14 +300,12 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -461,14 +453,12 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -492,14 +482,12 @@ namespace ForcaDeVendas.Dominio.Helpers
 
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
 
@@ -521,13 +509,11 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
-            { _transacao?.Rollback(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
-            _transacao = null;
+            { DesfazTransacao(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
 
             return retorno;
         }
@@ -583,13 +569,11 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
-            { _transacao?.Rollback(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
-            _transacao = null;
+            { DesfazTransacao(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
 
             return retorno;
         }
@@ -696,6 +680,15 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
         }
 
+        /// <summary>
+        /// Rolls back the pending transaction and drops it, so the next command begins a new one.
+        /// </summary>
+        private void DesfazTransacao()
+        {
+            _transacao?.Rollback();
+            _transacao = null;
+        }
+
         public void Dispose()
         {
             _transacao?.Dispose();
@@ -737,13 +730,11 @@ namespace ForcaDeVendas.Dominio.Helpers
             }
             catch (SqlException ex)
             {
-                _transacao?.Rollback();
-                _transacao = null;
+                DesfazTransacao();
                 throw new Exception($"Ocorreu o seguinte erro: {ex.Message}");
             }
             catch (Exception ex)
-            { _transacao?.Rollback(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
-            _transacao = null;
+            { DesfazTransacao(); throw new Exception($"Ocorreu o seguinte erro: {ex.Message}"); }
 
             return retorno;
         }
