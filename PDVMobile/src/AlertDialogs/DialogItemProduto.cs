@@ -859,9 +859,9 @@ namespace PDVMobile.AlertDialogs
             {
                 txtProdutoPromocao.Text = string.Format("Produto em promoção: {0}.", promocaoItem.promocao.tipoNome);
 
-                // Promotion end is dataFim plus horaFim, parsed with the device culture. If
-                // parsing fails, the regular price is used.
-                var datetime = Convert.ToDateTime(string.Concat(promocaoItem.promocao.dataFim.FormataDateTimer("dd-MM-yyyy"), " ", promocaoItem.promocao.horaFim));
+                // Promotion end is dataFim plus horaFim, the date written year-month-day so that
+                // every culture reads it alike. If parsing fails, the regular price is used.
+                var datetime = Convert.ToDateTime(string.Concat(promocaoItem.promocao.dataFim.FormataDateTimer("yyyy-MM-dd"), " ", promocaoItem.promocao.horaFim));
 
                 if (datetime > DateTime.Now)
                 {
