@@ -227,17 +227,16 @@ namespace ForcaDeVendas.Dominio.Helpers
                             return;
 
                         // SingleOrDefault requires at most one price entry per store; a product
-                        // with no entry for this store leaves precoLoja null.
+                        // with no entry for this store is skipped like one not found.
                         precoLoja = result.listPrecoLojas.SingleOrDefault(r => r.codigoLoja == empresa.codigo);
+                        if (precoLoja == null)
+                            return;
                     }
 
                     itenPedido.item = item++;
 
                     var valorPadrao = precoLoja.precoRemarcacao;
-                    // The sale total multiplies by the quantity converted to an integer, while the
-                    // original total uses the full double quantity, so fractional quantities make
-                    // the two differ.
-                    var valorTotalVenda = precoLoja.precoRemarcacao * itenPedido.quantidade.ToInt32();
+                    var valorTotalVenda = precoLoja.precoRemarcacao * Convert.ToDouble(itenPedido.quantidade);
                     var valorDesconto = string.Empty;
                     var valorAcrescimo = string.Empty;
                     double valorTotalDesconto = 0;

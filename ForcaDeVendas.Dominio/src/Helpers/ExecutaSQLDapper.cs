@@ -239,7 +239,7 @@ namespace ForcaDeVendas.Dominio.Helpers
 
                     var ignoreAttribute = (IgnoreAttribute)p.GetCustomAttribute(typeof(IgnoreAttribute));
 
-                    if (ignoreAttribute != null)
+                    if (ignoreAttribute != null || p.GetCustomAttribute(typeof(KeyAttribute)) != null)
                         continue;
 
                     colunas.Append(CollumnName(p)).Append(" = ").Append("@this_").Append(CollumnName(p)).Append(",");
@@ -285,7 +285,7 @@ namespace ForcaDeVendas.Dominio.Helpers
             List<T> lista = new List<T>();
             try
             {
-                var sql = returnColluns<T>($"SELECT * FROM {tableName<T>()} WITH(NOLOCK) ");
+                var sql = $"SELECT * FROM {tableName<T>()} WITH(NOLOCK) ";
 
                 if (whereClause != null)
                     sql = string.Format("{0} WHERE {1}", sql, whereClause);
@@ -295,6 +295,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                     var colluns = groupBy.Replace("GROUP", "").Replace("group", "").Replace("BY", "").Replace("by", "").Trim();
                     sql = string.Format("{0} GROUP BY {1}", sql.Replace("*", colluns), colluns);
                 }
+                sql = returnColluns<T>(sql);
 
                 if (orderBy != null)
                 {

@@ -265,7 +265,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                 {
 
                     var pk = (IgnoreAttribute)Attribute.GetCustomAttribute(propiedade, typeof(IgnoreAttribute));
-                    if (pk != null)
+                    if (pk != null || Attribute.GetCustomAttribute(propiedade, typeof(KeyAttribute)) != null)
                     {
                         continue;
                     }
@@ -319,7 +319,7 @@ namespace ForcaDeVendas.Dominio.Helpers
             try
             {
 
-                var sql = returnColluns<T>(@"SELECT * FROM " + tableName<T>() + " ");
+                var sql = @"SELECT * FROM " + tableName<T>() + " ";
 
                 if (whereClause != null)
                 {
@@ -331,6 +331,7 @@ namespace ForcaDeVendas.Dominio.Helpers
                     string groupByPropriedade = groupBy.Replace("GROUP", "").Replace("group", "").Replace("BY", "").Replace("by", "").Trim();
                     sql = $"{sql.Replace("*", groupByPropriedade)} GROUP BY {groupByPropriedade}";
                 }
+                sql = returnColluns<T>(sql);
                 if (orderBy != null)
                 {
                     orderBy = orderBy.Replace("ORDER", "").Replace("order", "").Replace("BY", "").Replace("by", "").Trim();

@@ -56,8 +56,8 @@ namespace PDVMobile.Activitys
                 // The task runs on its own; the outcome comes back as a local "LOGIN" broadcast
                 // with a boolean "result" extra.
                 new LoginTask(this, txtLogin.Text, txtSenha.Text).Execute();
-                // A new receiver is registered on every tap; the static field keeps only the
-                // latest one.
+                // A new receiver is registered on every tap, in place of the earlier one.
+                LocalBroadcastManager.GetInstance(this).UnregisterReceiver(loginReceiver);
                 loginReceiver = new LoginReceiver();
                 LocalBroadcastManager.GetInstance(this)
                     .RegisterReceiver(loginReceiver, new IntentFilter("LOGIN"));
@@ -68,6 +68,7 @@ namespace PDVMobile.Activitys
 
         protected override void OnDestroy()
         {
+            LocalBroadcastManager.GetInstance(this).UnregisterReceiver(loginReceiver);
             base.OnDestroy();
         }
 

@@ -62,12 +62,9 @@ namespace PDVMobile.Adapters
     {
         public Button btnHome { get; set; }
 
-        /// <summary>
-        /// btnHome is not looked up here, so it must be set before binding or the Click
-        /// subscription throws.
-        /// </summary>
         public HomeRecyclerAdapterViewHolder(View itemView) : base(itemView)
         {
+            btnHome = itemView.FindViewById<Button>(Resource.Id.btn_home);
         }
     }
 }

@@ -54,8 +54,7 @@ namespace PDVMobile.AlertDialogs
                 txtLogin.Text = PreferenceUtils.UltimoUsuarioSupervisorLogadoNome(context);
             }
             
-            // Cancel reports RESULT false on the caller's own flag, so the caller sees a cancel on
-            // a different action than a success.
+            // Cancel reports RESULT false on the caller's own flag.
             alert.SetNegativeButton("Cancelar", (senderAlert, args) =>
             {
                 Intent intent = new Intent(intentFlag);
@@ -92,10 +91,8 @@ namespace PDVMobile.AlertDialogs
                 // so the user can retry.
                 if (intent.GetBooleanExtra("RESULT", false))
                 {
-                    // Success is reported on the fixed "LIBERACAO_REMOTA" action, not on the flag
-                    // given to the constructor, so the caller must listen on that action to get
-                    // approvals.
-                    var serviceIntent = new Intent("LIBERACAO_REMOTA");
+                    // Success is reported on the caller's flag too, with RESULT true.
+                    var serviceIntent = new Intent(_intentFlag);
                     serviceIntent.PutExtra("RESULT", true);
                     serviceIntent.PutExtra("MENSAGEM", intent.GetStringExtra("MENSAGEM"));
                     LocalBroadcastManager.GetInstance(context).SendBroadcast(serviceIntent);

@@ -63,8 +63,7 @@ namespace PDVMobile.AsyncTasks
 
 
         /// <summary>
-        /// Always returns true, even after a caught exception; callers must read the toast or the
-        /// error state, not the broadcast "result" extra, to detect failure.
+        /// False after a caught exception, which the toast then shows.
         /// </summary>
         protected override bool RunInBackground(params int[] @params)
         {
@@ -246,7 +245,7 @@ namespace PDVMobile.AsyncTasks
                 // half-updated state.
                 Configuracoes.grupoEmpresa = null;
             }
-            return true;
+            return string.IsNullOrEmpty(error);
         }
 
         protected override void OnPostExecute(bool result)

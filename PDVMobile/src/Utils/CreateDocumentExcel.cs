@@ -289,7 +289,7 @@ namespace PDVMobile.Utils
                         // "15.0" for code 15. Column C (price) is not read back.
                         item.codigoProduto = Converters.ToInt32(Converters.ToDouble(retornCell(cellsRows[0], shareStringTable)));
                         item.produtoNome = retornCell(cellsRows[1], shareStringTable);
-                        item.quantidade = Converters.ToInt32(Converters.ToDouble(retornCell(cellsRows[3], shareStringTable)));
+                        item.quantidade = Converters.ToDouble(retornCell(cellsRows[3], shareStringTable));
                         itensPedido.Add(item);
 
                         // Retrieve every cell in the row.
@@ -353,7 +353,7 @@ namespace PDVMobile.Utils
                                     item.produtoNome = cell.CellValue.Text;
                                     break;
                                 case "quantidade":
-                                    item.quantidade = System.Convert.ToInt32(cell.CellValue.Text);
+                                    item.quantidade = Converters.ToDouble(cell.CellValue.Text);
                                     itensPedido.Add(item);
                                     break;
                             }

@@ -53,6 +53,21 @@ namespace ForcaDeVendas.Tests.App
         }
 
         [Fact]
+        public void Banco_que_falta_no_s3_mostra_o_erro_e_responde_falha()
+        {
+            const string cnpj = "44.555.666/0001-99";
+            Licenciado(cnpj);
+            Cloud.NovoGrupo(cnpj, "LOJA_SEM_BANCO");
+            Runner.Start(typeof(CadastroConexaoActivity));
+            bool? resultado = null;
+            Runner.OnUi(() => { PreferenceUtils.PutCnpjCpf(Runner.TopActivity, cnpj); return TarefaReceiver.Registra(Runner.TopActivity, true, i => resultado = i.GetBooleanExtra("result", true), "BACKUP"); });
+
+            var tela = Faz("click btnBaixarBanco");
+            Assert.Contains("toast:", tela);
+            Assert.False(resultado);
+        }
+
+        [Fact]
         public void Login_recusa_senha_errada_e_entra_com_a_certa()
         {
             Licenciado(Cnpj);
@@ -81,6 +96,30 @@ namespace ForcaDeVendas.Tests.App
             Assert.Contains("JOSE", tela);
             Faz("dialog Ok");
             Assert.IsType<MainActivity>(Runner.TopActivity);
+        }
+
+        [Fact]
+        public void Login_tocado_duas_vezes_pergunta_o_funcionario_uma_vez()
+        {
+            Licenciado(Cnpj);
+            Runner.Start(typeof(CadastroConexaoActivity));
+            UsuarioNoBanco(codigoFuncionario: 0);
+            Faz("type txtLogin ANA", "type txtSenha 123");
+            Runner.OnUi(() => { var botao = Runner.TopActivity.FindViewById<Android.Widget.Button>(PDVMobile.Resource.Id.btnLogar); botao.PerformClick(); return botao.PerformClick(); });
+            Faz("screen");
+            Assert.Single(AndroidStub.ActivityManager.Dialogs);
+        }
+
+        [Fact]
+        public void Login_deixado_antes_da_resposta_nao_abre_a_tela_principal()
+        {
+            Licenciado(Cnpj);
+            Runner.Start(typeof(CadastroConexaoActivity));
+            UsuarioNoBanco(codigoFuncionario: 4);
+            Faz("type txtLogin ANA", "type txtSenha 123");
+            Runner.OnUi(() => { Runner.TopActivity.FindViewById<Android.Widget.Button>(PDVMobile.Resource.Id.btnLogar).PerformClick(); Runner.TopActivity.Finish(); return 0; });
+            Faz("screen");
+            Assert.IsType<CadastroConexaoActivity>(Runner.TopActivity);
         }
 
         /// <summary>The phone's database with a store, a user, an employee and a parameter; the login screen open.</summary>

@@ -235,6 +235,22 @@ namespace ForcaDeVendas.Tests.App
         }
 
         [Fact]
+        public void Importa_quantidade_fracionada_e_deixa_de_fora_o_produto_sem_preco_na_loja()
+        {
+            GravaCliente();
+            var db = new ContextPdvMobile().db;
+            db.Insert(new Produto { codigo = 500, codigoLoja = 1, nome = "CIMENTO CP2", ativo = "S" });
+            db.Insert(new PrecoProduto { codigoLoja = 1, produtoCodigo = 500, precoRemarcacao = 32.5 });
+            db.Insert(new Produto { codigo = 502, codigoLoja = 1, nome = "AREIA", ativo = "S" });
+            Planilha(Path.Combine(Directory.CreateDirectory(Path.Combine(Device, "sdcard", "Download")).FullName, "pedido.xlsx"), "V1&0&0&101&1",
+                new object[] { "Código", "Descrição do produto", "Valor R$", "Quantidade" }, new object[] { 500, "CIMENTO CP2", 32.5, 2.5 }, new object[] { 502, "AREIA", 5, 1 });
+            Runner.Start(typeof(ImportadorActivity));
+            Faz("click btnArquivo", "click btnImportar");
+            Assert.Equal(81.25, Le(1).valorTotalVenda ?? 0);
+            using (var dao = new ItensPedidoDao()) Assert.Equal(500, dao.GetIdPedidoAsync(1).Result.Single().codigoProduto);
+        }
+
+        [Fact]
         public void Novo_orcamento_de_um_pedido_existente()
         {
             Grava(1);

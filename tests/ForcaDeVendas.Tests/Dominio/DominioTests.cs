@@ -159,6 +159,38 @@ namespace ForcaDeVendas.Tests.Dominio
         }
 
         [Fact]
+        public void Validadores_sao_buscados_pelo_usuario()
+        {
+            using (new BancoTemporario())
+            using (var dao = new SolnonexValidadorDao())
+            {
+                dao.InsertAsync(new SolnonexValidador { usuario = "JOAO", senha = "1" }).Wait();
+                dao.InsertAsync(new SolnonexValidador { usuario = "MARIA", senha = "2" }).Wait();
+                Assert.Equal("JOAO", dao.GetNomeAsync("jo").Result.Single().usuario);
+            }
+        }
+
+        [Fact]
+        public void Promocoes_de_outro_banco_trazem_os_itens_desse_banco()
+        {
+            using (var banco = new BancoTemporario())
+            {
+                var externo = System.IO.Path.Combine(banco.Pasta, "externo");
+                System.IO.Directory.CreateDirectory(System.IO.Path.Combine(externo, "Sellevo", "PdvErpMobile"));
+                using (var db = new ContextPdvMobile(externo).db)
+                {
+                    db.Insert(new ProdutoPromocao { codigo = 1, nome = "SEMANA", ativo = "S" });
+                    db.Insert(new ProdutoPromocaoItem { codigo = 1, codigoPromocao = 1, codigoProduto = 500, ativo = "S" });
+                }
+                using (var dao = new ProdutoPromocaoDao(externo))
+                {
+                    var item = dao.GetListAsync().Result.Single().listItemsPromocao.Single();
+                    Assert.Equal((500, "SEMANA"), (item.codigoProduto, item.promocao.nome));
+                }
+            }
+        }
+
+        [Fact]
         public void Conversoes_e_formatos_tolerantes()
         {
             Assert.Equal(0, Converters.ToDouble(""));

@@ -41,6 +41,29 @@ namespace ForcaDeVendas.Tests.Erp
         }
 
         [Fact]
+        public void Cliente_por_documento_repetido_e_o_de_codigo_mais_alto()
+        {
+            using (var erp = new ErpBanco())
+            {
+                erp.Exec("INSERT INTO CLIENTES (CODIGO, CODLOJA, NOME, ATVINAT, CGC_CPF) VALUES (101, 1, 'MARIA', 'S', '12345678909'), (104, 1, 'MARIA FILIAL', 'S', '12345678909')");
+                Assert.Equal(104, new ClientesDao(false).GetCnpjCpfAsync("12345678909").Result.codigo);
+            }
+        }
+
+        [Fact]
+        public void Mais_vendidos_do_cliente_vem_pelo_numero_de_vendas()
+        {
+            using (var erp = new ErpBanco())
+            {
+                erp.Exec("INSERT INTO MARCAS VALUES (1, 'ACME'); INSERT INTO CATEGPRODUTOS VALUES (1)");
+                erp.Exec("INSERT INTO PRODUTOS (CODIGO, CODLOJACADASTRO, NOME, MARCA, CODCATEGORIA, ATIVO) VALUES (500, 1, 'AREIA', 1, 1, 'S'), (501, 1, 'BRITA', 1, 1, 'S')");
+                erp.Exec("INSERT INTO PRODLOJAS (CODIGO, CODLOJA, PCO_VENDA) VALUES (500, 1, 5), (501, 1, 7)");
+                erp.Exec("INSERT INTO NVENDI2 (NUMVENDA, CODPRODUTO, ITEM, QUANTIDADE, CODCLIENTE) VALUES (1, 500, 1, 1, 101), (2, 501, 1, 1, 101), (3, 501, 1, 1, 101)");
+                Assert.Equal(new[] { "BRITA", "AREIA" }, new ProdutosDao(false).GetListMaisVendidoPorClienteAsync(101, 1, 1).Result.Select(p => p.nome));
+            }
+        }
+
+        [Fact]
         public void Datas_do_erp_comparam_com_as_datas_escritas_no_sql()
         {
             using (var erp = new ErpBanco())

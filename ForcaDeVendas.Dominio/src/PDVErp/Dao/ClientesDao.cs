@@ -264,7 +264,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
         {
             try
             {
-                var cliente = Query<Cliente>($"{sqlTable} WHERE CGC_CPF='{cnpjCpf?.Replace("'", "''")}'").SingleOrDefault();
+                var cliente = Query<Cliente>($"{sqlTable} WHERE CGC_CPF='{cnpjCpf?.Replace("'", "''")}' ORDER BY C.CODIGO DESC").FirstOrDefault();
                 if (cliente == null)
                 {
                     throw new InvalidOperationException("Não existe esse cliente na base de dados.");

@@ -379,14 +379,14 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
 
                 // GROUP BY collapses repeated sale lines to one row per product. Its column list
                 // must match every non-aggregated SELECT column, or SQL Server rejects the query.
-                // TOP 10 applies after ORDER BY P.NOME, so the ten rows are the first ten by name
-                // among the products bought.
+                // TOP 10 applies after the ORDER BY, so the ten rows are the products on the most
+                // sale lines of the client, ties by name.
                 string sqlQuery = string.Format(script + @"WHERE P.CODLOJA = {0} AND V1.CODLOJA = {0} AND V1.CODLOJA={0} AND I.CODCLIENTE = {1} 
                         group by P.CODIGO, P.CODLOJA, P.NOME, I.CODCLIENTE, P.MARCA, P.GRUPO, P.SUBG, P.CDEPTO, P.CBARRA, P.CBARRA2, P.CBARRA3,
                         P.ORIGINAL, P.ALTERNATI, P.UNIDADE, P.EMBALAGEM, P.PESO_LIQ, P.PESO, P.VALIDIAS, P.ATIVO, P.UNIDADE_COMPRA, P.TIPOPRODUTO,
                         P.CODIGO_NCM, V1.DATA_ALTERACAO, M.NOME, G.NOME, S.NOME, D.NOME, P.CODIGORAMO, P.APLICACAO, P.ALTERNATI_ADICIONAIS, E.TOKEN_API_MOBILE,
                         P.FATOR_CAIXA_METROS
-                        ORDER BY P.NOME ", codigoLoja, codigoCliente);
+                        ORDER BY COUNT(*) DESC, P.NOME ", codigoLoja, codigoCliente);
 
                 List<PDVMobile.Models.Produto> list = new List<PDVMobile.Models.Produto>();
                 list = this.Query<PDVMobile.Models.Produto>(sqlQuery).ToList();
@@ -449,7 +449,7 @@ namespace ForcaDeVendas.Dominio.PDVErp.Dao
                         P.ORIGINAL, P.ALTERNATI, P.UNIDADE, P.EMBALAGEM, P.PESO_LIQ, P.PESO, P.VALIDIAS, P.ATIVO, P.UNIDADE_COMPRA, P.TIPOPRODUTO,
                         P.CODIGO_NCM, V1.DATA_ALTERACAO, M.NOME, G.NOME, S.NOME, D.NOME, P.CODIGORAMO, P.APLICACAO, P.ALTERNATI_ADICIONAIS, E.TOKEN_API_MOBILE,
                         P.FATOR_CAIXA_METROS
-                        ORDER BY P.NOME ", codigoLoja, codigoCliente);
+                        ORDER BY COUNT(*) DESC, P.NOME ", codigoLoja, codigoCliente);
 
                 List<ProdutoMix> list = new List<ProdutoMix>();
                 list = this.Query<ProdutoMix>(sqlQuery).ToList();

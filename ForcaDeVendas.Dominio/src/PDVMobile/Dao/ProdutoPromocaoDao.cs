@@ -69,9 +69,8 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
         public async Task<List<ProdutoPromocao>> GetListAsync()
         {
             List<ProdutoPromocao> retuList = context.db.Table<ProdutoPromocao>().ToList();
-            // Items are loaded through a new default-path item DAO, not this instance's path, so a
-            // DAO built with pathDatabase still reads items from the default database.
-            using (ProdutoPromocaoItemDao itemDao = new ProdutoPromocaoItemDao())
+            // Items are read from this instance's database.
+            using (ProdutoPromocaoItemDao itemDao = new ProdutoPromocaoItemDao(context.db.DatabasePath))
             {
                 foreach (ProdutoPromocao item in retuList)
                 {

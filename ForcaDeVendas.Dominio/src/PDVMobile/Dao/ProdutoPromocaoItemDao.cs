@@ -82,7 +82,7 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
                 // items, so the two DAOs must not start filling each other's lists during the same
                 // read, or they would recurse.
                 List<ProdutoPromocaoItem> retuList = context.db.Table<ProdutoPromocaoItem>().Where(r => r.codigoPromocao == codigoPromocao && r.ativo == "S").ToList();
-                using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao())
+                using (ProdutoPromocaoDao promocaoDao = new ProdutoPromocaoDao(context.db.DatabasePath))
                 {
                     foreach (ProdutoPromocaoItem item in retuList)
                     {

@@ -89,15 +89,14 @@ namespace ForcaDeVendas.Dominio.PDVMobile.Dao
 
 
         /// <summary>
-        /// Queries the Cidade table by name, not the validation table, and maps rows onto
-        /// SolnonexValidador; the term is uppercased and wrapped in % wildcards, and a null term
-        /// throws.
+        /// Validators whose usuario holds the term; the term is uppercased and wrapped in %
+        /// wildcards, and a null term throws.
         /// </summary>
         public async s.Threading.Tasks.Task<List<SolnonexValidador>> GetNomeAsync(string serach)
         {
             try
             {
-                List<SolnonexValidador> list = context.db.Query<SolnonexValidador>("SELECT * FROM Cidade WHERE nome LIKE ?", "%" + serach.ToUpper() + "%").ToList();
+                List<SolnonexValidador> list = context.db.Query<SolnonexValidador>("SELECT * FROM SolnonexValidador WHERE usuario LIKE ?", "%" + serach.ToUpper() + "%").ToList();
                 return await System.Threading.Tasks.Task.FromResult(list);
             }
             catch (s.Exception ex)
